@@ -14,12 +14,9 @@ using System.Xml.XPath;
 using Obdalix.Handlers;
 using Obdalix.Models;
 using Obdalix.Utilities;
-using Obdalix.Views;
 using Obdalix.Windows;
 using Obdalix.Windows.Main;
 using Obdalix.Windows.Main.Tabs;
-using Obdalix.Windows.Subs;
-using Microsoft.WindowsAPICodePack.Taskbar;
 using Newtonsoft.Json;
 using RenlaNia;
 using RenlaNia.RequestObjects;
@@ -47,7 +44,7 @@ namespace Obdalix
         public FileManagerMainRow myCompanyFolder { get; set; }
         public FileManagerMainRow myUserFolder { get; set; }
         public List<FileManagerRow> myCurrentlySelectedFiles { get; set; }
-        public FileManager.BackRow myBackRow { get; set; }
+        public Models.FileManager.BackRow myBackRow { get; set; }
         public Grid myLocationThatOpened { get; set; }
         public string myCurrentFilePath { get; set; }
         public string myFileRowTemplate { get; set; }

@@ -24,24 +24,10 @@ namespace Obdalix
     /// </summary>
     public partial class MainWindow : Window
     {
-        [DllImport("User32.dll")]
-        private static extern Boolean SetCursorPos(Int32 X, Int32 Y);
 
         #region Properties and private variables
-        public Grid myCurrentTransactionRow { get; set; }
 
-        public static ObservableCollection<Grid> myStandardAccounts { get; set; }
 
-        public string myStandardAccountRowTemplate { get; set; }
-
-        public ObjectResponse myCurrentSelectedStandardAccount { get; set; }
-
-        bool myStopFromTabbing { get; set; }
-        string MyCurrentStandardAccountsPopupCaller;
-
-        private bool myNewVoucherDatePickerGotFocus = false;
-        private bool myNewVoucherVoucherSeriesComboBoxFocus = false;
-        public static bool StandardAccountsLoaded = false;
         #endregion
 
         #region TransactionRow functions

@@ -2,7 +2,6 @@ using Obdalix.Handlers;
 using Obdalix.Models;
 using Obdalix.Models.FileManager;
 using Obdalix.Utilities;
-using Obdalix.Windows.ChildWindows;
 using Obdalix.Windows.Main.Tabs;
 using RenlaNia.ResponseObjects;
 using System;

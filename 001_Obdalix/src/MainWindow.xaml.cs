@@ -6,11 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
-using RenlaNia.API;
-using RenlaNia.Database;
-using Obdalix.Classes;
 using Newtonsoft.Json.Linq;
-using RenlaNia.Utilities;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using TheArtOfDev.HtmlRenderer.WPF;
 

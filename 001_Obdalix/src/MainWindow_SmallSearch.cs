@@ -8,10 +8,8 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using RenlaNia.ResponseObjects;
 using RenlaNia.Objects;
-using Obdalix.UserControls;
 using System.Windows.Controls.Primitives;
 using Obdalix.Utilities;
-using Obdalix.Windows.Main.Tabs.Lists;
 using Obdalix.Windows.Main.Tabs.Invoice;
 using Obdalix.Windows.Main.Tabs;
 

@@ -1,7 +1,6 @@
 using RenlaNia;
 using Obdalix;
 using RenlaNia.ResponseObjects;
-using RenlaNia.ResponseObjects.TypeResponses;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using RenlaNia.Methods;

@@ -17,7 +17,6 @@ using Obdalix.Utilities.API;
 using System.Threading.Tasks;
 using RenlaNia.ResponseObjects;
 using Obdalix.Windows.SelectCompany;
-using Obdalix.Utilities.Control;
 
 namespace Obdalix.Windows
 {

@@ -16,7 +16,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Path = System.IO.Path;
 using System.IO;
-using RenlaNia.Responses;
 using OutputParams = System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>;
 using RenlaNia.Methods;
 using Obdalix.Handlers;
