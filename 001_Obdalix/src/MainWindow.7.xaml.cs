@@ -462,6 +462,9 @@ namespace Obdalix
                 case "InvoiceOutConfirmInternalCompanyPopup":
                     InvoiceOut_ConfirmInternalCompanyPopup.Visibility = visibility;
                     break;
+                case "FileManager":
+                    FileManager_Popup_Grid.Visibility = visibility;
+                    break;
                 case "":
                     ListVouchers_VoucherActions_Grid.Visibility = Visibility.Hidden;
                     FileManager_Popup_Grid.Visibility = Visibility.Hidden;
