@@ -169,9 +169,10 @@ public partial class CompanyData
         return rows;
     }
 
-    private static void AddHistory(StoredVoucher aVoucher, int anAction, string anActionString, string anEmail)
+    /// <summary>A line of the voucher's history; without an email it names the company's Login.</summary>
+    private void AddHistory(StoredVoucher aVoucher, int anAction, string anActionString, string anEmail)
     {
-        aVoucher.History.Add(new JournalResponse { UserEmail = anEmail, Action = anAction, ActionString = anActionString, Parameters = aVoucher.VoucherSeries + ":" + aVoucher.VoucherNumber, Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm") });
+        aVoucher.History.Add(new JournalResponse { UserEmail = anEmail ?? Login, Action = anAction, ActionString = anActionString, Parameters = aVoucher.VoucherSeries + ":" + aVoucher.VoucherNumber, Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm") });
     }
 }
 
@@ -242,7 +243,7 @@ public partial class Api
         if (aCall.Q("date") != null && !DateTime.TryParse(aCall.Q("date"), CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
             throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "date is not a date, as 2024-03-01", "date");
         var request = new VoucherRequest { VoucherSeries = aCall.Q("seriesname"), Date = date };
-        return aCall.Company.AddVoucher(request, aCall.Company.Login);
+        return aCall.Company.AddVoucher(request, null);
     }
 
     [Endpoint("POST", "addvoucher")]
