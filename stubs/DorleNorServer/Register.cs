@@ -323,7 +323,7 @@ static class RegisterRules
         {
             Id = r.Id, Number = r.Number, Name = r.Name, Description = r.Description, InternalDescription = r.InternalDescription,
             Key = r.Key, Type = r.Type, Status = r.Status, Unit = r.Unit, Price = r.Price, Currency = r.Currency, ArticlePrices = prices,
-            TaxPercentage = r.TaxPercentage, Discount = r.Discount.ToString(CultureInfo.InvariantCulture), Quantity = r.Quantity, Saldo = r.Saldo,
+            TaxPercentage = r.TaxPercentage, Discount = r.Discount.ToString("0.############################", CultureInfo.InvariantCulture), Quantity = r.Quantity, Saldo = r.Saldo,
             AccountNumber = r.AccountNumber, AccountName = r.AccountName, BarCode = r.Barcode, BarCodeType = r.BarcodeType,
             ShouldUpdate = r.ShouldUpdate ? "true" : "false", UseExisting = r.UseExisting ? "true" : "false"
         };
