@@ -49,7 +49,7 @@ namespace Obdalix
                     InvoiceOut_OpenConfirmEmail(onClickEvent);
                     return true;
 
-                case InvoiceSendType.Posten:
+                case InvoiceSendType.SwedishPost:
                     if( send )
                     {
                         InvoiceOut_ConfirmPostenPopup_Question.Content = "Vill ni fortsätta?";

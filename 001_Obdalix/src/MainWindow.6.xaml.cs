@@ -476,7 +476,7 @@ namespace Obdalix
             // All buttons are reset first so that exactly one shows the active image.
             InvoiceOut_UnmarkAllSendTypeButtons();
             NewInvoiceOut_Swap_Image(NewInvoice_Print_Button, false);
-            InvoiceOutTab.mySendType = InvoiceSendType.Print;
+            InvoiceOutTab.mySendType = InvoiceSendType.Manually;
             // The hover handlers use MyCurrentSendTypeButton to leave the active button's image
             // alone.
             MyCurrentSendTypeButton = NewInvoice_Print_Button;
@@ -489,7 +489,7 @@ namespace Obdalix
         {
             InvoiceOut_UnmarkAllSendTypeButtons();
             NewInvoiceOut_Swap_Image(NewInvoice_Posten_Button, false);
-            InvoiceOutTab.mySendType = InvoiceSendType.Posten;
+            InvoiceOutTab.mySendType = InvoiceSendType.SwedishPost;
             MyCurrentSendTypeButton = NewInvoice_Posten_Button;
         }
 
@@ -500,7 +500,7 @@ namespace Obdalix
         {
             InvoiceOut_UnmarkAllSendTypeButtons();
             NewInvoiceOut_Swap_Image(NewInvoice_PB_Button, false);
-            InvoiceOutTab.mySendType = InvoiceSendType.DorleNor;
+            InvoiceOutTab.mySendType = InvoiceSendType.Internal;
             MyCurrentSendTypeButton = NewInvoice_PB_Button;
         }
 

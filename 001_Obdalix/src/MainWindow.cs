@@ -65,7 +65,7 @@ namespace Obdalix
             {
                 // Process.Start hands the link to the shell, which opens it in the default handler
                 // for that address.
-                Process.Start(link);
+                Process.Start(new ProcessStartInfo(link) { UseShellExecute = true });
             }
         }
 
@@ -146,9 +146,9 @@ namespace Obdalix
             // The invoice is fetched again from the service, so the edit and details choice uses
             // the current status rather than the cached list row.
             InvoiceResponse invoice = await InvoiceHandler.GetInvoiceOut(InvoiceOutTab.mySelectedRowId, false, false);
-            // Only invoices still at status None can be edited; all others show the read-only
+            // Only invoices still at status Created can be edited; all others show the read-only
             // details button instead.
-            if (invoice.Status == SentInvoiceStatus.None)
+            if (invoice.Status == SentInvoiceStatus.Created)
             {
                 ListInvoicesOut_InvoiceActions_EditButton.Visibility = Visibility.Visible;
                 ListInvoicesOut_InvoiceActions_DetailsButton.Visibility = Visibility.Collapsed;
@@ -299,11 +299,11 @@ namespace Obdalix
             SolidColorBrush brush = Brushes.Green;
             // The order of these checks matters: saved or unpublished is tested first, then status
             // None or lower, then any unpaid status, and only a paid invoice keeps green.
-            if ((issent && invoice.SentStatus == SentInvoiceStatus.Saved) || (!issent && invoice.ReceivedStatus == ReceivedInvoiceStatus.Unpublished))
+            if ((issent && invoice.SentStatus == SentInvoiceStatus.Created) || (!issent && invoice.ReceivedStatus == ReceivedInvoiceStatus.ScanReceived))
             {
                 brush = new SolidColorBrush { Color = Color.FromRgb(254, 128, 13) };
             }
-            else if ((issent && invoice.SentStatus == SentInvoiceStatus.None) || (!issent && invoice.ReceivedStatus <= ReceivedInvoiceStatus.None))
+            else if ((issent && invoice.SentStatus == SentInvoiceStatus.Created) || (!issent && invoice.ReceivedStatus <= ReceivedInvoiceStatus.Received))
             {
                 brush = new SolidColorBrush { Color = Color.FromRgb(170, 170, 170) };
             }
@@ -580,7 +580,7 @@ namespace Obdalix
             // Do the sending of the invoice
             string mode = "Skickar";
             string successText = "skickats";
-            if (InvoiceOutTab.mySendType == InvoiceSendType.Journalize)
+            if (InvoiceOutTab.mySendType == InvoiceSendType.Manually)
             {
                 // Journalisera
                 successText = "blivit bokförd";
@@ -617,7 +617,7 @@ namespace Obdalix
                 this.Notification(Notification_DockPanel, Color.FromArgb(255, 0, 153, 51), Notification_Label, new List<string> { "Fakturan har " + successText + "."}, NewInvoice_Grid);
                 // Booking (Journalize) always opens the PDF afterwards, even when no download was
                 // asked for; a plain send or save only does so when download is true.
-                if (download || InvoiceOutTab.mySendType == InvoiceSendType.Journalize)
+                if (download || InvoiceOutTab.mySendType == InvoiceSendType.Manually)
                 {
                     ShowLoader(true, "Öppnar faktura..");
                     // Mark the newly sent or saved invoice as the selected row, so the PDF
@@ -635,14 +635,14 @@ namespace Obdalix
                 foreach (ErrorResponse errorresponse in result.Errors)
                 {
                     // Använder fel internfaktura id
-                    if (errorresponse.Code == RenlaNia.ErrorCode.InvalidIcReferenceId)
+                    if (errorresponse.Code == ErrorResponseCode.InvalidIcReferenceId)
                     {
                         isShowingConfirmCompany = true;
                         break;
                         
                     }
                     // CustomerDisabledBridge
-                    else if (errorresponse.Code == RenlaNia.ErrorCode.CustomerDisabledBridge)
+                    else if (errorresponse.Code == ErrorResponseCode.CustomerDisabledBridge)
                     {
                         errorstoprint.Add("Den valda kunden kan ej använda internfakturering.");
                         break;

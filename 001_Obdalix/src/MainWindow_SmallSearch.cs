@@ -319,7 +319,7 @@ namespace Obdalix
 
         private void InvoicesOut_Add_Menu_Button_Click(object sender, RoutedEventArgs e)
         {
-            InitializeNewInvoicesOutTab();
+            InitializeNewInvoicesOutTab(null);
             NewInvoice_Tab.Focus();
         }
         #endregion

@@ -156,13 +156,8 @@ namespace Obdalix.Handlers
             // Uses the same template call as GetAddInvoice, with the request, address, numeric
             // send type and send flag as extra arguments.
             var response = await RenlaNia.Methods.Utilities.DoGetAsync<InvoiceResponse>(Invoice.CreateInvoice, anInvoice, anEmail, ((int)aSendType).ToString(), aShouldSendFlag);
-            if ((response != null) && (response.Data != null))
-            {
-                // A response whose Data is null is reported as null, so callers cannot tell it
-                // apart from no response.
-                return response;
-            }
-            return null;
+            // The reply is handed on as it is, so the caller can show its errors.
+            return response;
         }
         #endregion
 

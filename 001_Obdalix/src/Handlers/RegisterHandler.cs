@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using RenlaNia;
-using RenlaNia.Methods;
 using RenlaNia.ResponseObjects;
 
 namespace Obdalix.Handlers
 {
+	using RenlaNia.Methods;
 	/// <summary>
 	/// Static, process-wide caches. Every list is fetched once and then served from memory until
 	/// forceReload is passed or Clear is called.

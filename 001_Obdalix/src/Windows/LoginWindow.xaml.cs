@@ -707,7 +707,7 @@ namespace Obdalix.Windows
         {
             // öppna nedladdningssidan i webbläsaren
 
-            Process.Start("https://www.ledger-download.example/program");
+            Process.Start(new ProcessStartInfo("https://www.ledger-download.example/program") { UseShellExecute = true });
 
             // stäng ner programmet
             Application.Current.Shutdown();

@@ -43,7 +43,10 @@ namespace RenlaNia.Enums
         DorleNorFactoring = 6,
         DorleNorFactoringExpired = 7,
         DorleNorInvoiceService = 8,
-        DorleNorFactoringReversed = 9
+        DorleNorFactoringReversed = 9,
+        // The client's own names; their server numbers are not known, so the next free ones are used.
+        PromikFinansFactoringWithTelephone = 10,
+        PromikFinansReminderManagement = 11
     }
 
     /// <summary>
@@ -57,7 +60,10 @@ namespace RenlaNia.Enums
         DorleNorFactoring = 4,
         DorleNorFactoringExpired = 5,
         DorleNorInvoiceService = 6,
-        DorleNorFactoringReversed = 7
+        DorleNorFactoringReversed = 7,
+        // The client's own names; their server numbers are not known, so the next free ones are used.
+        PromikFinansFactoringWithTelephone = 8,
+        PromikFinansReminderManagement = 9
     }
 
     public enum SendCollectionMethod
@@ -89,6 +95,8 @@ namespace RenlaNia.Enums
         RenlaNiaUnauthorized = 56,
         MethodNotApplicable = 60,
         InvalidIdReference = 100,
+        // The client's own name for an invoice's internal-company reference; number not known.
+        InvalidIcReferenceId = 101,
         InvalidRequestObject = 200,
         RequestObjectExists = 210,
         InvalidRequestParameter = 250,
@@ -112,6 +120,8 @@ namespace RenlaNia.Enums
         CustomerBlacklisted = 4000,
         CustomerHasUnpaidCollection = 4001,
         CustomerExceededAmountLimit = 4002,
+        // The client's own name for a customer that cannot take internal invoices; number not known.
+        CustomerDisabledBridge = 4003,
         SupplierBlacklisted = 4100,
         SupplierBankGiroPlusGiroNotValidated = 4101,
         SupplierExceededAmountLimit = 4102,

@@ -142,7 +142,7 @@ namespace Obdalix.Models.Invoice
             {
                 switch (this.SentStatus)
                 {
-                    case SentInvoiceStatus.NotSent:
+                    case SentInvoiceStatus.Created:
                         return "Ej skickad";
 
                     case SentInvoiceStatus.Sent:
@@ -151,13 +151,13 @@ namespace Obdalix.Models.Invoice
                     case SentInvoiceStatus.Received:
                         return "Mottagen";
 
-                    case SentInvoiceStatus.Read:
+                    case SentInvoiceStatus.ReceiverRead:
                         return "Läst av mottagaren";
 
-                    case SentInvoiceStatus.Booked:
+                    case SentInvoiceStatus.BookKeept:
                         return "Bokförd";
 
-                    case SentInvoiceStatus.Partial:
+                    case SentInvoiceStatus.PartlyPaid:
                         return "Delbetald";
 
                     case SentInvoiceStatus.Paid:
@@ -180,10 +180,10 @@ namespace Obdalix.Models.Invoice
                     case ReceivedInvoiceStatus.Read:
                         return "Läst av mottagaren";
 
-                    case ReceivedInvoiceStatus.Booked:
+                    case ReceivedInvoiceStatus.BookKeept:
                         return "Bokförd";
 
-                    case ReceivedInvoiceStatus.Partial:
+                    case ReceivedInvoiceStatus.PartlyPaid:
                         return "Delbetald";
 
                     case ReceivedInvoiceStatus.Paid:
@@ -211,19 +211,19 @@ namespace Obdalix.Models.Invoice
                     rtnValue = myInvoiceResponse.SendTypeAsString;
                     switch (this.myInvoiceResponse.SendType.Value)
                     {
-                        case InvoiceSendType.Internet:
+                        case InvoiceSendType.Email:
                             return "Epost";
                         
-                        case InvoiceSendType.Invoicing:
+                        case InvoiceSendType.Factoring:
                             return "Fakturaköp";
 
-                        case InvoiceSendType.DorleNor:
+                        case InvoiceSendType.Internal:
                             return "DorleNor";
 
-                        case InvoiceSendType.Printer:
+                        case InvoiceSendType.Manually:
                             return "Utskrift";
 
-                        case InvoiceSendType.PromikFinansFactoring:
+                        case InvoiceSendType.DorleNorFactoring:
                         // Both factoring variants share one label.
                         case InvoiceSendType.PromikFinansFactoringWithTelephone:
                             return "PromikFinans fakturaköp";
@@ -231,11 +231,11 @@ namespace Obdalix.Models.Invoice
                         case InvoiceSendType.PromikFinansReminderManagement:
                             return "PromikFinans påminnelsehantering";
 
-                        case InvoiceSendType.PromikFinansInvoiceService:
+                        case InvoiceSendType.DorleNorInvoiceService:
                         
                             return "PromikFinans fakturaservice";
 
-                        case InvoiceSendType.Post:
+                        case InvoiceSendType.SwedishPost:
                         
                             return "Svenska posten";
                         default:
@@ -253,23 +253,23 @@ namespace Obdalix.Models.Invoice
                 rtnValue = this.myReceivedInvoiceResponse.ReceivedTypeAsString;
                 switch (this.myReceivedInvoiceResponse.ReceivedType)
                 {
-                    case InvoiceReceivedType.DorleNor:
+                    case InvoiceReceivedType.Internal:
                         return "DorleNor";
                     
-                    case InvoiceReceivedType.PromikFinansFactoring:
+                    case InvoiceReceivedType.DorleNorFactoring:
                     case InvoiceReceivedType.PromikFinansFactoringWithTelephone:
                         return "PromikFinans fakturaköp";
 
                     case InvoiceReceivedType.PromikFinansReminderManagement:
                         return "PromikFinans påminnelsehantering";
 
-                    case InvoiceReceivedType.PromikFinansInvoiceService:
+                    case InvoiceReceivedType.DorleNorInvoiceService:
                         return "PromikFinans fakturaservice";
 
-                    case InvoiceReceivedType.Scanning:
+                    case InvoiceReceivedType.Scancloud:
                         return "Scancloud";
 
-                    case InvoiceReceivedType.Upload:
+                    case InvoiceReceivedType.Uploaded:
                         return "Uppladdad";
                     
                     default:

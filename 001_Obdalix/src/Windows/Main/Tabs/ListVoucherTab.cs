@@ -451,7 +451,7 @@ namespace Obdalix.Windows.Main.Tabs
                     // whatever path it returns.
                     if (RenlaNia.FileSystem.SaveFile(response.Data, ref aFilePath, out customErrorMessages))
                     {
-                        Process.Start(aFilePath);
+                        Process.Start(new ProcessStartInfo(aFilePath) { UseShellExecute = true });
                     }
                     else
                     {

@@ -3,6 +3,7 @@ using Obdalix.Models.Invoice;
 using Obdalix.Utilities;
 using Newtonsoft.Json;
 using RenlaNia;
+using RenlaNia.Enums;
 using RenlaNia.ResponseObjects;
 using System;
 using System.Collections.Generic;
@@ -117,20 +118,20 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             {
                 String status = anItem.GetInvoiceStatusString();
                 // The branches test the highest status first, so these comparisons depend on the
-                // order of the enumerator's values. Anything between NEW and PARTIALY_PAID falls
+                // order of the enumerator's values. Anything between Received and PartlyPaid falls
                 // through to red.
-                if (anItem.ReceivedStatus >= Enumerators.InvoiceReceivedStatus.FULLY_PAID)
+                if (anItem.ReceivedStatus >= ReceivedInvoiceStatus.Paid)
                 {
                     statusLabel.Foreground = Brushes.Green;
                 }
-                else if (anItem.ReceivedStatus >= Enumerators.InvoiceReceivedStatus.PARTIALY_PAID)
+                else if (anItem.ReceivedStatus >= ReceivedInvoiceStatus.PartlyPaid)
                 {
                     statusLabel.Foreground = new SolidColorBrush()
                     {
                         Color = Color.FromRgb(254, 128, 13)
                     };
                 }
-                else if (anItem.ReceivedStatus <= Enumerators.InvoiceReceivedStatus.NEW)
+                else if (anItem.ReceivedStatus <= ReceivedInvoiceStatus.Received)
                 {
                     statusLabel.Foreground = new SolidColorBrush(Color.FromRgb(170, 170, 170));
                 }
@@ -141,7 +142,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                 // An invoice counts as overdue when it is not fully paid and its due date is
                 // earlier than the local current time. The check runs only when the status label
                 // exists.
-                if (anItem.ReceivedStatus < Enumerators.InvoiceReceivedStatus.FULLY_PAID && anItem.DueDate < DateTime.Now)
+                if (anItem.ReceivedStatus < ReceivedInvoiceStatus.Paid && anItem.DueDate < DateTime.Now)
                 {
                     showDueDateWarning = true; // calculated based on status and current date and time
                 }

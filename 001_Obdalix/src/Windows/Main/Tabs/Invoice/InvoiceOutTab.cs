@@ -111,18 +111,18 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             if(erLabel != null)
             {
                 string erText = anItem.GetInvoiceStatusString();
-                // These comparisons rely on the enum order. PAID and every later status are green,
-                // and statuses from OVERDUE up to PAID are orange. NOT_SENT is grey, and anything
+                // These comparisons rely on the enum order. Paid and every later status are green,
+                // and statuses from PartlyPaid up to Paid are orange. Created is grey, and anything
                 // else is red.
-                if(anItem.SentStatus >= SentInvoiceStatus.PAID)
+                if(anItem.SentStatus >= SentInvoiceStatus.Paid)
                 {
                     erLabel.Foreground = Brushes.Green;
                 }
-                else if(anItem.SentStatus >= SentInvoiceStatus.OVERDUE)
+                else if(anItem.SentStatus >= SentInvoiceStatus.PartlyPaid)
                 {
                     erLabel.Foreground = new SolidColorBrush { Color = Color.FromRgb(254, 128, 13) };
                 }
-                else if (anItem.SentStatus == SentInvoiceStatus.NOT_SENT)
+                else if (anItem.SentStatus == SentInvoiceStatus.Created)
                 {
                     erLabel.Foreground = new SolidColorBrush(Color.FromRgb(170, 170, 170));
                 }
@@ -134,7 +134,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                 erLabel.ToolTip = erText;
                 // An unpaid invoice whose due date has passed marks its number, name and amount
                 // red. The flag is only worked out when the status label is present.
-                if(anItem.SentStatus < SentInvoiceStatus.PAID && anItem.DueDate < DateTime.Now)
+                if(anItem.SentStatus < SentInvoiceStatus.Paid && anItem.DueDate < DateTime.Now)
                 {
                     erFlag = true;
                 }
@@ -377,7 +377,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                     // SaveFile leaves in it.
                     if (RenlaNia.FileSystem.SaveFile(erFetchResult.Data, ref aFilePath, out erErrors, true))
                     {
-                        Process.Start(aFilePath);
+                        Process.Start(new ProcessStartInfo(aFilePath) { UseShellExecute = true });
                     }
                     else
                     {
@@ -404,7 +404,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
 		private static bool CreateCustomer_IsEdit = false;
         public static string myInvoiceNumber { get; set; }
         public static InvoiceRequest myNewInvoice { get; set; }
-        public static InvoiceSendType mySendType { get; set; } = InvoiceSendType.pdf;
+        public static InvoiceSendType mySendType { get; set; } = InvoiceSendType.Manually;
 
         public static async Task InitializeInvoiceOut(Grid aGrid, Label aLabel, int? anInvoiceOutId, Grid anArticleRowTemplate)
         {
@@ -423,7 +423,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                         // Only an existing invoice that has not been sent is loaded for editing.
                         // Any other id, or a failed fetch, falls back to a fresh invoice from
                         // GetAddInvoice.
-                        if(erStatus == SentInvoiceStatus.NOT_SENT)
+                        if(erStatus == SentInvoiceStatus.Created)
                         {
                             fetchEmpty = false;
                         }
