@@ -463,9 +463,8 @@ namespace Obdalix
         internal Label AddCustomer_CustomerAddress_City_Label = new Label();
         internal Label AddCustomer_CustomerAddress_CityFound_Label = new Label();
         /// <summary>
-        /// The save buttons for this form are created as locals in InitializeComponent and wired
-        /// there. They are not kept in fields, so nothing else in this class can reach them through
-        /// a field.
+        /// The save buttons for this form are created in InitializeComponent and wired there, and
+        /// BuildView puts them in this Grid.
         /// </summary>
         internal Grid CreateCustomer_SaveButtons = new Grid();
 
@@ -707,8 +706,8 @@ namespace Obdalix
         internal TextBox NewInvoice_InvoiceDetails_Country_TextBox = new TextBox();
         internal Button NewInvoice_InvoiceDetails_OK_Button = new Button();
         /// <summary>
-        /// The close button of this popup is a local Button created in InitializeComponent, not a
-        /// field.
+        /// The close button of this popup, invoiceDetailsCloseButton, is created in
+        /// InitializeComponent.
         /// </summary>
         internal Grid ListInvoice_InvoiceDetails_Grid = new Grid();
         internal Label ListInvoice_InvoiceDetails_Title_Label = new Label();
@@ -860,8 +859,8 @@ namespace Obdalix
         internal ScrollViewer Standard_Info_Popup_ScrollViewer = new ScrollViewer();
         internal ItemsControl Standard_Info_Popup_ItemControl = new ItemsControl();
         /// <summary>
-        /// The close button of the info popup is a local Button created in InitializeComponent, not
-        /// a field.
+        /// The close button of the info popup, standardInfoCloseButton, is created in
+        /// InitializeComponent.
         /// </summary>
         internal Grid Standard_Info_Popup_RowTemplate = new Grid();
         internal Label Standard_Info_Popup_Date = new Label();
@@ -877,29 +876,29 @@ namespace Obdalix
         #endregion Popups
 
         /// <summary>
-        /// Hooks up the event handlers of the window's controls
+        /// Hooks up the event handlers of the window's controls, then builds the view
         /// </summary>
         public void InitializeComponent()
         {
             #region Menu
 
             ListVoucher_Menu_Button.Click += Vouchers_List_Menu_Button_Click;
-            var vouchersAddMenuGrid = new Grid();
+            vouchersAddMenuGrid = new Grid();
             vouchersAddMenuGrid.MouseUp += Vouchers_Add_Menu_Button_Click;
             Customers_Menu_Button.Click += Customers_List_Menu_Button_Click;
-            var customersAddMenuGrid = new Grid();
+            customersAddMenuGrid = new Grid();
             customersAddMenuGrid.MouseUp += Customers_Add_Menu_Button_Click;
             Suppliers_Menu_Button.Click += Suppliers_List_Menu_Button_Click;
-            var suppliersAddMenuGrid = new Grid();
+            suppliersAddMenuGrid = new Grid();
             suppliersAddMenuGrid.MouseUp += Suppliers_Add_Menu_Button_Click;
             Articles_Menu_Button.Click += Articles_List_Menu_Button_Click;
-            var articlesAddMenuGrid = new Grid();
+            articlesAddMenuGrid = new Grid();
             articlesAddMenuGrid.MouseUp += Articles_Add_Menu_Button_Click;
             InvoicesOut_Menu_Button.Click += InvoicesOut_List_Menu_Button_Click;
-            var invoicesOutAddMenuGrid = new Grid();
+            invoicesOutAddMenuGrid = new Grid();
             invoicesOutAddMenuGrid.MouseUp += InvoicesOut_Add_Menu_Button_Click;
             InvoicesIn_Menu_Button.Click += InvoicesIn_List_Menu_Button_Click;
-            var invoicesInAddMenuGrid = new Grid();
+            invoicesInAddMenuGrid = new Grid();
             invoicesInAddMenuGrid.MouseUp += InvoicesIn_Add_Menu_Button_Click;
             Accountings_Combobox.SelectionChanged += Accountings_Combobox_SelectionChanged;
             image.MouseUp += DorleNor_Logo_Click;
@@ -1124,9 +1123,9 @@ namespace Obdalix
             AddCustomer_CustomerAddress_City_TextBox.GotFocus += TextBox_GotFocus;
             AddCustomer_CustomerAddress_City_TextBox.LostFocus += TextBox_LostFocus;
             AddCustomer_CustomerAddress_City_Label.MouseLeftButtonUp += TextBoxPlaceHolder_MouseUp;
-            var saveUpdateCustomerButton = new Button();
+            saveUpdateCustomerButton = new Button();
             saveUpdateCustomerButton.Click += SaveUpdateCustomer_Click;
-            var saveUpdateCustomerNewButton = new Button();
+            saveUpdateCustomerNewButton = new Button();
             saveUpdateCustomerNewButton.Click += SaveUpdateCustomerNew_Click;
 
             #endregion Customers Tabs
@@ -1175,9 +1174,9 @@ namespace Obdalix
             AddSupplier_SupplierAddress_City_TextBox.GotFocus += TextBox_GotFocus;
             AddSupplier_SupplierAddress_City_TextBox.LostFocus += TextBox_LostFocus;
             AddSupplier_SupplierAddress_City_Label.MouseLeftButtonUp += TextBoxPlaceHolder_MouseUp;
-            var saveUpdateSupplierButton = new Button();
+            saveUpdateSupplierButton = new Button();
             saveUpdateSupplierButton.Click += SaveUpdateSupplier_Click;
-            var saveUpdateSupplierNewButton = new Button();
+            saveUpdateSupplierNewButton = new Button();
             saveUpdateSupplierNewButton.Click += SaveUpdateSupplierNew_Click;
 
             #endregion Suppliers Tabs
@@ -1216,9 +1215,9 @@ namespace Obdalix
             AddArticle_ArticleDescription_Label.MouseLeftButtonUp += TextBoxPlaceHolder_MouseUp;
             AddArticle_ArticlePrice_Price1_TextBox.TextChanged += AddArticle_ArticlePrice_TextChanged;
             AddArticle_ArticlePrice_Price2_TextBox.TextChanged += AddArticle_ArticlePrice_TextChanged;
-            var saveUpdateArticleButton = new Button();
+            saveUpdateArticleButton = new Button();
             saveUpdateArticleButton.Click += SaveUpdateArticle_Click;
-            var saveUpdateArticleNewButton = new Button();
+            saveUpdateArticleNewButton = new Button();
             saveUpdateArticleNewButton.Click += SaveUpdateArticleNew_Click;
 
             #endregion Articles Tabs
@@ -1251,7 +1250,7 @@ namespace Obdalix
             ListInvoicesOut_InvoiceActions_Cancel_Button.Click += ListInvoicesOut_InvoiceActions_Cancel_Button_Click;
 
             NewInvoice_InvoiceDetails_OK_Button.Click += NewInvoice_InvoiceDetails_OK_Button_Click;
-            var invoiceDetailsCloseButton = new Button();
+            invoiceDetailsCloseButton = new Button();
             invoiceDetailsCloseButton.Click += ListInvoice_InvoiceDetails_Popup_Close_Button_Click;
 
             SearchItemTemplate.MouseUp += GenericSearchItem_MouseUp;
@@ -1296,10 +1295,12 @@ namespace Obdalix
             Standard_Accounts_Popup_ChooseFile_Button.Click += StandardAccounts_Popup_ChooseAccount_Button_Click;
             Standard_Accounts_Popup_Cancel_Button.Click += FileManager_Popup_Cancel_Button_Click;
 
-            var standardInfoCloseButton = new Button();
+            standardInfoCloseButton = new Button();
             standardInfoCloseButton.Click += Standard_Info_Popup_Close_Button_Click;
 
             #endregion Popups
+
+            BuildView();
         }
     }
 }
