@@ -3,9 +3,9 @@ using System.Windows;
 namespace DorleNor;
 
 /// <summary>
-/// Application subclass; startup behaviour and resources are supplied elsewhere.
+/// Application subclass; startup behaviour and resources are in App.xaml.
 /// </summary>
-public class App : Application
+public partial class App : Application
 {
 	public App()
 	{

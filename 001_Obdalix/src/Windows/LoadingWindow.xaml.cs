@@ -70,8 +70,9 @@ namespace Obdalix.Windows
         private void Window_ContentRendered(object sender, EventArgs e)
         {
             // MainWindow is built only after this window has rendered, so the progress bar is on
-            // screen while MainWindow.Initialize runs.
-            myMainWindow = new MainWindow();
+            // screen while MainWindow.Initialize runs. On a change of company the window handed
+            // to InitializeLoading is initialized again instead.
+            myMainWindow = myWindowToOpen as MainWindow ?? new MainWindow();
             myMainWindow.Initialize();
         }
         public void AddPercentile()

@@ -8,7 +8,8 @@ namespace Obdalix.Utilities.API
 
         public static void Connect(bool isOfflineMode = false)
         {
-            RenlaNia.Connection.IS_DEV_ENVIRONMENT = false;
+            // DORLENOR_DEV=1 points RenlaNia at the development server on localhost:81.
+            RenlaNia.Connection.IS_DEV_ENVIRONMENT = System.Environment.GetEnvironmentVariable("DORLENOR_DEV") == "1";
             RenlaNia.Connection.API_ID = API_ID;
             myIsOfflineMode = isOfflineMode;
         }
