@@ -1,0 +1,87 @@
+using Obdalix.Handlers;
+using RenlaNia;
+using RenlaNia.RequestObjects;
+using Xunit;
+
+namespace Tests;
+
+// The client's handlers (001_Obdalix/src/Handlers, compiled in) cache what their lists show:
+// loaded once, again on forceReload or after Clear; complete records are cached apart.
+[Collection("server")]
+public class HandlerCacheTests
+{
+    private const string Email = ServerFixture.Email;
+
+    [Fact]
+    public async Task CustomersAreLoadedOnceUntilForceReloadOrClear()
+    {
+        ServerFixture.NewCompany();
+        RegisterHandler.Clear();
+        Register.AddCustomer(new ContactRequest { Name = "Kund AB" }, Email);
+        Assert.Single(await RegisterHandler.GetCustomersList());
+
+        string later = Register.AddCustomer(new ContactRequest { Name = "Annan AB" }, Email).Data.Id;
+        Assert.Single(await RegisterHandler.GetCustomers());
+        Assert.Null(await RegisterHandler.GetCustomer(later));
+        Assert.Equal("Annan AB", (await RegisterHandler.GetCustomer(later, false, true)).Name);
+
+        Register.AddCustomer(new ContactRequest { Name = "Tredje AB" }, Email);
+        RegisterHandler.Clear();
+        Assert.Equal(3, (await RegisterHandler.GetCustomersList()).Count);
+    }
+
+    [Fact]
+    public async Task ACompleteCustomerIsCachedApartUntilClearedOrTheListReloads()
+    {
+        ServerFixture.NewCompany();
+        RegisterHandler.Clear();
+        var request = new ContactRequest { Name = "Kund AB", Settings = new List<SettingsRequest> { new SettingsRequest { Key = "k", Value = "v" } } };
+        string id = Register.AddCustomer(request, Email).Data.Id;
+        Assert.Null((await RegisterHandler.GetCustomer(id)).Settings);
+        Assert.Equal("v", (await RegisterHandler.GetCustomer(id, true)).Settings.Single().Value);
+
+        Register.ChangeCustomer(new ContactRequest { Id = id, Name = "Ändrad AB" }, Email);
+        Assert.Equal("Kund AB", (await RegisterHandler.GetCustomer(id, true)).Name);
+        RegisterHandler.ClearCustomer(id);
+        Assert.Equal("Ändrad AB", (await RegisterHandler.GetCustomer(id, true)).Name);
+
+        Register.ChangeCustomer(new ContactRequest { Id = id, Name = "Tredje AB" }, Email);
+        await RegisterHandler.GetCustomers(true);
+        Assert.Equal("Tredje AB", (await RegisterHandler.GetCustomer(id, true)).Name);
+        Assert.Null(await RegisterHandler.GetCustomer("999", true));
+    }
+
+    [Fact]
+    public async Task ExternalReferencesStayThoseOfTheFirstCustomerUntilReloaded()
+    {
+        ServerFixture.NewCompany();
+        RegisterHandler.Clear();
+        string first = Register.AddCustomer(new ContactRequest { Name = "Kund AB" }, Email).Data.Id;
+        string second = Register.AddCustomer(new ContactRequest { Name = "Annan AB" }, Email).Data.Id;
+        Register.CreateReferenceExternal(new ContactRequest { Name = "Bo", ParentId = first }, Email);
+
+        Assert.Equal("Bo", (await RegisterHandler.GetExternalReferencesList(first)).Single().Name);
+        Assert.Equal("Bo", (await RegisterHandler.GetExternalReferencesList(second)).Single().Name);
+        Assert.Empty(await RegisterHandler.GetExternalReferences(second, true));
+    }
+
+    [Fact]
+    public async Task VoucherSeriesAndDimensionsAreLoadedOnceUntilClear()
+    {
+        ServerFixture.NewCompany();
+        BookKeepingHandler.Clear();
+        var series = await BookKeepingHandler.LoadVoucherSeries();
+        var dimensions = await BookKeepingHandler.GetDimensions();
+        Assert.Equal(new[] { "A", "B", "C", "D" }, series.Select(s => s.Name));
+
+        Connection.API_KEY = "unknown";
+        Assert.Same(series, await BookKeepingHandler.LoadVoucherSeries());
+        Assert.Same(dimensions, await BookKeepingHandler.GetDimensions());
+        Assert.Equal("Projekt", (await BookKeepingHandler.GetDimension(6)).Name);
+
+        BookKeepingHandler.Clear();
+        Assert.Empty(await BookKeepingHandler.LoadVoucherSeries());
+        Assert.Empty(await BookKeepingHandler.GetDimensions());
+        Assert.Null((await BookKeepingHandler.GetDimension(6)).Name);
+    }
+}
