@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Microsoft.WindowsAPICodePack.Shell;
 
 namespace Obdalix
 {
@@ -67,6 +68,199 @@ namespace Obdalix
 			}
 
 			ShowHidePopup("FileManager", true, true);
+		}
+
+		/// <summary>
+		/// Gives the chosen document to what opened the popup: a transaction row takes one document,
+		/// the voucher's main documents take them all.
+		/// </summary>
+		/// <param name="someFiles"> Documents in the file system, or files on the computer (Id null, Description the full path).</param>
+		private void FileManagerPopup_AddDocuments(List<FileManagerRow> someFiles)
+		{
+			if (myLocationThatOpened != null)
+			{
+				Grid myRowGrid = myLocationThatOpened;
+				TransactionRow myTransactionRow = NewVoucherTab.myTransactionRows[CurrentSession.FindIdFromName(myRowGrid.Name)];
+
+				// A row has either a document in the file system or a file from the computer.
+				if (someFiles[0].Id != null)
+				{
+					myTransactionRow.myDocumentId = int.Parse(someFiles[0].Id);
+					myTransactionRow.myFile = null;
+				}
+				else
+				{
+					myTransactionRow.myDocumentId = 0;
+					myTransactionRow.myFile = someFiles[0].Description;
+				}
+
+				CurrentSession.FindChild<Label>(myRowGrid, "TransactionDocumentPath_Label").Content = someFiles[0].Name;
+				Image myRemoveImage = CurrentSession.FindChild<Image>(myRowGrid, "TransactionDocumentRemove_Image");
+				if (myRemoveImage != null)
+				{
+					myRemoveImage.Visibility = Visibility.Visible;
+				}
+			}
+			else
+			{
+				foreach (FileManagerRow myFile in someFiles)
+				{
+					NewVoucherTab.myMainDocuments.Add(myFile);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Downloads a document of the file system to the Downloads folder and opens it.
+		/// </summary>
+		/// <param name="aDocumentId"> The id of the document.</param>
+		private async Task ShowFileManagerDocument(int aDocumentId)
+		{
+			ShowLoader(true, "Hämtar fil...");
+			List<string> someErrors = await Task.Run(() =>
+			{ // The download and the save run off the gui thread.
+				List<string> errors = new List<string>();
+				APIResponse<List<FileResponse>> response = FileSystem.DownloadFiles(new FileDownloadRequest
+				{
+					Login = CurrentSession.myLoginRequest,
+					Files = new List<int> { aDocumentId }
+				});
+
+				if (response.Errors.Count == 0)
+				{
+					List<string> customErrorMessages;
+					string myFilePath = KnownFolders.Downloads.Path;
+					// SaveFile sets the path to where the file was saved.
+					if (FileSystem.SaveFile(response.Data[0], ref myFilePath, out customErrorMessages))
+					{
+						Process.Start(new ProcessStartInfo(myFilePath) { UseShellExecute = true });
+					}
+					else
+					{
+						errors.AddRange(customErrorMessages);
+					}
+				}
+				else
+				{
+					foreach (ErrorResponse r in response.Errors)
+					{
+						errors.Add(r.Message);
+					}
+				}
+				return errors;
+			});
+
+			if (someErrors.Count > 0)
+			{
+				string errors = "";
+				foreach (string error in someErrors)
+				{
+					errors = errors + error + "\n";
+				}
+				MessageBox.Show(errors);
+			}
+			ShowLoader(false, "");
+		}
+
+		#endregion
+
+		#region FileManager Popup Events
+
+		/// <summary>
+		/// Closes the popup. The standard accounts popup's cancel button comes here too, so every
+		/// popup is hidden.
+		/// </summary>
+		private void FileManager_Popup_Cancel_Button_Click(object sender, RoutedEventArgs e)
+		{
+			ShowHidePopup("", false, true);
+
+			if (myCurrentlySelectedFiles != null)
+			{
+				myCurrentlySelectedFiles.Clear();
+			}
+			FileManager_Popup_ChooseFile_Button.IsEnabled = false;
+			myLocationThatOpened = null;
+		}
+
+		private void FileManager_Popup_ChooseFile_Button_Click(object sender, RoutedEventArgs e)
+		{
+			if (myCurrentlySelectedFiles == null || myCurrentlySelectedFiles.Count == 0)
+			{
+				return;
+			}
+
+			// The selected rows' ids are the documents' ids.
+			List<FileManagerRow> myFiles = new List<FileManagerRow>();
+			foreach (FileManagerRow mySelectedFile in myCurrentlySelectedFiles)
+			{
+				myFiles.Add(new FileManagerRow { Id = mySelectedFile.Id, Name = mySelectedFile.Name });
+			}
+			FileManagerPopup_AddDocuments(myFiles);
+
+			FileManager_Popup_Cancel_Button_Click(sender, e);
+		}
+
+		private void FileManager_Popup_FromComputer_Button_Click(object sender, RoutedEventArgs e)
+		{
+			// Only the main documents take more than one file.
+			List<string> myPaths = OpenFileDialog(myLocationThatOpened == null);
+			if (myPaths.Count == 0)
+			{
+				return;
+			}
+
+			List<FileManagerRow> myFiles = new List<FileManagerRow>();
+			foreach (string myPath in myPaths)
+			{
+				myFiles.Add(new FileManagerRow { Name = Path.GetFileName(myPath), Description = myPath });
+			}
+			FileManagerPopup_AddDocuments(myFiles);
+
+			FileManager_Popup_Cancel_Button_Click(sender, e);
+		}
+
+		/// <summary>
+		/// Double click on a row: a folder is opened, a file is chosen. The row's MouseLeftButtonDown
+		/// has already selected it.
+		/// </summary>
+		private void FileManager_Popup_Filler_Label_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+		{
+			Grid myRowGrid = ((FrameworkElement)sender).Parent as Grid;
+			Label myFileExtension = CurrentSession.FindChild<Label>(myRowGrid, "FileManager_Popup_Extension", false);
+
+			if (myFileExtension.Content.ToString() == "Folder" || myFileExtension.Content.ToString() == "Bin")
+			{
+				if (myCurrentlySelectedFiles != null)
+				{
+					myCurrentlySelectedFiles.Clear();
+				}
+				FileManager_Popup_ChooseFile_Button.IsEnabled = false;
+
+				OpenFolder(myRowGrid);
+			}
+			else
+			{
+				FileManager_Popup_ChooseFile_Button_Click(sender, e);
+			}
+		}
+
+		private void FileManager_Popup_Row_ViewFile_Image_MouseEnter(object sender, MouseEventArgs e)
+		{
+			CurrentSession.FindChild<System.Windows.Shapes.Rectangle>(((FrameworkElement)sender).Parent, "FileManager_Popup_Row_ViewFile_Background", false).Visibility = Visibility.Visible;
+		}
+
+		private void FileManager_Popup_Row_ViewFile_MouseOver_Image_MouseLeave(object sender, MouseEventArgs e)
+		{
+			CurrentSession.FindChild<System.Windows.Shapes.Rectangle>(((FrameworkElement)sender).Parent, "FileManager_Popup_Row_ViewFile_Background", false).Visibility = Visibility.Hidden;
+		}
+
+		/// <summary>
+		/// Shows the file of the row. File rows are named after the document's id.
+		/// </summary>
+		private async void FileManager_Popup_Row_ViewFile_Image_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+		{
+			Grid myRowGrid = ((FrameworkElement)sender).Parent as Grid;
+			await ShowFileManagerDocument(int.Parse(CurrentSession.FindStringIdFromName(myRowGrid.Name)));
 		}
 
 		#endregion

@@ -135,6 +135,7 @@ namespace Obdalix.Windows.SelectCompany
             BookKeepingHandler.Clear();
             InvoiceHandler.Clear();
             RegisterHandler.Clear();
+            FileSystemHandler.Clear();
         }
 
         private void APIError(APIResponse<object> response)
