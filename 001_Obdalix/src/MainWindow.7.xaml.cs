@@ -370,6 +370,8 @@ namespace Obdalix
             myChangingCompanyFlag = true;
             NewVoucherTab.myIsInitializedFlag = false;
             ListVoucherTab.myIsInitializedFlag = false;
+            // The file manager's tree is the company's, so it is fetched again when next opened.
+            myIsFileSystemLoadedFlag = false;
             SelectCompanyWindow selectCompanyWindow = new SelectCompanyWindow(this);
             selectCompanyWindow.Show();
             Hide();
