@@ -2,7 +2,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using System.Windows.Shapes;
 
 namespace Obdalix
 {
@@ -224,7 +223,8 @@ namespace Obdalix
             ResultRowTemplate.Visibility = Visibility.Collapsed;
 
             Transactions_ScrollViewer.Content = Transactions_ItemControl;
-            Rows(NewVoucher_ContentGrid, Transactions_ScrollViewer,
+            Grid myTransactions = Put(new Grid(), Transactions_ScrollViewer, TransactionRowTemplate);
+            Rows(NewVoucher_ContentGrid, myTransactions,
                 Across(NewVoucher_Titel_Label, CurrentVoucher_Name_Label),
                 Columns(new Grid(),
                     Put(new Grid(), NewVoucher_VoucherSeries_ComboBox, VoucherSerie_TextBox, Text(VoucherSerie_Label, "Serie")),
@@ -234,8 +234,7 @@ namespace Obdalix
                     Text(NewVoucher_Dimension_CheckBox, "Dimensioner")),
                 ColumnTitles(Text(AccountNumberColumn_Label, "Konto"), Text(AccountTitleColumn_Label, "Kontonamn"),
                     Text(AccountTitleColumn_Label_Copy, "Dimensioner"), Text(DebetColumn_Label, "Debet"), Text(CreditColumn_Label, "Kredit")),
-                Transactions_ScrollViewer,
-                TransactionRowTemplate,
+                myTransactions,
                 ResultRowTemplate,
                 Across(Text(NewVoucher_AddMainFile_Button, "Lägg till fil"), Text(NewVoucher_RemoveMainFile_Button, "Ta bort fil"),
                     Text(NewVoucher_ShowMainFile_Button, "Visa fil"), Text(NewVoucher_MainDocument_Checkbox, "Huvuddokument")),
