@@ -66,6 +66,30 @@ public class HandlerCacheTests
     }
 
     [Fact]
+    public async Task SentInvoicesAreLoadedOnceAndACompleteOneIsKeptUntilAForcedReload()
+    {
+        ServerFixture.NewCompany();
+        InvoiceHandler.Clear();
+        var request = new InvoiceRequest { Customer = new ContactRequest { Name = "Kund AB" }, FreeText = "Första", Articles = new List<ArticleRequest> { new ArticleRequest { Name = "Skruv", Quantity = 1m, Price = 10m, TaxPercentage = 25m } } };
+        int id = Invoice.CreateInvoice(request, Email, "", false).Data.Id.Value;
+        Assert.Single(await InvoiceHandler.GetInvoicesOutList());
+        Assert.Equal("Första", (await InvoiceHandler.GetInvoiceOut(id, true)).FreeText);
+
+        request.Id = id;
+        request.FreeText = "Ändrad";
+        Invoice.CreateInvoice(request, Email, "", false);
+        request.Id = 0;
+        Invoice.CreateInvoice(request, Email, "", false);
+        Assert.Single(await InvoiceHandler.GetInvoicesOut());
+
+        InvoiceHandler.Clear();
+        Assert.Equal("Ändrad", (await InvoiceHandler.GetInvoiceOut(id)).FreeText);
+        Assert.Equal(2, (await InvoiceHandler.GetInvoicesOutList()).Count);
+        Assert.Equal("Första", (await InvoiceHandler.GetInvoiceOut(id, true)).FreeText);
+        Assert.Equal("Ändrad", (await InvoiceHandler.GetInvoiceOut(id, true, true)).FreeText);
+    }
+
+    [Fact]
     public async Task VoucherSeriesAndDimensionsAreLoadedOnceUntilClear()
     {
         ServerFixture.NewCompany();
