@@ -71,46 +71,6 @@ namespace Obdalix
 		}
 
 		/// <summary>
-		/// Gives the chosen document to what opened the popup: a transaction row takes one document,
-		/// the voucher's main documents take them all.
-		/// </summary>
-		/// <param name="someFiles"> Documents in the file system, or files on the computer (Id null, Description the full path).</param>
-		private void FileManagerPopup_AddDocuments(List<FileManagerRow> someFiles)
-		{
-			if (myLocationThatOpened != null)
-			{
-				Grid myRowGrid = myLocationThatOpened;
-				TransactionRow myTransactionRow = NewVoucherTab.myTransactionRows[CurrentSession.FindIdFromName(myRowGrid.Name)];
-
-				// A row has either a document in the file system or a file from the computer.
-				if (someFiles[0].Id != null)
-				{
-					myTransactionRow.myDocumentId = int.Parse(someFiles[0].Id);
-					myTransactionRow.myFile = null;
-				}
-				else
-				{
-					myTransactionRow.myDocumentId = 0;
-					myTransactionRow.myFile = someFiles[0].Description;
-				}
-
-				CurrentSession.FindChild<Label>(myRowGrid, "TransactionDocumentPath_Label").Content = someFiles[0].Name;
-				Image myRemoveImage = CurrentSession.FindChild<Image>(myRowGrid, "TransactionDocumentRemove_Image");
-				if (myRemoveImage != null)
-				{
-					myRemoveImage.Visibility = Visibility.Visible;
-				}
-			}
-			else
-			{
-				foreach (FileManagerRow myFile in someFiles)
-				{
-					NewVoucherTab.myMainDocuments.Add(myFile);
-				}
-			}
-		}
-
-		/// <summary>
 		/// Downloads a document of the file system to the Downloads folder and opens it.
 		/// </summary>
 		/// <param name="aDocumentId"> The id of the document.</param>
@@ -189,13 +149,22 @@ namespace Obdalix
 				return;
 			}
 
-			// The selected rows' ids are the documents' ids.
-			List<FileManagerRow> myFiles = new List<FileManagerRow>();
-			foreach (FileManagerRow mySelectedFile in myCurrentlySelectedFiles)
+			// The selected rows' ids are the documents' ids. A transaction row takes one document,
+			// the voucher's main documents take them all.
+			if (myLocationThatOpened != null)
 			{
-				myFiles.Add(new FileManagerRow { Id = mySelectedFile.Id, Name = mySelectedFile.Name });
+				TransactionRow myTransactionRow = NewVoucherTab.myTransactionRows[CurrentSession.FindIdFromName(myLocationThatOpened.Name)];
+				myTransactionRow.myDocumentId = int.Parse(myCurrentlySelectedFiles[0].Id);
+				myTransactionRow.myFile = null;
+				NewVoucherTab.SetTransactionDocument(myLocationThatOpened, myCurrentlySelectedFiles[0].Name);
 			}
-			FileManagerPopup_AddDocuments(myFiles);
+			else
+			{
+				foreach (FileManagerRow mySelectedFile in myCurrentlySelectedFiles)
+				{
+					NewVoucherTab.myMainDocuments.Add(new FileManagerRow { Id = mySelectedFile.Id, Name = mySelectedFile.Name });
+				}
+			}
 
 			FileManager_Popup_Cancel_Button_Click(sender, e);
 		}
@@ -209,12 +178,17 @@ namespace Obdalix
 				return;
 			}
 
-			List<FileManagerRow> myFiles = new List<FileManagerRow>();
-			foreach (string myPath in myPaths)
+			if (myLocationThatOpened != null)
 			{
-				myFiles.Add(new FileManagerRow { Name = Path.GetFileName(myPath), Description = myPath });
+				TransactionRow myTransactionRow = NewVoucherTab.myTransactionRows[CurrentSession.FindIdFromName(myLocationThatOpened.Name)];
+				myTransactionRow.myFile = myPaths[0];
+				myTransactionRow.myDocumentId = 0;
+				NewVoucherTab.SetTransactionDocument(myLocationThatOpened, Path.GetFileName(myPaths[0]));
 			}
-			FileManagerPopup_AddDocuments(myFiles);
+			else
+			{
+				NewVoucherTab.AddLocalMainDocuments(myPaths);
+			}
 
 			FileManager_Popup_Cancel_Button_Click(sender, e);
 		}
