@@ -234,6 +234,13 @@ namespace Obdalix
 
         private void TabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // Combo boxes and lists in the tabs bubble their SelectionChanged up to here; only a
+            // change of tab hides the popups, or a choice that opens one would close it again.
+            if (e.OriginalSource != tabControl)
+            {
+                return;
+            }
+
             // Hide popups
             ShowHidePopup("", false);
 

@@ -50,7 +50,7 @@ namespace Obdalix
         /// <summary>
         /// The main tab control raises SelectionChanged into TabControl_SelectionChanged. Child
         /// controls such as combo boxes also bubble SelectionChanged up to here, so the handler
-        /// should check the sender.
+        /// checks the event's original source.
         /// </summary>
         internal TabControl tabControl = new TabControl();
 

@@ -304,8 +304,7 @@ namespace Obdalix
                     if (ListVoucherTab.myIsInitializedFlag)
                     {
                         ListVoucherTab.AddVoucher(result.Data);
-                        Grid newListRow = ListVoucherTab.myVoucherOC[ListVoucherTab.myVoucherOC.Count - 1];
-                        CurrentSession.FindChild<Image>(newListRow, "VoucherListItem_Action_Button").MouseLeftButtonUp += VoucherListItem_Action_Button_Click;
+                        ListVoucherTab_SetListVoucherAction(ListVoucherTab.myVoucherOC[ListVoucherTab.myVoucherOC.Count - 1]);
                     }
                     InitializeNewVoucherTab();
                 }
@@ -318,7 +317,7 @@ namespace Obdalix
                     InitializeNewVoucherTab(request.Id);
                 }
                 this.Notification(Notification_DockPanel, Color.FromArgb(255, 0, 153, 51), Notification_Label,
-                    new List<string>() { "Verifikation " + result.Data.VoucherSeries + ":" + result.Data.VoucherNumber + " har bokförts." }, NewVoucher_ContentGrid);
+                    new List<string>() { "Verifikation " + result.Data.VoucherSeries + ":" + result.Data.VoucherNumber + (isUpdate ? " har uppdaterats." : " har bokförts.") }, NewVoucher_ContentGrid);
             }
             else
             {
