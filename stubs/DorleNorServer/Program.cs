@@ -70,7 +70,7 @@ public class ApiError : Exception
     public int Status;
     public ErrorResponseCode Code;
     public string Field;
-    public object Data;
+    public new object Data;
 
     public ApiError(int status, ErrorResponseCode code, string message, string field = null, object data = null) : base(message)
     {
