@@ -305,6 +305,8 @@ namespace Obdalix
                     {
                         ListVoucherTab.AddVoucher(result.Data);
                         ListVoucherTab_SetListVoucherAction(ListVoucherTab.myVoucherOC[ListVoucherTab.myVoucherOC.Count - 1]);
+                        // AddVoucher fills only the full list; the shown rows are found again.
+                        ListVoucherSearchVouchers();
                     }
                     InitializeNewVoucherTab();
                 }

@@ -218,9 +218,13 @@ namespace Obdalix
                 NewVoucher_BlockerStriked_Rectangle, NewVoucher_Blocker_Rectangle, NewVoucher_RemovedTransaction_Separator);
             Panel.SetZIndex(NewVoucher_Account_ComboBox, -1);
             TransactionRowTemplate.Visibility = Visibility.Hidden;
+            // The Drop handlers of the rows and the documents run only where drops are allowed;
+            // AllowDrop is inherited (the document list) and kept by XamlWriter (the row copies).
+            TransactionRowTemplate.AllowDrop = true;
+            ImagePanel.AllowDrop = true;
 
+            // Not a template: the one totals row, which CheckTransactionBalance fills
             Columns(ResultRowTemplate, ResultRowSum_Label, DebetColumn_TextBox, CreditColumn_TextBox);
-            ResultRowTemplate.Visibility = Visibility.Collapsed;
 
             Transactions_ScrollViewer.Content = Transactions_ItemControl;
             Grid myTransactions = Put(new Grid(), Transactions_ScrollViewer, TransactionRowTemplate);
@@ -340,7 +344,7 @@ namespace Obdalix
         /// <summary>
         /// The category template keeps its settings list and the row template as siblings, since a
         /// cloned category gets an ItemsSource on its Settings_ItemControl. The category template
-        /// stays visible until Initialize has saved it; its copies are not made visible.
+        /// stays visible until Initialize has saved it.
         /// </summary>
         private TabItem BuildSettingsTab()
         {
@@ -579,6 +583,8 @@ namespace Obdalix
 
         private Grid BuildConfirmInternalCompanyPopup()
         {
+            // Send is enabled only while a company is chosen in the list
+            InvoiceOut_ConfirmInternalCompanyPopup_Send_Button.IsEnabled = false;
             return PopupGrid(InvoiceOut_ConfirmInternalCompanyPopup, InvoiceOut_ConfirmInternalCompanyPopup_Statement, InvoiceOut_ConfirmInternalCompanyPopup_Listbox,
                 Across(Text(InvoiceOut_ConfirmInternalCompanyPopup_Cancel_Button, "Avbryt"), Text(InvoiceOut_ConfirmInternalCompanyPopup_Send_Button, "Skicka")));
         }
