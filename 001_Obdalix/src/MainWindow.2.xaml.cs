@@ -90,6 +90,11 @@ namespace Obdalix
             myStandardInfoRowTemplate = XamlWriter.Save(Standard_Info_Popup_RowTemplate);
 
             //Load accountings
+            // A change of company runs Initialize again on this window, so the former company's
+            // years are removed first, without the handler seeing the emptied selection.
+            Accountings_Combobox.SelectionChanged -= Accountings_Combobox_SelectionChanged;
+            Accountings_Combobox.Items.Clear();
+            Accountings_Combobox.SelectionChanged += Accountings_Combobox_SelectionChanged;
             foreach (var accounting in CurrentSession.myCurrentAccountings) {
                 // Only accountings whose Type is 0 are offered in the combo box; other types stay
                 // in the session but cannot be selected here.
@@ -148,6 +153,8 @@ namespace Obdalix
 
             // The closing and resize handlers are attached only after every tab has loaded, so
             // closing or resizing the window during start-up does not reach them.
+            // A change of company runs this again, so the closing handler is taken off first.
+            Closing -= OnWindowClosing;
             Closing += OnWindowClosing;
 
             myChangingCompanyFlag = false;

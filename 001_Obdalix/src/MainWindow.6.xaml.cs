@@ -243,9 +243,9 @@ namespace Obdalix
             ShowHidePopup("InvoiceOutConfirmPostenPopup", false);
 
             // remove confimation event
-            InvoiceOut_ConfirmEmailPopup_Send_Button.Click -= new RoutedEventHandler(NewInvoice_Send_Button_Click);
-            InvoiceOut_ConfirmEmailPopup_Send_Button.Click -= new RoutedEventHandler(NewInvoice_Save_Button_Click);
-            InvoiceOut_ConfirmEmailPopup_Send_Button.Click -= new RoutedEventHandler(NewInvoice_View_Button_Click);
+            InvoiceOut_ConfirmPostenPopup_Send_Button.Click -= new RoutedEventHandler(NewInvoice_Send_Button_Click);
+            InvoiceOut_ConfirmPostenPopup_Send_Button.Click -= new RoutedEventHandler(NewInvoice_Save_Button_Click);
+            InvoiceOut_ConfirmPostenPopup_Send_Button.Click -= new RoutedEventHandler(NewInvoice_View_Button_Click);
 
             // With the flag false, the next send, save or view asks for confirmation again.
             mySendTypeConfirmed_InvoiceOut = false;

@@ -70,6 +70,9 @@ namespace Obdalix.Windows.Main.Tabs
             {
                 XmlReader xReader = XmlReader.Create(new StringReader(myCategorySettingsTemplate));
                 xCategory.myGrid = (Grid)XamlReader.Load(xReader);
+                // The template is hidden once saved (MainWindow.InitializeSettingsTab), and a change
+                // of company saves it again, so each copy is shown like the setting rows below.
+                xCategory.myGrid.Visibility = Visibility.Visible;
 
                 // Name
                 xCategory.myGrid.Name += "_" + myApplicationSettings.IndexOf(xCategory);
