@@ -1,3 +1,4 @@
+// Stand-in for the DorleNor web API (see Program.cs): its state in memory, users and companies.
 using Newtonsoft.Json;
 using RenlaNia.Enums;
 using RenlaNia.RequestObjects;
