@@ -103,7 +103,7 @@ public partial class CompanyData
             Transactions = ToTransactions(aRequest.Transactions, null)
         };
         Vouchers.Add(voucher);
-        AddHistory(voucher, ActionBooked, "Bokförd", anEmail);
+        AddHistory(voucher.History, ActionBooked, "Bokförd", voucher.VoucherSeries + ":" + voucher.VoucherNumber, anEmail ?? Login);
         return voucher;
     }
 
@@ -123,14 +123,13 @@ public partial class CompanyData
         voucher.DocumentIds = aRequest.DocumentIds ?? new List<int>();
         voucher.Status = VoucherUpdated;
         voucher.StatusAsString = "Ändrad";
-        AddHistory(voucher, ActionUpdated, "Ändrad", anEmail);
+        AddHistory(voucher.History, ActionUpdated, "Ändrad", voucher.VoucherSeries + ":" + voucher.VoucherNumber, anEmail ?? Login);
         return voucher;
     }
 
     public StoredVoucher FindVoucher(int anId, string aField)
     {
-        return Vouchers.FirstOrDefault(v => v.Id == anId)
-            ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No voucher with id " + anId, aField);
+        return Api.ById(Vouchers, v => v.Id.ToString(), anId.ToString(), "voucher", aField);
     }
 
     /// <summary>The accounting year a date lies in.</summary>
@@ -167,12 +166,6 @@ public partial class CompanyData
             if (!Accounts.Any(a => a.Name == r.AccountNumber))
                 Accounts.Add(FindAccount(r.AccountNumber));
         return rows;
-    }
-
-    /// <summary>A line of the voucher's history; without an email it names the company's Login.</summary>
-    private void AddHistory(StoredVoucher aVoucher, int anAction, string anActionString, string anEmail)
-    {
-        aVoucher.History.Add(new JournalResponse { UserEmail = anEmail ?? Login, Action = anAction, ActionString = anActionString, Parameters = aVoucher.VoucherSeries + ":" + aVoucher.VoucherNumber, Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm") });
     }
 }
 
@@ -298,31 +291,48 @@ public partial class Api
         return new FileResponse { Id = v.Id.Value, Name = "Verifikation " + v.VoucherSeries + v.VoucherNumber + ".pdf", Data = Convert.ToBase64String(Pdf(lines)) };
     }
 
-    /// <summary>The item whose id this is; none is a 404.</summary>
-    private static T ById<T>(IEnumerable<T> someItems, Func<T, string> anId, string aValue, string aWhat)
+    /// <summary>The item whose id this is; none is a 404 on aField.</summary>
+    internal static T ById<T>(IEnumerable<T> someItems, Func<T, string> anId, string aValue, string aWhat, string aField = "id")
     {
         return someItems.FirstOrDefault(i => anId(i) == aValue)
-            ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No " + aWhat + " with id " + aValue, "id");
+            ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No " + aWhat + " with id " + aValue, aField);
     }
 
-    /// <summary>
-    /// The items whose name starts with, or whose description holds, the searchstring (no case);
-    /// ordered by the property orderby names, descending when ordertype is desc.
-    /// </summary>
+    /// <summary>The items whose name starts with, or whose description holds, the searchstring (no case); ordered as Order says.</summary>
     private static List<T> SearchAndOrder<T>(Call aCall, IEnumerable<T> someItems, Func<T, string> aName, Func<T, string> aDescription)
     {
         string search = aCall.Q("searchstring");
         if (search != null)
             someItems = someItems.Where(i => (aName(i) ?? "").StartsWith(search, StringComparison.OrdinalIgnoreCase) || (aDescription(i) ?? "").Contains(search, StringComparison.OrdinalIgnoreCase));
-        string orderBy = aCall.Q("orderby");
-        if (orderBy != null)
-        {
-            var property = typeof(T).GetProperty(orderBy, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase)
-                ?? throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "Cannot order by " + orderBy, "orderby");
-            someItems = string.Equals(aCall.Q("ordertype"), "desc", StringComparison.OrdinalIgnoreCase)
-                ? someItems.OrderByDescending(i => property.GetValue(i)) : someItems.OrderBy(i => property.GetValue(i));
-        }
-        return someItems.ToList();
+        return Order(aCall, someItems, null).ToList();
+    }
+
+    /// <summary>
+    /// Ordered by the property orderby names (aDefault when missing, else left as they are) and
+    /// ordertype (asc, desc); text of numbers compares as numbers, other text alphabetically.
+    /// </summary>
+    internal static IEnumerable<T> Order<T>(Call aCall, IEnumerable<T> someItems, string aDefault)
+    {
+        string orderBy = aCall.Q("orderby") ?? aDefault;
+        if (orderBy == null)
+            return someItems;
+        var property = typeof(T).GetProperty(orderBy, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+        if (property == null || !typeof(IComparable).IsAssignableFrom(Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType))
+            throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "Cannot order by " + orderBy, "orderby");
+        var byValue = Comparer<object>.Create(CompareValues);
+        string orderType = aCall.Q("ordertype") ?? "asc";
+        if (orderType.Equals("asc", StringComparison.OrdinalIgnoreCase))
+            return someItems.OrderBy(i => property.GetValue(i), byValue);
+        if (orderType.Equals("desc", StringComparison.OrdinalIgnoreCase))
+            return someItems.OrderByDescending(i => property.GetValue(i), byValue);
+        throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "ordertype must be asc or desc", "ordertype");
+    }
+
+    private static int CompareValues(object a, object b)
+    {
+        if (a is string x && b is string y)
+            return long.TryParse(x, out long m) && long.TryParse(y, out long n) ? m.CompareTo(n) : string.Compare(x, y, StringComparison.CurrentCultureIgnoreCase);
+        return Comparer<object>.Default.Compare(a, b);
     }
 
     /// <summary>A one-page A4 PDF with these lines in Courier (WinAnsi, so Swedish letters show).</summary>

@@ -20,7 +20,7 @@ public partial class Api
             throw new ApiError(400, ErrorResponseCode.InvalidRequestObject, "Email is not a valid email address", "Email");
         if (string.IsNullOrEmpty(request.Password))
             throw new ApiError(400, ErrorResponseCode.InvalidRequestObject, "Password is required", "Password");
-        if (aCall.Store.Users.Any(u => string.Equals(u.Email, request.Email, StringComparison.OrdinalIgnoreCase)))
+        if (aCall.Store.FindUser(request.Email) != null)
             throw new ApiError(400, ErrorResponseCode.RequestObjectExists, "There is already a user with this email", "Email");
 
         aCall.Store.Users.Add(new UserData { Name = request.Name, Email = request.Email, Password = request.Password });
@@ -47,13 +47,12 @@ public partial class Api
             throw new ApiError(400, ErrorResponseCode.InvalidRequestObject, "Name is required", "Name");
         OrgNumberDigits(request.OrgNumber, "OrgNumber");
 
-        AddressRequest address = request.Address ?? new AddressRequest();
         var company = new CompanyData
         {
             Id = (aCall.Store.Companies.Count + 1).ToString(),
             Name = request.Name,
             OrgNumber = request.OrgNumber,
-            Address = new AddressResponse { Address = address.Address, Line1 = address.Line1, Line2 = address.Line2, ZipCode = address.ZipCode, City = address.City, CountryCode = address.CountryCode, CountryName = address.CountryName },
+            Address = RegisterRules.ToAddress(request.Address ?? new AddressRequest()),
             Owner = owner,
             APIKey = Guid.NewGuid().ToString("N"),
             Password = Guid.NewGuid().ToString("N").Substring(0, 16)
@@ -79,8 +78,7 @@ public partial class Api
     {
         UserData user = aCall.Store.SignIn(aCall.Read<LoginRequest>());
         string id = aCall.Q("companyid") ?? throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "companyid is required", "companyid");
-        CompanyData company = aCall.Store.Companies.FirstOrDefault(c => c.Id == id)
-            ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No company with id " + id, "companyid");
+        CompanyData company = ById(aCall.Store.Companies, c => c.Id, id, "company", "companyid");
         if (company.Owner != null && company.Owner != user)
             throw new ApiError(403, ErrorResponseCode.MethodNotAccessibleForUser, "The company belongs to another user", "companyid");
         company.Owner = user;
@@ -95,8 +93,7 @@ public partial class Api
         aCall.Store.SignIn(aCall.Read<LoginRequest>());
         string digits = OrgNumberDigits(aCall.Q("orgnumber"), "orgnumber");
         return aCall.Store.Companies.Where(c => OrgNumberDigits(c.OrgNumber, null) == digits)
-            .Select(c => new CompanyResponse { Id = c.Id, Name = c.Name, OrgNumber = c.OrgNumber, Address = c.Address, Activated = c.Activated })
-            .ToList();
+            .Select(c => c.ToPublicResponse()).ToList();
     }
 
     /// <summary>The company whose key the call carries.</summary>

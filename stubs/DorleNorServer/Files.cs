@@ -54,9 +54,7 @@ public partial class CompanyData
     /// <summary>The company's file or folder, or the user's own; another user's is not found.</summary>
     public StoredFile FindFile(int anId, string aUserEmail)
     {
-        StoredFile file = Files.FirstOrDefault(f => f.Id == anId && (f.UserEmail == null || string.Equals(f.UserEmail, aUserEmail, StringComparison.OrdinalIgnoreCase)));
-        if (file == null) throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No file or folder " + anId, "Id");
-        return file;
+        return Api.ById(Files.Where(f => f.UserEmail == null || string.Equals(f.UserEmail, aUserEmail, StringComparison.OrdinalIgnoreCase)), f => f.Id.ToString(), anId.ToString(), "file or folder", "Id");
     }
 }
 

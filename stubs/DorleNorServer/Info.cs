@@ -67,7 +67,7 @@ public partial class Api
     static object ForgotPassword(Call c)
     {
         string email = c.Q("email");
-        if (email == null || !c.Store.Users.Any(u => string.Equals(u.Email, email, StringComparison.OrdinalIgnoreCase)))
+        if (email == null || c.Store.FindUser(email) == null)
             throw new ApiError(400, ErrorResponseCode.InvalidEmailSentToMethod, "No user has the email " + email, "email");
         return new ForgotPasswordResponse { Email = email, Status = 1, StatusAsString = "Sent", Sent = true };
     }

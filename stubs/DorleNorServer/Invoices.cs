@@ -43,17 +43,15 @@ public partial class CompanyData
 
     public SentInvoice FindSentInvoice(int anId, string aField)
     {
-        return SentInvoices.FirstOrDefault(i => i.Id == anId)
-            ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No sent invoice with id " + anId, aField);
+        return Api.ById(SentInvoices, i => i.Id.ToString(), anId.ToString(), "sent invoice", aField);
     }
 
     public ReceivedInvoice FindReceivedInvoice(int anId, string aField)
     {
-        return ReceivedInvoices.FirstOrDefault(i => i.Id == anId)
-            ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No received invoice with id " + anId, aField);
+        return Api.ById(ReceivedInvoices, i => i.Id.ToString(), anId.ToString(), "received invoice", aField);
     }
 
-    /// <summary>Adds a row to an invoice's history; Action is the invoice's status after it.</summary>
+    /// <summary>Adds a row to an invoice's or a voucher's history; for an invoice Action is its status after it.</summary>
     public static void AddHistory(List<JournalResponse> aHistory, int anAction, string anActionString, string aParameters, string anEmail)
     {
         aHistory.Add(new JournalResponse { UserEmail = anEmail, Action = anAction, ActionString = anActionString, Parameters = aParameters, Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm") });
@@ -75,7 +73,7 @@ public partial class Api
             CountryCode = "SE", Seller = new ContactResponse(c.Company.ToResponse()), Articles = new List<ArticleResponse>(),
             Customer = customerId == null ? null : Copy(RegisterRules.Find(c.Company.Customers, customerId, "customerid"))
         };
-        if (string.Equals(c.Q("settings"), "true", StringComparison.OrdinalIgnoreCase))
+        if (c.Flag("settings"))
             invoice.Settings = new Dictionary<string, string> { ["OurOrderNumber"] = "", ["YourOrderNumber"] = "", ["InterestInvoiceInterest"] = "8" };
         return invoice;
     }
@@ -90,7 +88,7 @@ public partial class Api
     {
         var request = c.Read<InvoiceRequest>();
         string email = c.Q("email");
-        bool send = string.Equals(c.Q("send"), "true", StringComparison.OrdinalIgnoreCase);
+        bool send = c.Flag("send");
         CompanyData company = c.Company;
         SentInvoice invoice = request.Id == 0 ? null : company.FindSentInvoice(request.Id, "Id");
         if (invoice != null && invoice.Status != SentInvoiceStatus.Created)
@@ -330,7 +328,7 @@ public partial class Api
         if (request.AmountPaid <= 0 || request.AmountPaid > left)
             throw new ApiError(400, ErrorResponseCode.InvoiceCanNotBePaid, $"The amount paid must be more than 0 and at most {left:0.00}", "AmountPaid");
         ExternalAccountResponse external = request.ExternalAccount == null || request.ExternalAccount.Id == 0 ? c.Company.ExternalAccounts.FirstOrDefault()
-            : c.Company.ExternalAccounts.FirstOrDefault(e => e.Id == request.ExternalAccount.Id) ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No external account " + request.ExternalAccount.Id, "ExternalAccount.Id");
+            : ById(c.Company.ExternalAccounts, e => e.Id.ToString(), request.ExternalAccount.Id.ToString(), "external account", "ExternalAccount.Id");
         DateTime paidDate = request.PaidDate == DateTime.MinValue ? DateTime.Today : request.PaidDate.Date;
         if (invoice.Booked)
         {
@@ -366,7 +364,7 @@ public partial class Api
         if (string.IsNullOrWhiteSpace(request.InvoiceNumber))
             throw new ApiError(400, ErrorResponseCode.InvalidRequestObject, "The invoice number is missing", "InvoiceNumber");
         InvoiceCategoryResponse category = request.InvoiceCategory == null || request.InvoiceCategory.Id == 0 ? null
-            : company.InvoiceCategories.FirstOrDefault(k => k.Id == request.InvoiceCategory.Id.ToString()) ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No invoice category " + request.InvoiceCategory.Id, "InvoiceCategory.Id");
+            : ById(company.InvoiceCategories, k => k.Id, request.InvoiceCategory.Id.ToString(), "invoice category", "InvoiceCategory.Id");
         if (request.Document != null)
             company.AddFile(request.Document, DocumentType.UploadedInvoice, company.Files.FirstOrDefault(f => f.Type == DocumentType.InvoiceReceivedFolder)?.Id, null);
         DateTime invoiceDate = request.InvoiceDate == DateTime.MinValue ? DateTime.Today : request.InvoiceDate.Date;
@@ -396,7 +394,7 @@ public partial class Api
     {
         string id = c.Q("id");
         if (id == null) return c.Company.InvoiceCategories;
-        return c.Company.InvoiceCategories.FirstOrDefault(k => k.Id == id) ?? throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No invoice category " + id, "id");
+        return ById(c.Company.InvoiceCategories, k => k.Id, id, "invoice category");
     }
 
     /// <summary>
@@ -413,7 +411,7 @@ public partial class Api
         CompanyData chosen = string.IsNullOrEmpty(aReceiverId) && matches.Count == 1 ? matches[0] : matches.FirstOrDefault(x => x.Id == aReceiverId);
         if (chosen == null)
             throw new ApiError(400, ErrorResponseCode.InvalidIcReferenceId, "Several companies have the org number " + anOrgNumber + ": choose the one to send to", "ReceiverId",
-                new InvoiceResponse { Companies = matches.Select(x => new CompanyResponse { Id = x.Id, Name = x.Name, OrgNumber = x.OrgNumber, Address = x.Address, Activated = x.Activated }).ToList() });
+                new InvoiceResponse { Companies = matches.Select(x => x.ToPublicResponse()).ToList() });
         return chosen;
     }
 
@@ -515,7 +513,7 @@ public partial class Api
     }
 
     /// <summary>A copy, so that later changes to a register entry leave the invoices made with it as they were.</summary>
-    private static T Copy<T>(T anItem)
+    internal static T Copy<T>(T anItem)
     {
         return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(anItem));
     }

@@ -101,6 +101,15 @@ public class Call
         return i;
     }
 
+    /// <summary>A true/false query value; missing is false.</summary>
+    public bool Flag(string aName)
+    {
+        string v = Q(aName);
+        if (v == null) return false;
+        if (!bool.TryParse(v, out bool b)) throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, aName + " must be true or false", aName);
+        return b;
+    }
+
     /// <summary>The JSON body as T; a missing or unreadable body is an error.</summary>
     public T Read<T>()
     {

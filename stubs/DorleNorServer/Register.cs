@@ -1,7 +1,6 @@
 // Stand-in for the DorleNor web API (see Program.cs), part 2: the register calls of RenlaNia's
 // Register class (customers, suppliers, articles, taxes, units, price lists and references).
 using System.Globalization;
-using System.Reflection;
 using Newtonsoft.Json;
 using RenlaNia.Enums;
 using RenlaNia.Objects.ResponseObjects;
@@ -195,21 +194,17 @@ static class RegisterRules
     /// <summary>The contact with this id, or a 404 naming the query field or property it came from.</summary>
     public static ContactResponse Find(List<ContactResponse> aList, string anId, string aField)
     {
-        ContactResponse found = aList.FirstOrDefault(x => anId != null && x.Id == anId);
-        if (found == null) throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No record with id " + anId, aField);
-        return found;
+        return Api.ById(aList, x => x.Id, anId, "record", aField);
     }
 
     public static ArticleResponse FindArticle(CompanyData aCompany, int anId)
     {
-        ArticleResponse found = aCompany.Articles.FirstOrDefault(a => a.Id == anId);
-        if (found == null) throw new ApiError(404, ErrorResponseCode.InvalidIdReference, "No article with id " + anId, "id");
-        return found;
+        return Api.ById(aCompany.Articles, a => a.Id.ToString(), anId.ToString(), "article");
     }
 
     /// <summary>
     /// Filtered by searchstring (number, name, org number, email), ordered by orderby (Number when
-    /// missing) and ordertype (asc, desc), cut to one page unless all=true or no page is given.
+    /// missing) and ordertype as Api.Order says, cut to one page unless all=true or no page is given.
     /// Settings are left out unless settings=true.
     /// </summary>
     public static List<ContactResponse> List(Call c, List<ContactResponse> aList)
@@ -218,31 +213,19 @@ static class RegisterRules
         string search = c.Q("searchstring");
         if (search != null)
             found = found.Where(x => new[] { x.Number, x.Name, x.OrgNumber, x.Email }.Any(v => v != null && v.Contains(search, StringComparison.CurrentCultureIgnoreCase)));
-
-        string orderBy = c.Q("orderby") ?? "Number";
-        PropertyInfo key = typeof(ContactResponse).GetProperty(orderBy, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-        if (key == null || key.PropertyType != typeof(string))
-            throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "Cannot order by " + orderBy, "orderby");
-        var byText = Comparer<string>.Create(CompareText);
-        string orderType = c.Q("ordertype") ?? "asc";
-        if (orderType.Equals("asc", StringComparison.OrdinalIgnoreCase))
-            found = found.OrderBy(x => (string)key.GetValue(x), byText);
-        else if (orderType.Equals("desc", StringComparison.OrdinalIgnoreCase))
-            found = found.OrderByDescending(x => (string)key.GetValue(x), byText);
-        else
-            throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "ordertype must be asc or desc", "ordertype");
+        found = Api.Order(c, found, "Number");
 
         int? page = c.QInt("page");
-        if (!Flag(c, "all") && page != null)
+        if (!c.Flag("all") && page != null)
         {
             if (page < 1) throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "page starts at 1", "page");
             found = found.Skip((page.Value - 1) * PageSize).Take(PageSize);
         }
 
-        bool settings = Flag(c, "settings");
+        bool settings = c.Flag("settings");
         return found.Select(x =>
         {
-            ContactResponse copy = JsonConvert.DeserializeObject<ContactResponse>(JsonConvert.SerializeObject(x));
+            ContactResponse copy = Api.Copy(x);
             if (!settings) copy.Settings = null;
             return copy;
         }).ToList();
@@ -292,9 +275,14 @@ static class RegisterRules
         return new ContactResponse
         {
             Id = r.Id, Name = r.Name, Number = r.Number, Email = r.Email, OrgNumber = r.Orgnumber, Phone = r.Phone, Status = r.Status, ParentId = r.ParentId,
-            Address = r.Address == null ? null : new AddressResponse { Address = r.Address.Address, Line1 = r.Address.Line1, Line2 = r.Address.Line2, ZipCode = r.Address.ZipCode, City = r.Address.City, CountryCode = r.Address.CountryCode, CountryName = r.Address.CountryName },
+            Address = r.Address == null ? null : ToAddress(r.Address),
             Settings = r.Settings?.Select(s => new SettingsResponse { Type = s.Type, Key = s.Key, Value = s.Value }).ToList()
         };
+    }
+
+    public static AddressResponse ToAddress(AddressRequest r)
+    {
+        return new AddressResponse { Address = r.Address, Line1 = r.Line1, Line2 = r.Line2, ZipCode = r.ZipCode, City = r.City, CountryCode = r.CountryCode, CountryName = r.CountryName };
     }
 
     /// <summary>
@@ -327,21 +315,5 @@ static class RegisterRules
             AccountNumber = r.AccountNumber, AccountName = r.AccountName, BarCode = r.Barcode, BarCodeType = r.BarcodeType,
             ShouldUpdate = r.ShouldUpdate ? "true" : "false", UseExisting = r.UseExisting ? "true" : "false"
         };
-    }
-
-    /// <summary>A true/false query value; missing is false.</summary>
-    private static bool Flag(Call c, string aName)
-    {
-        string v = c.Q(aName);
-        if (v == null) return false;
-        if (!bool.TryParse(v, out bool b)) throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, aName + " must be true or false", aName);
-        return b;
-    }
-
-    // Numbers compare as numbers, other text alphabetically.
-    private static int CompareText(string a, string b)
-    {
-        if (long.TryParse(a, out long x) && long.TryParse(b, out long y)) return x.CompareTo(y);
-        return string.Compare(a, b, StringComparison.CurrentCultureIgnoreCase);
     }
 }

@@ -20,10 +20,16 @@ public class Store
             Users.Add(new UserData { Email = anOptions.User, Password = anOptions.Password, Name = anOptions.User });
     }
 
+    /// <summary>The user with this email (no case), or null.</summary>
+    public UserData FindUser(string anEmail)
+    {
+        return Users.FirstOrDefault(u => string.Equals(u.Email, anEmail, StringComparison.OrdinalIgnoreCase));
+    }
+
     /// <summary>The user whose email and password these are.</summary>
     public UserData SignIn(LoginRequest aLogin)
     {
-        UserData user = Users.FirstOrDefault(u => aLogin != null && string.Equals(u.Email, aLogin.Email, StringComparison.OrdinalIgnoreCase));
+        UserData user = aLogin == null ? null : FindUser(aLogin.Email);
         if (user == null || user.Password != aLogin.Password)
             throw new ApiError(401, ErrorResponseCode.InvalidCredentials, "Wrong email or password", "Email");
         return user;
@@ -72,8 +78,16 @@ public partial class CompanyData
         return ++myLastId;
     }
 
+    /// <summary>What other users may see of the company: no key, login or password.</summary>
+    public CompanyResponse ToPublicResponse()
+    {
+        return new CompanyResponse { Id = Id, Name = Name, OrgNumber = OrgNumber, Address = Address, Activated = Activated };
+    }
+
     public CompanyResponse ToResponse()
     {
-        return new CompanyResponse { Id = Id, Name = Name, OrgNumber = OrgNumber, Address = Address, Activated = Activated, APIKey = APIKey, Login = Login, Password = Password };
+        CompanyResponse response = ToPublicResponse();
+        (response.APIKey, response.Login, response.Password) = (APIKey, Login, Password);
+        return response;
     }
 }
