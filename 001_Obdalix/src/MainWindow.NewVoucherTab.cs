@@ -189,16 +189,6 @@ namespace Obdalix
                 string.IsNullOrEmpty(accountTitleTB.Text) ? Visibility.Visible : Visibility.Hidden;
         }
 
-        private void NewVoucher_MoveFocusOnReturn(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return)
-            {
-                TraversalRequest tRequest = new TraversalRequest(FocusNavigationDirection.Next);
-                tRequest.Wrapped = true;
-                (sender as UIElement).MoveFocus(tRequest);
-            }
-        }
-
         #endregion
 
         #region NewVoucher tab and header events
@@ -419,7 +409,7 @@ namespace Obdalix
         /// </summary>
         private void AccountNumber_TextBox_KeyUp(object sender, KeyEventArgs e)
         {
-            NewVoucher_MoveFocusOnReturn(sender, e);
+            VoucherText_TextBox_KeyUp(sender, e);
             if (e.Key == Key.Down)
             {
                 Grid transactionRow = NewVoucher_FindTransactionRow(sender);
@@ -541,14 +531,17 @@ namespace Obdalix
             this.GotFocusSelectAllTB(sender);
         }
 
+        /// <summary>
+        /// Return moves focus on, as in the voucher text box; the credit box does the same.
+        /// </summary>
         private void Debet_TextBox_KeyUp(object sender, KeyEventArgs e)
         {
-            NewVoucher_MoveFocusOnReturn(sender, e);
+            VoucherText_TextBox_KeyUp(sender, e);
         }
 
         private void Credit_TextBox_KeyUp(object sender, KeyEventArgs e)
         {
-            NewVoucher_MoveFocusOnReturn(sender, e);
+            VoucherText_TextBox_KeyUp(sender, e);
         }
 
         private void TransactionText_TextBox_GotFocus(object sender, RoutedEventArgs e)
