@@ -23,7 +23,7 @@ public partial class Api
         if (aCall.Store.FindUser(request.Email) != null)
             throw new ApiError(400, ErrorResponseCode.RequestObjectExists, "There is already a user with this email", "Email");
 
-        aCall.Store.Users.Add(new UserData { Name = request.Name, Email = request.Email, Password = request.Password });
+        aCall.Store.Users.Add(new UserData { Email = request.Email, Password = request.Password });
         return new RegistrationUserResponse { Name = request.Name, Email = request.Email };
     }
 

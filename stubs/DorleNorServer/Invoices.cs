@@ -13,7 +13,8 @@ namespace DorleNorServer;
 public class SentInvoice : InvoiceResponse
 {
     [JsonIgnore] public decimal AmountPaid;
-    [JsonIgnore] public bool Booked;
+    /// <summary>Booked once it has a voucher: its payments get theirs only after that.</summary>
+    [JsonIgnore] public bool Booked => Vouchers.Count > 0;
     [JsonIgnore] public Dictionary<int, string> Vouchers = new();
     [JsonIgnore] public List<JournalResponse> History = new();
 }
@@ -32,7 +33,7 @@ public partial class CompanyData
     public List<ReceivedInvoice> ReceivedInvoices;
     public List<InvoiceCategoryResponse> InvoiceCategories;
     /// <summary>The number of the last saved invoice; the first is 1001.</summary>
-    public int LastInvoiceNumber = 1000;
+    public int LastInvoiceNumber => 1000 + SentInvoices.Count;
 
     partial void InitInvoices()
     {
@@ -127,7 +128,7 @@ public partial class Api
 
         if (invoice == null)
         {
-            invoice = new SentInvoice { Id = company.NextId(), InvoiceNumber = (++company.LastInvoiceNumber).ToString(), Status = SentInvoiceStatus.Created };
+            invoice = new SentInvoice { Id = company.NextId(), InvoiceNumber = (company.LastInvoiceNumber + 1).ToString(), Status = SentInvoiceStatus.Created };
             company.SentInvoices.Add(invoice);
             CompanyData.AddHistory(invoice.History, (int)SentInvoiceStatus.Created, "Skapad", null, email);
         }
@@ -290,7 +291,6 @@ public partial class Api
             Description = "Kundfaktura " + invoice.InvoiceNumber + " " + invoice.Customer.Name,
             Transactions = request.Transactions != null && request.Transactions.Count > 0 ? request.Transactions : BookingRows(c.Company, invoice)
         }, c.Q("email"));
-        invoice.Booked = true;
         invoice.Vouchers[voucher.Id.Value] = voucher.VoucherSeries + ":" + voucher.VoucherNumber;
         if (invoice.Status < SentInvoiceStatus.BookKeept)
             invoice.Status = SentInvoiceStatus.BookKeept;

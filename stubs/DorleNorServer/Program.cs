@@ -1,6 +1,6 @@
 // Stand-in for the DorleNor web API, which cannot be had here. It answers RenlaNia's calls on
 // http://localhost:81/api/v1/json/ (Connection's development URL) from state kept in memory.
-// Start: dotnet run --project stubs/DorleNorServer -- [--urls URL] [--user EMAIL --password PW] [--version V]
+// Start: dotnet run --project stubs/DorleNorServer -- [--user EMAIL --password PW] [--version V]
 using System.Reflection;
 using System.Text;
 using Newtonsoft.Json;
@@ -23,7 +23,7 @@ public static class Program
         var options = Options.Parse(args);
         var store = new Store(options);
         var app = WebApplication.CreateBuilder(new WebApplicationOptions { Args = Array.Empty<string>() }).Build();
-        app.Urls.Add(options.Url);
+        app.Urls.Add("http://localhost:81");
         var api = new Api(store);
         app.Map("/api/v1/json/{key}/{method}", api.Handle);
         app.Start();
@@ -31,10 +31,9 @@ public static class Program
     }
 }
 
-/// <summary>The command line: --urls, --user with --password, --version.</summary>
+/// <summary>The command line: --user with --password, --version.</summary>
 public class Options
 {
-    public string Url = "http://localhost:81";
     public string User, Password;
     public string Version = "1.0.0.0";
 
@@ -45,7 +44,6 @@ public class Options
         {
             switch (args[i])
             {
-                case "--urls": o.Url = args[i + 1]; break;
                 case "--user": o.User = args[i + 1]; break;
                 case "--password": o.Password = args[i + 1]; break;
                 case "--version": o.Version = args[i + 1]; break;
@@ -57,7 +55,7 @@ public class Options
 }
 
 /// <summary>Marks a handler of Api: the HTTP verb and the method name, matched case-insensitively.</summary>
-[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+[AttributeUsage(AttributeTargets.Method)]
 public class EndpointAttribute : Attribute
 {
     public string Verb, Name;
@@ -81,7 +79,7 @@ public class ApiError : Exception
 /// <summary>One request: its query, its body, and for keyed URLs the company whose key it carries.</summary>
 public class Call
 {
-    public string Verb, Method, Body;
+    public string Body;
     public IQueryCollection Query;
     public CompanyData Company;
     public Store Store;
@@ -153,7 +151,7 @@ public partial class Api
         {
             if (!myEndpoints.TryGetValue(ctx.Request.Method + " " + method, out MethodInfo handler))
                 throw new ApiError(404, ErrorResponseCode.InvalidURL, "No method " + ctx.Request.Method + " " + method);
-            var call = new Call { Verb = ctx.Request.Method, Method = method, Body = body, Query = ctx.Request.Query, Store = myStore };
+            var call = new Call { Body = body, Query = ctx.Request.Query, Store = myStore };
             lock (myStore)
             {
                 if (!key.Equals("connect", StringComparison.OrdinalIgnoreCase))

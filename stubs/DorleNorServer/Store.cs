@@ -17,7 +17,7 @@ public class Store
     {
         Options = anOptions;
         if (anOptions.User != null)
-            Users.Add(new UserData { Email = anOptions.User, Password = anOptions.Password, Name = anOptions.User });
+            Users.Add(new UserData { Email = anOptions.User, Password = anOptions.Password });
     }
 
     /// <summary>The user with this email (no case), or null.</summary>
@@ -44,7 +44,7 @@ public class Store
 
 public class UserData
 {
-    public string Email, Password, Name;
+    public string Email, Password;
 }
 
 /// <summary>
