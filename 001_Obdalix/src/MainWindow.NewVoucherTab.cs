@@ -179,16 +179,6 @@ namespace Obdalix
             accountTitleTB.TextChanged += new TextChangedEventHandler(AccountTitle_TextBox_TextChanged);
         }
 
-        private void NewVoucher_SetAccountOverlays(Grid aTransactionRow)
-        {
-            TextBox accountNumberTB = CurrentSession.FindChild<TextBox>(aTransactionRow, "AccountNumber_TextBox");
-            TextBox accountTitleTB = CurrentSession.FindChild<TextBox>(aTransactionRow, "AccountTitle_TextBox");
-            CurrentSession.FindChild<Label>(aTransactionRow, "NewVoucher_TransactionRow_AccountOverlay").Visibility =
-                string.IsNullOrEmpty(accountNumberTB.Text) ? Visibility.Visible : Visibility.Hidden;
-            CurrentSession.FindChild<Label>(aTransactionRow, "NewVoucher_TransactionRow_AccountDescriptionOverlay").Visibility =
-                string.IsNullOrEmpty(accountTitleTB.Text) ? Visibility.Visible : Visibility.Hidden;
-        }
-
         #endregion
 
         #region NewVoucher tab and header events
@@ -391,7 +381,7 @@ namespace Obdalix
                 accountNumberTB.TextChanged += new TextChangedEventHandler(AccountNumber_TextBox_TextChanged);
                 accountTitleTB.TextChanged += new TextChangedEventHandler(AccountTitle_TextBox_TextChanged);
             }
-            NewVoucher_SetAccountOverlays(transactionRow);
+            NewVoucherTab.SetAccountOverlays(transactionRow);
         }
 
         private void AccountTitle_TextBox_LostFocus(object sender, RoutedEventArgs e)
@@ -401,7 +391,7 @@ namespace Obdalix
             {
                 return;
             }
-            NewVoucher_SetAccountOverlays(transactionRow);
+            NewVoucherTab.SetAccountOverlays(transactionRow);
         }
 
         /// <summary>

@@ -389,9 +389,7 @@ namespace Obdalix
             }
             Grid.SetColumnSpan(CustomerListItem_Name_Label, myWidths.Length - 2);
             CustomerListItem_Name_Label.Margin = new Thickness(0, 0, 645, 0);
-            CustomerListItem_RowId.Visibility = Visibility.Collapsed;
-            CustomerListItem_Action_Button_OLD.Visibility = Visibility.Collapsed;
-            Put(CustomerListItem, CustomerListItem_RowId, CustomerListItem_Action_Button_OLD);
+            Put(CustomerListItem, Collapsed(CustomerListItem_RowId), Collapsed(CustomerListItem_Action_Button_OLD));
 
             return ListTab(ListCustomers_Tab, "Kunder",
                 Toolbar(ListCustomers_Title_Label, ListCustomers_Search_TextBox, ListCustomers_Search_Button, ListCustomers_Reload_Button,

@@ -30,7 +30,8 @@ namespace Obdalix.Windows.Main.Tabs
         #region Properties
 
         public static bool myIsInitializedFlag = false;
-        public static bool myIsUpdataingVoucher { get; set; }
+        // A voucher is updated while one is loaded.
+        public static bool myIsUpdataingVoucher { get { return myLoadedVoucher != null; } }
         public static ObservableCollection<Grid> myTransactionRowsGrids { get; set; }
         public static List<TransactionRow> myTransactionRows { get; set; }
         public static List<DimensionResponse> myDimensions { get; set; } = new List<DimensionResponse>();
@@ -103,14 +104,12 @@ namespace Obdalix.Windows.Main.Tabs
             // the tab shows a new voucher, and booking calls AddVoucher.
             if (voucher != null && voucher.Id == aVoucherId)
             {
-                myIsUpdataingVoucher = true;
                 myLoadedVoucher = voucher;
                 aTitleLabel.Content = voucher.VoucherSeries + ":" + voucher.VoucherNumber;
                 await FillVoucherFields(voucher);
             }
             else
             {
-                myIsUpdataingVoucher = false;
                 myLoadedVoucher = null;
                 aTitleLabel.Content = "Ny verifikation";
                 AddTransactionRow();
@@ -211,10 +210,7 @@ namespace Obdalix.Windows.Main.Tabs
             {
                 accountTitle.Text = CurrentSession.myCurrentBookKeepingAccounts[aRow.myAccountNumber].Description;
             }
-            CurrentSession.FindChild<Label>(rowGrid, "NewVoucher_TransactionRow_AccountOverlay").Visibility =
-                string.IsNullOrEmpty(accountNumber.Text) ? Visibility.Visible : Visibility.Hidden;
-            CurrentSession.FindChild<Label>(rowGrid, "NewVoucher_TransactionRow_AccountDescriptionOverlay").Visibility =
-                string.IsNullOrEmpty(accountTitle.Text) ? Visibility.Visible : Visibility.Hidden;
+            SetAccountOverlays(rowGrid);
 
             // Debit is a positive amount, credit a negative one.
             if (aRow.myPrice > 0)
@@ -331,6 +327,19 @@ namespace Obdalix.Windows.Main.Tabs
             }
         }
 
+        /// <summary>
+        /// The account overlays show only over an empty number or name box.
+        /// </summary>
+        public static void SetAccountOverlays(Grid aRow)
+        {
+            TextBox accountNumber = CurrentSession.FindChild<TextBox>(aRow, "AccountNumber_TextBox");
+            TextBox accountTitle = CurrentSession.FindChild<TextBox>(aRow, "AccountTitle_TextBox");
+            CurrentSession.FindChild<Label>(aRow, "NewVoucher_TransactionRow_AccountOverlay").Visibility =
+                string.IsNullOrEmpty(accountNumber.Text) ? Visibility.Visible : Visibility.Hidden;
+            CurrentSession.FindChild<Label>(aRow, "NewVoucher_TransactionRow_AccountDescriptionOverlay").Visibility =
+                string.IsNullOrEmpty(accountTitle.Text) ? Visibility.Visible : Visibility.Hidden;
+        }
+
         public static void SetRowBackground(Grid aRow, int anIndex)
         {
             SolidColorBrush rowColor = new SolidColorBrush();
@@ -413,30 +422,24 @@ namespace Obdalix.Windows.Main.Tabs
 
         public static async Task InitializeBookKeepingAccounts()
         {
-            // A failed fetch leaves an empty dictionary, never null.
-            Dictionary<string, ObjectResponse> accounts = new Dictionary<string, ObjectResponse>();
-            APIResponse<List<ObjectResponse>> response = await RenlaNia.Methods.Utilities.DoGetAsync(BookKeeping.GetAccounts, "", "", "");
-            if (response != null && response.Data != null)
-            {
-                // Accounts are keyed by their number (Name); for a duplicate the first one is kept.
-                foreach (ObjectResponse account in response.Data)
-                {
-                    if (account.Name != null && !accounts.ContainsKey(account.Name))
-                    {
-                        accounts.Add(account.Name, account);
-                    }
-                }
-            }
-            CurrentSession.myCurrentBookKeepingAccounts = accounts;
+            CurrentSession.myCurrentBookKeepingAccounts = ToAccountDictionary(await RenlaNia.Methods.Utilities.DoGetAsync(BookKeeping.GetAccounts, "", "", ""));
         }
 
         public static async Task FetchStandardAccounts()
         {
+            CurrentSession.myCurrentStandardAccounts = ToAccountDictionary(await RenlaNia.Methods.Utilities.DoGetAsync(BookKeeping.GetStandardAccounts));
+        }
+
+        /// <summary>
+        /// Accounts are keyed by their number (Name); for a duplicate the first one is kept. A
+        /// failed fetch leaves an empty dictionary, never null.
+        /// </summary>
+        private static Dictionary<string, ObjectResponse> ToAccountDictionary(APIResponse<List<ObjectResponse>> aResponse)
+        {
             Dictionary<string, ObjectResponse> accounts = new Dictionary<string, ObjectResponse>();
-            APIResponse<List<ObjectResponse>> response = await RenlaNia.Methods.Utilities.DoGetAsync(BookKeeping.GetStandardAccounts);
-            if (response != null && response.Data != null)
+            if (aResponse != null && aResponse.Data != null)
             {
-                foreach (ObjectResponse account in response.Data)
+                foreach (ObjectResponse account in aResponse.Data)
                 {
                     if (account.Name != null && !accounts.ContainsKey(account.Name))
                     {
@@ -444,7 +447,7 @@ namespace Obdalix.Windows.Main.Tabs
                     }
                 }
             }
-            CurrentSession.myCurrentStandardAccounts = accounts;
+            return accounts;
         }
 
         public static List<ObjectResponse> GetStandardAccounts(string aSearchString)
@@ -631,7 +634,7 @@ namespace Obdalix.Windows.Main.Tabs
             myLocalMainFile = null;
 
             // An update keeps the series and number of the loaded voucher.
-            if (myIsUpdataingVoucher && myLoadedVoucher != null)
+            if (myIsUpdataingVoucher)
             {
                 aRequest.Id = myLoadedVoucher.Id.Value;
                 aRequest.VoucherSeries = myLoadedVoucher.VoucherSeries;
