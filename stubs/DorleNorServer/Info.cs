@@ -50,10 +50,8 @@ public partial class Api
         string maxdate = c.Q("maxdate");
         if (maxdate != null)
         {
-            // RenlaNia sends the date in the client's short date format: this machine's, else invariant or Swedish.
-            if (!DateTime.TryParse(maxdate, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date)
-                && !DateTime.TryParse(maxdate, CultureInfo.InvariantCulture, DateTimeStyles.None, out date)
-                && !DateTime.TryParse(maxdate, new CultureInfo("sv-SE"), DateTimeStyles.None, out date))
+            // RenlaNia sends the date in the short date format of the client's culture, which is this machine's.
+            if (!DateTime.TryParse(maxdate, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
                 throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "maxdate is not a date", "maxdate");
             news = news.Where(n => n.Date <= date);
         }
