@@ -27,11 +27,7 @@ public partial class Api
         Version current = Version.Parse(c.Store.Options.Version);
         Version caller = ParseVersion(c, "currentVersion");
         bool valid = caller.Major >= current.Major;
-        return new VersionResponse
-        {
-            Version = c.Store.Options.Version, Description = "DorleNor " + c.Store.Options.Version, CreateDate = DateTime.Today.ToString("yyyy-MM-dd"),
-            Downloads = "https://www.bookapi.example/download", ForceUpdate = !valid, IsCurrentVersionValid = valid
-        };
+        return new VersionResponse { Version = c.Store.Options.Version, ForceUpdate = !valid, IsCurrentVersionValid = valid };
     }
 
     /// <summary>What is new in the caller's version and the ones before it, newest first.</summary>
