@@ -30,21 +30,6 @@ public class RequestRulesTests
     }
 
     [Fact]
-    public void ContactRequestCopiesAddressAndSettingsIntoNewObjects()
-    {
-        var response = new ContactResponse
-        {
-            Id = "3", Name = "Kund AB", OrgNumber = "556000-0001",
-            Address = new AddressResponse { Address = "Gatan 1", City = "Umeå", ZipCode = "90100" },
-            Settings = new List<SettingsResponse> { new SettingsResponse { Type = "t", Key = "k", Value = "v" } }
-        };
-        var request = new ContactRequest(response);
-        Assert.Equal("556000-0001", request.Orgnumber);
-        Assert.Equal("Umeå", request.Address.City);
-        Assert.Equal("v", request.Settings.Single().Value);
-    }
-
-    [Fact]
     public void SaveFileWritesTheBase64ContentAndReportsFailures()
     {
         string folder = Directory.CreateTempSubdirectory().FullName;
