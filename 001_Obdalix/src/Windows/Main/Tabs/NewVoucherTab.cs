@@ -152,9 +152,8 @@ namespace Obdalix.Windows.Main.Tabs
             FillField("VoucherSerie_TextBox", aVoucher.VoucherSeries);
             FillField("VoucherNumber_TextBox", aVoucher.VoucherNumber);
 
+            // Its SelectedDateChanged writes the date box and hides the date placeholder.
             FindControl<DatePicker>("NewVoucher_BookkeepDate_DatePicker").SelectedDate = aVoucher.Date;
-            FindControl<TextBox>("BookkeepDate_TextBox").Text = aVoucher.Date.ToShortDateString();
-            FindControl<Label>("NewVoucher_BookkeepDate_Label").Visibility = Visibility.Hidden;
 
             FillField("VoucherText_TextBox", aVoucher.Description);
 
