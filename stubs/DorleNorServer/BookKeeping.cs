@@ -21,6 +21,8 @@ public class StoredVoucher : VoucherResponse
 {
     [JsonIgnore] public int YearId;
     [JsonIgnore] public List<JournalResponse> History = new();
+    /// <summary>Series and number, as A:12.</summary>
+    [JsonIgnore] public string Reference => VoucherSeries + ":" + VoucherNumber;
 }
 
 /// <summary>The file data/bookkeeping.json: what a new company starts with.</summary>
@@ -103,7 +105,7 @@ public partial class CompanyData
             Transactions = ToTransactions(aRequest.Transactions, null)
         };
         Vouchers.Add(voucher);
-        AddHistory(voucher.History, ActionBooked, "Bokförd", voucher.VoucherSeries + ":" + voucher.VoucherNumber, anEmail ?? Login);
+        AddHistory(voucher.History, ActionBooked, "Bokförd", voucher.Reference, anEmail ?? Login);
         return voucher;
     }
 
@@ -123,7 +125,7 @@ public partial class CompanyData
         voucher.DocumentIds = aRequest.DocumentIds ?? new List<int>();
         voucher.Status = VoucherUpdated;
         voucher.StatusAsString = "Ändrad";
-        AddHistory(voucher.History, ActionUpdated, "Ändrad", voucher.VoucherSeries + ":" + voucher.VoucherNumber, anEmail ?? Login);
+        AddHistory(voucher.History, ActionUpdated, "Ändrad", voucher.Reference, anEmail ?? Login);
         return voucher;
     }
 
@@ -259,7 +261,7 @@ public partial class Api
             return aCall.Company.FindVoucher(aCall.QInt("id").Value, "id");
         int yearId = aCall.QInt("yearid") ?? throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "yearid or id is required", "yearid");
         ById(aCall.Company.Accountings, a => a.Id.ToString(), yearId.ToString(), "accounting year");
-        return SearchAndOrder(aCall, aCall.Company.Vouchers.Where(v => v.YearId == yearId), v => v.VoucherSeries + ":" + v.VoucherNumber, v => v.Description);
+        return SearchAndOrder(aCall, aCall.Company.Vouchers.Where(v => v.YearId == yearId), v => v.Reference, v => v.Description);
     }
 
     [Endpoint("GET", "getvoucherinformation")]
@@ -276,7 +278,7 @@ public partial class Api
         var lines = new List<string>
         {
             aCall.Company.Name + "  " + aCall.Company.OrgNumber,
-            "Verifikation " + v.VoucherSeries + ":" + v.VoucherNumber + "   " + v.Date.ToString("yyyy-MM-dd") + "   " + v.StatusAsString,
+            "Verifikation " + v.Reference + "   " + v.Date.ToString("yyyy-MM-dd") + "   " + v.StatusAsString,
             v.Description ?? "",
             "",
             string.Format("{0,-8}{1,-34}{2,14}{3,14}", "Konto", "Text", "Debet", "Kredit")

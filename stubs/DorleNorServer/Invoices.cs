@@ -291,11 +291,11 @@ public partial class Api
             Description = "Kundfaktura " + invoice.InvoiceNumber + " " + invoice.Customer.Name,
             Transactions = request.Transactions != null && request.Transactions.Count > 0 ? request.Transactions : BookingRows(c.Company, invoice)
         }, c.Q("email"));
-        invoice.Vouchers[voucher.Id.Value] = voucher.VoucherSeries + ":" + voucher.VoucherNumber;
+        invoice.Vouchers[voucher.Id.Value] = voucher.Reference;
         if (invoice.Status < SentInvoiceStatus.BookKeept)
             invoice.Status = SentInvoiceStatus.BookKeept;
         invoice.StatusAsString = invoice.Status.ToString();
-        CompanyData.AddHistory(invoice.History, (int)invoice.Status, "Bokförd", voucher.VoucherSeries + ":" + voucher.VoucherNumber, c.Q("email"));
+        CompanyData.AddHistory(invoice.History, (int)invoice.Status, "Bokförd", voucher.Reference, c.Q("email"));
         return new InvoiceBookKeepResponse
         {
             Id = invoice.Id.Value, InvoiceNumber = invoice.InvoiceNumber, InvoiceAmount = invoice.TotalAmount ?? 0, InvoiceTax = invoice.Tax ?? 0,
@@ -341,7 +341,7 @@ public partial class Api
                     new TransactionRequest { AccountNumber = CompanyData.ReceivablesAccount, Amount = -request.AmountPaid }
                 }
             }, c.Q("email"));
-            invoice.Vouchers[voucher.Id.Value] = voucher.VoucherSeries + ":" + voucher.VoucherNumber;
+            invoice.Vouchers[voucher.Id.Value] = voucher.Reference;
         }
         invoice.AmountPaid += request.AmountPaid;
         invoice.Status = invoice.AmountPaid == invoice.TotalAmount ? SentInvoiceStatus.Paid : SentInvoiceStatus.PartlyPaid;
