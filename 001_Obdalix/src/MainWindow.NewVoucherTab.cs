@@ -165,7 +165,6 @@ namespace Obdalix
             accountTitleTB.TextChanged -= new TextChangedEventHandler(AccountTitle_TextBox_TextChanged);
 
             this.myLastSelectedTB = inputText;
-            this.myCurrentTransactionRow = transactionRow;
 
             if (NewVoucherTab.FindBookKeepingAccount(transactionRow, inputText.Text, isDescriptionSearch))
             {
