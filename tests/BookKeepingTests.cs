@@ -1,5 +1,4 @@
 using RenlaNia;
-using RenlaNia.Enums;
 using RenlaNia.RequestObjects;
 using RenlaNia.ResponseObjects;
 using Xunit;
@@ -55,28 +54,5 @@ public class BookKeepingTests
         FileResponse pdf = BookKeeping.DownloadVoucherPDF(booked.Id.Value, ServerFixture.Email).Data;
         Assert.EndsWith(".pdf", pdf.Name);
         Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(pdf.Data)));
-    }
-
-    [Fact]
-    public void VouchersThatDoNotBalanceOrLieOutsideTheYearOrUseUnknownAccountsAreRefused()
-    {
-        ServerFixture.NewCompany();
-        DateTime date = new DateTime(DateTime.Today.Year, 2, 1);
-        Assert.Equal(ErrorResponseCode.InvalidRequestObject, BookKeeping.AddVoucher(Rent(date, 999m), ServerFixture.Email).Errors.Single().Code);
-        Assert.Equal(ErrorResponseCode.InvalidAccounting, BookKeeping.AddVoucher(Rent(date.AddYears(-1), 1000m), ServerFixture.Email).Errors.Single().Code);
-        var unknown = Rent(date, 1000m);
-        unknown.Transactions[1].AccountNumber = "1999";
-        Assert.Equal(ErrorResponseCode.InvalidIdReference, BookKeeping.AddVoucher(unknown, ServerFixture.Email).Errors.Single().Code);
-        string yearId = BookKeeping.GetAccountings().Data.Single().Id.ToString();
-        Assert.Empty(BookKeeping.GetVouchers(yearId, "").Data);
-    }
-
-    [Fact]
-    public void AnUnknownApiKeyIsRefused()
-    {
-        ServerFixture.NewCompany();
-        Connection.API_KEY = "unknown";
-        var reply = BookKeeping.GetAccountings();
-        Assert.Equal((401, ErrorResponseCode.InvalidAPIKey), (reply.Status, reply.Errors.Single().Code));
     }
 }

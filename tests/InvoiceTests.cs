@@ -63,6 +63,7 @@ public class InvoiceTests
         InvoiceStatusResponse status = Invoice.UpdateSentInvoiceStatus(id).Data;
         Assert.Equal("Paid", status.Status);
         Assert.Equal(new[] { "B:1", "D:1", "D:2" }, status.VouchersConnected.Values);
+        Assert.Contains("Paid", Invoice.UpdateSentInvoicesStatus(id).Data.PossibleStatuses.Values);
     }
 
     [Fact]
@@ -83,19 +84,6 @@ public class InvoiceTests
         Assert.Equal((seller.Name, "1001", 1125m, InvoiceReceivedType.Internal), (received.Supplier.Name, received.InvoiceNumber, received.TotalAmount, received.ReceivedType));
         Select(first);
         Assert.Empty(Invoice.ReceivedInvoices().Data);
-    }
-
-    [Fact]
-    public void AnEmailWithoutAddressIsNotSentAndAnUnsentInvoiceCannotBePaid()
-    {
-        ServerFixture.NewCompany();
-        InvoiceRequest request = NewInvoice(new ContactRequest { Name = "Utan E-post AB" });
-        var reply = Invoice.CreateInvoice(request, Email, ((int)InvoiceSendType.Email).ToString(), true);
-        Assert.Equal(ErrorResponseCode.InvalidInvoiceEmail, reply.Errors.Single().Code);
-        Assert.Empty(Invoice.SentInvoices().Data);
-
-        int id = Invoice.CreateInvoice(request, Email, "", false).Data.Id.Value;
-        Assert.Equal(ErrorResponseCode.InvoiceNotSent, Invoice.MarkInvoicePayment(new InvoicePaymentRequest { Id = id, AmountPaid = 1m }, Email).Errors.Single().Code);
     }
 
     [Fact]

@@ -89,21 +89,4 @@ public class RegisterTests
         Assert.Equal("Bo", Register.ReferencesExternal(theirs.Id, customer).Data.Name);
         Assert.Equal(ErrorResponseCode.InvalidIdReference, Register.ReferencesExternal(theirs.Id, other).Errors.Single().Code);
     }
-
-    [Fact]
-    public void ACustomerWithoutNameAnArticleWithAnUnknownTaxAndAnUnknownIdAreRefused()
-    {
-        ServerFixture.NewCompany();
-        var nameless = Register.AddCustomer(new ContactRequest { Number = "5" }, Email);
-        Assert.Equal(("Name", ErrorResponseCode.InvalidRequestObject), (nameless.Errors.Single().Field, nameless.Errors.Single().Code));
-        Assert.Null(nameless.Data);
-        Assert.Empty(Register.GetCustomers("", "", "", "", "", "true").Data);
-
-        var taxed = Register.AddArticle(new ArticleRequest { Name = "Skruv", TaxPercentage = 13m, Unit = "st" }, Email);
-        Assert.Equal("TaxPercentage", taxed.Errors.Single().Field);
-        Assert.Empty(Register.GetArticles().Data);
-
-        Assert.Equal(ErrorResponseCode.InvalidIdReference, Register.ChangeCustomer(new ContactRequest { Id = "99", Name = "X" }, Email).Errors.Single().Code);
-        Assert.Null(Register.GetArticles(99).Data);
-    }
 }

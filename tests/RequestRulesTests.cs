@@ -45,5 +45,6 @@ public class RequestRulesTests
         Assert.StartsWith("ERROR", messages.Single());
         string emptyPath = folder;
         Assert.False(FileSystem.SaveFile(new FileResponse { Name = "", Data = "" }, ref emptyPath, out messages));
+        Directory.Delete(folder, true);
     }
 }

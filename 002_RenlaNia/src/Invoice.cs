@@ -116,12 +116,11 @@ namespace RenlaNia
         }
 
         /// <summary>
-        /// Uses the "sentinvoices" endpoint, the same URL as SentInvoices(string), but reads the
-        /// reply as InvoiceStatusResponse.
+        /// Hämta status för skickad faktura
         /// </summary>
         public static APIResponse<InvoiceStatusResponse> UpdateSentInvoicesStatus(string id)
         {
-            string url = $"{GetURL("sentinvoices")}?id={id}";
+            string url = $"{GetURL("updatesentinvoicestatus")}?id={id}";
             return MakeRequestGet<InvoiceStatusResponse>(url);
         }
 

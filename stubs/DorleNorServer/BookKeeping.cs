@@ -98,12 +98,11 @@ public partial class CompanyData
             VoucherNumber = number.ToString(),
             Date = aRequest.Date.Date,
             Description = aRequest.Description,
-            DocumentId = aRequest.DocumentId == 0 ? null : aRequest.DocumentId,
-            DocumentIds = aRequest.DocumentIds ?? new List<int>(),
             Status = VoucherNormal,
             StatusAsString = "Normal",
             Transactions = ToTransactions(aRequest.Transactions, null)
         };
+        LinkDocuments(voucher, aRequest);
         Vouchers.Add(voucher);
         AddHistory(voucher.History, ActionBooked, "Bokförd", voucher.Reference, anEmail ?? Login);
         return voucher;
@@ -121,12 +120,19 @@ public partial class CompanyData
         voucher.Transactions = ToTransactions(aRequest.Transactions, voucher.Transactions);
         voucher.Date = aRequest.Date.Date;
         voucher.Description = aRequest.Description;
-        voucher.DocumentId = aRequest.DocumentId == 0 ? null : aRequest.DocumentId;
-        voucher.DocumentIds = aRequest.DocumentIds ?? new List<int>();
+        LinkDocuments(voucher, aRequest);
         voucher.Status = VoucherUpdated;
         voucher.StatusAsString = "Ändrad";
         AddHistory(voucher.History, ActionUpdated, "Ändrad", voucher.Reference, anEmail ?? Login);
         return voucher;
+    }
+
+    /// <summary>A voucher's documents: the ids given, and the files sent with it (Document, Documents), stored in the voucher documents folder.</summary>
+    private void LinkDocuments(StoredVoucher aVoucher, VoucherRequest aRequest)
+    {
+        aVoucher.DocumentId = aRequest.Document != null ? AddFiles(new[] { aRequest.Document }, DocumentType.CompanyFile, DocumentType.VoucherDocumentsFolder).Single()
+            : aRequest.DocumentId == 0 ? null : aRequest.DocumentId;
+        aVoucher.DocumentIds = (aRequest.DocumentIds ?? new List<int>()).Concat(AddFiles(aRequest.Documents, DocumentType.CompanyFile, DocumentType.VoucherDocumentsFolder)).ToList();
     }
 
     public StoredVoucher FindVoucher(int anId, string aField)

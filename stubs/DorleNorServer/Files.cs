@@ -29,6 +29,7 @@ public partial class CompanyData
         Files = new List<StoredFile>();
         StoredFile invoices = AddFolder("Fakturor", DocumentType.InvoiceFolder, null);
         AddFolder("Mottagna fakturor", DocumentType.InvoiceReceivedFolder, invoices.Id);
+        AddFolder("Verifikationsunderlag", DocumentType.VoucherDocumentsFolder, null);
     }
 
     private StoredFile AddFolder(string aName, DocumentType aType, int? aParentId)
@@ -49,6 +50,13 @@ public partial class CompanyData
         var file = new StoredFile { Id = NextId(), Name = aFile.Name, Data = data, Type = aType, ParentId = aParentId, UserEmail = aUserEmail, Created = DateTime.Now, Changed = DateTime.Now };
         Files.Add(file);
         return file;
+    }
+
+    /// <summary>Stores files sent with a voucher or an invoice in the company's folder of that type and returns their ids.</summary>
+    public List<int> AddFiles(IEnumerable<FileRequest> someFiles, DocumentType aType, DocumentType aFolderType)
+    {
+        int? folder = Files.FirstOrDefault(f => f.IsFolder && f.Type == aFolderType && f.UserEmail == null)?.Id;
+        return (someFiles ?? Enumerable.Empty<FileRequest>()).Where(f => f != null).Select(f => AddFile(f, aType, folder, null).Id).ToList();
     }
 
     /// <summary>The company's file or folder, or the user's own; another user's is not found.</summary>

@@ -22,6 +22,8 @@ public class SentInvoice : InvoiceResponse
 public class ReceivedInvoice : ReceivedInvoiceResponse
 {
     [JsonIgnore] public List<JournalResponse> History = new();
+    /// <summary>The ids of its document and attachments in the company's files.</summary>
+    [JsonIgnore] public List<int> DocumentIds = new();
 }
 
 public partial class CompanyData
@@ -352,7 +354,7 @@ public partial class Api
 
     // Invoices in
 
-    /// <summary>Stores an invoice from a supplier; its Document goes into the received-invoices folder.</summary>
+    /// <summary>Stores an invoice from a supplier; its Document and Attachments go into the received-invoices folder, and are linked to it with a given DocumentId.</summary>
     [Endpoint("POST", "uploadinvoice")]
     static object UploadInvoice(Call c)
     {
@@ -365,8 +367,8 @@ public partial class Api
             throw new ApiError(400, ErrorResponseCode.InvalidRequestObject, "The invoice number is missing", "InvoiceNumber");
         InvoiceCategoryResponse category = request.InvoiceCategory == null || request.InvoiceCategory.Id == 0 ? null
             : ById(company.InvoiceCategories, k => k.Id, request.InvoiceCategory.Id.ToString(), "invoice category", "InvoiceCategory.Id");
-        if (request.Document != null)
-            company.AddFile(request.Document, DocumentType.UploadedInvoice, company.Files.FirstOrDefault(f => f.Type == DocumentType.InvoiceReceivedFolder)?.Id, null);
+        if (request.DocumentId != 0)
+            company.FindFile(request.DocumentId, null);
         DateTime invoiceDate = request.InvoiceDate == DateTime.MinValue ? DateTime.Today : request.InvoiceDate.Date;
         var invoice = new ReceivedInvoice
         {
@@ -377,6 +379,10 @@ public partial class Api
             Status = ReceivedInvoiceStatus.Received, StatusAsString = ReceivedInvoiceStatus.Received.ToString(),
             InvoiceCategory = category, Supplier = supplier
         };
+        if (request.DocumentId != 0)
+            invoice.DocumentIds.Add(request.DocumentId);
+        invoice.DocumentIds.AddRange(company.AddFiles(new[] { request.Document }, DocumentType.UploadedInvoice, DocumentType.InvoiceReceivedFolder));
+        invoice.DocumentIds.AddRange(company.AddFiles(request.Attachments, DocumentType.InvoiceAppendix, DocumentType.InvoiceReceivedFolder));
         company.ReceivedInvoices.Add(invoice);
         CompanyData.AddHistory(invoice.History, (int)invoice.Status, "Uppladdad", request.Document?.Name, c.Q("email"));
         return invoice;
