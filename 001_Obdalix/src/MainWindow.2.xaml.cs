@@ -78,9 +78,7 @@ namespace Obdalix
 
             TransactionRowTemplate.Visibility = Visibility.Hidden;
             Accountings_Combobox.DisplayMemberPath = "Name";
-            // The company name is appended to the current Title, so each call to Initialize adds
-            // another suffix.
-            Title = Title + " - " + CurrentSession.myCurrentCompany.Name;
+            Title = PROGRAM_NAME + " - " + CurrentSession.myCurrentCompany.Name;
             StartPage_Title_Label.Content = Title;
 
             // Each template is stored as XAML text because a WPF element can have only one parent,

@@ -398,6 +398,8 @@ namespace Obdalix
                 var customers = await Handlers.RegisterHandler.GetCustomersList(false);
                 var submittedCustomer = customers[(int)myGenericSearchSelectedId];
                 Windows.Main.Tabs.Invoice.InvoiceOutTab.myNewInvoice.Customer = new ContactRequest( submittedCustomer );
+                NewInvoice_Customer_UnlockDetails();
+                NewInvoice_UnlockExternalReference();
             }
         }
 

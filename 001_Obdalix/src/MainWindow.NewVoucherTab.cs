@@ -267,6 +267,10 @@ namespace Obdalix
         /// </summary>
         private async void BookkeepButton_Click(object sender, RoutedEventArgs e)
         {
+            if (NewVoucherTab.myTransactionRowsGrids == null)
+            {
+                return;
+            }
             this.ShowLoader(true, "Bokför verifikationen...");
             bool isUpdate = NewVoucherTab.myIsUpdataingVoucher;
             VoucherRequest request = NewVoucherTab.GetVoucher();
@@ -276,6 +280,12 @@ namespace Obdalix
 
             if (result.Errors != null && result.Errors.Count == 0)
             {
+                if (NewVoucherTab.myHasLocalFilesFlag)
+                {
+                    // The uploaded files are new in the company's file tree, so it is fetched again.
+                    FileSystemHandler.Clear();
+                    myIsFileSystemLoadedFlag = false;
+                }
                 // The list holds the vouchers of the current accounting year once it is initialised;
                 // otherwise it fetches them, this one included, when it is.
                 if (!isUpdate)
@@ -763,7 +773,12 @@ namespace Obdalix
 
         private async void NewVoucher_AddMainFile_Button_Click(object sender, RoutedEventArgs e)
         {
-            // No row opens it, so the chosen documents go to the voucher itself.
+            // No row opens it, so the chosen documents go to the voucher itself; Välj and Från
+            // datorn need the tab set up.
+            if (NewVoucherTab.myMainDocuments == null)
+            {
+                return;
+            }
             await OpenFileManagerPopup(null);
         }
 

@@ -38,6 +38,9 @@ namespace Obdalix
         /// </summary>
         private static readonly DrawingImage myPlaceholderPicture = CreatePlaceholderPicture();
 
+        /// <summary>The window's title, followed by the chosen company's name once Initialize has run.</summary>
+        private const string PROGRAM_NAME = "DorleNor";
+
         private static DrawingImage CreatePlaceholderPicture()
         {
             DrawingImage myPicture = new DrawingImage(new GeometryDrawing(Brushes.LightGray, null, new RectangleGeometry(new Rect(0, 0, 16, 16))));
@@ -120,6 +123,7 @@ namespace Obdalix
             }
 
             Content = myRoot;
+            Title = PROGRAM_NAME;
         }
 
         /// <summary>
@@ -250,7 +254,8 @@ namespace Obdalix
 
         /// <summary>
         /// One dimension slot: the primary controls on the first row, the secondary ones under them,
-        /// each combo box lying under its text box and its overlay label.
+        /// each combo box lying under its text box and its overlay label. Only the first slot's
+        /// primary controls show at first; the handlers show the rest as dimensions are picked.
         /// </summary>
         private void DimensionSlot(int aColumn, ComboBox aPrimaryComboBox, TextBox aPrimaryTextBox, Label aPrimaryLabel, ComboBox aSecondaryComboBox, TextBox aSecondaryTextBox, Label aSecondaryLabel)
         {
@@ -258,6 +263,8 @@ namespace Obdalix
             {
                 Grid.SetColumn(myControl, aColumn);
                 NewVoucher_Dimension_Grid.Children.Add(myControl);
+                bool isPrimary = myControl == aPrimaryComboBox || myControl == aPrimaryTextBox || myControl == aPrimaryLabel;
+                myControl.Visibility = isPrimary && aColumn == 0 ? Visibility.Visible : Visibility.Hidden;
             }
             Grid.SetRow(aSecondaryComboBox, 1);
             Grid.SetRow(aSecondaryTextBox, 1);
@@ -646,7 +653,7 @@ namespace Obdalix
             FileManager_ErrorText.Visibility = Visibility.Hidden;
 
             return PopupGrid(FileManager_Popup_Grid, Text(FileManager_Popup_Title_Label, "Filhanteraren"), FileManager_Popup_Search_TextBox, FileManager_Popup_FolderTitle_Label,
-                FileManager_ErrorTitle, FileManager_ErrorText,
+                Text(FileManager_ErrorTitle, "Filerna kunde inte läsas"), Text(FileManager_ErrorText, "Filhanteraren kunde inte hämtas. Stäng och försök igen."),
                 Put(new Grid(), Scroll(FileManager_Popup_ScrollViewer, FileManager_Popup_ItemControl, 300), FileManagerPopupRowTemplate),
                 Across(Text(FileManager_Popup_ChooseFile_Button, "Välj"), Text(FileManager_Popup_FromComputer_Button, "Från datorn"), Text(FileManager_Popup_Cancel_Button, "Avbryt")));
         }

@@ -101,14 +101,12 @@ namespace Obdalix.Windows.SelectCompany
                 tempResult = true;
             }
 
-            // This is set before the failure check, so a later close after a failed selection will
-            // not reopen MainWindow or the login window.
-            mySelectingCompanyFlag = true;
             if (!tempResult)
             {
                 ViewBlocker.Visibility = Visibility.Hidden;
                 return;
             }
+            mySelectingCompanyFlag = true;
 
             if (tempSelectedCompanyChanged || myMainWindow == null)
             {

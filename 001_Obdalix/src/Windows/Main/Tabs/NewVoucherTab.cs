@@ -52,6 +52,7 @@ namespace Obdalix.Windows.Main.Tabs
         private static Dictionary<TransactionRequest, string> myLocalTransactionFiles;
         private static List<string> myLocalMainFiles;
         private static string myLocalMainFile;
+        public static bool myHasLocalFilesFlag => myLocalMainFiles.Count > 0 || myLocalTransactionFiles.Count > 0;
 
         #endregion
 

@@ -319,8 +319,8 @@ namespace Obdalix.Windows.Main.Tabs
         {
         }
         /// <summary>
-        /// With fromSearch set, the Id and Number fields are left untouched so a lookup does not
-        /// overwrite the identity of the supplier being edited.
+        /// With fromSearch set, the Id, Number, email and phone fields are left untouched so a lookup
+        /// does not overwrite the identity of the supplier being edited.
         /// </summary>
         public static void FillContactFields(ContactResponse contact, bool fromSearch = false)
         {
@@ -330,6 +330,10 @@ namespace Obdalix.Windows.Main.Tabs
                 Id.Text = contact.Id;
                 var Number = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierNumber_TextBox");
                 CurrentSession.FillTextBox(myAddSupplierGrid, Number, contact.Number);
+                var Email = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierEmail_TextBox");
+                CurrentSession.FillTextBox(myAddSupplierGrid, Email, contact.Email);
+                var Phone = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierPhone_TextBox");
+                CurrentSession.FillTextBox(myAddSupplierGrid, Phone, contact.Phone);
             }
             var OrgNumber = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierOrgNumber_TextBox");
             CurrentSession.FillTextBox(myAddSupplierGrid, OrgNumber, contact.OrgNumber);
@@ -364,6 +368,10 @@ namespace Obdalix.Windows.Main.Tabs
             supplier.Number = Number.Text;
             var Name = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierName_TextBox");
             supplier.Name = Name.Text;
+            var Email = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierEmail_TextBox");
+            supplier.Email = Email.Text;
+            var Phone = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierPhone_TextBox");
+            supplier.Phone = Phone.Text;
             supplier.Address = new AddressRequest();
             var Address = CurrentSession.FindChild<TextBox>(myAddSupplierGrid, "AddSupplier_SupplierAddress_Address_TextBox");
             supplier.Address.Address = Address.Text;
