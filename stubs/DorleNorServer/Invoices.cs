@@ -367,8 +367,6 @@ public partial class Api
             throw new ApiError(400, ErrorResponseCode.InvalidRequestObject, "The invoice number is missing", "InvoiceNumber");
         InvoiceCategoryResponse category = request.InvoiceCategory == null || request.InvoiceCategory.Id == 0 ? null
             : ById(company.InvoiceCategories, k => k.Id, request.InvoiceCategory.Id.ToString(), "invoice category", "InvoiceCategory.Id");
-        if (request.DocumentId != 0)
-            company.FindFile(request.DocumentId, null);
         DateTime invoiceDate = request.InvoiceDate == DateTime.MinValue ? DateTime.Today : request.InvoiceDate.Date;
         var invoice = new ReceivedInvoice
         {
@@ -380,7 +378,7 @@ public partial class Api
             InvoiceCategory = category, Supplier = supplier
         };
         if (request.DocumentId != 0)
-            invoice.DocumentIds.Add(request.DocumentId);
+            invoice.DocumentIds.Add(company.FindFile(request.DocumentId, null).Id);
         invoice.DocumentIds.AddRange(company.AddFiles(new[] { request.Document }, DocumentType.UploadedInvoice, DocumentType.InvoiceReceivedFolder));
         invoice.DocumentIds.AddRange(company.AddFiles(request.Attachments, DocumentType.InvoiceAppendix, DocumentType.InvoiceReceivedFolder));
         company.ReceivedInvoices.Add(invoice);
