@@ -250,6 +250,13 @@ namespace Obdalix
                 // neither sender nor e.
                 OnWindowSizeChange(null, null);
             }
+
+            // A form reached by its tab header before anything has set it up is set up blank, as
+            // its "+" menu button does; once set up, it shows as it was left.
+            if (tabControl.SelectedItem == CreateCustomer_Tab && CustomersTab.myAddCustomerGrid == null) InitializeAddCustomerTab();
+            else if (tabControl.SelectedItem == CreateSupplier_Tab && SuppliersTab.myAddSupplierGrid == null) InitializeAddSupplierTab();
+            else if (tabControl.SelectedItem == CreateArticle_Tab && ArticlesTab.myAddArticleGrid == null) InitializeAddArticleTab();
+            else if (tabControl.SelectedItem == NewInvoice_Tab && InvoiceOutTab.myArticlesOC == null) InitializeNewInvoicesOutTab(null);
         }
 
         private void AccordionItem_SizeChanged(object sender, SizeChangedEventArgs e)

@@ -316,7 +316,7 @@ namespace Obdalix.Windows.Main.Tabs
 
         private static bool CreateArticle_IsEdit = false;
         private static bool myIsAddArticleInitialized = false;
-        private static Grid myAddArticleGrid;
+        public static Grid myAddArticleGrid;
         
         private static string myAddArticlePriceTemplate { get; set; }
         private static Dictionary<int, PriceListResponse> myPriceLists { get; set; }

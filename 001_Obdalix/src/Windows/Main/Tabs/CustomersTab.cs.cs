@@ -310,7 +310,7 @@ namespace Obdalix.Windows.Main.Tabs
         /// It therefore reflects the form most recently opened.
         /// </summary>
         private static bool CreateCustomer_IsEdit = false;
-        private static Grid myAddCustomerGrid;
+        public static Grid myAddCustomerGrid;
 
         public async static Task InitializeAddCustomerTab(Grid grid, Label label, string aCustomerId)
         {

@@ -278,7 +278,7 @@ namespace Obdalix.Windows.Main.Tabs
         #endregion
 
         #region AddSupplierTab
-        private static Grid myAddSupplierGrid;
+        public static Grid myAddSupplierGrid;
 
         /// <summary>
         /// A new supplier is loaded from GetAddSupplier when no id is given; otherwise the existing
