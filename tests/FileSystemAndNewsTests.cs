@@ -48,7 +48,7 @@ public class FileSystemAndNewsTests
         ServerFixture.NewCompany();
         List<NewsResponse> two = Company.GetNews(2).Data;
         Assert.True(two.Count == 2 && two[0].Date > two[1].Date);
-        Assert.Equal(2, Company.GetNews(new DateTime(2024, 6, 1)).Data.Count);
+        Assert.Equal(2, Company.GetNews(new DateTime(2025, 6, 1)).Data.Count);
 
         Assert.True(User.ForgotPassword(ServerFixture.Email).Data.Sent);
         Assert.Equal(ErrorResponseCode.InvalidEmailSentToMethod, User.ForgotPassword("nobody@example.com").Errors.Single().Code);

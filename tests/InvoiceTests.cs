@@ -44,13 +44,16 @@ public class InvoiceTests
         FileResponse pdf = Invoice.DownloadSentInvoicePDF(sent.Id.Value, Email).Data;
         Assert.Equal("Faktura 1001.pdf", pdf.Name);
         Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(pdf.Data)));
+
+        InvoiceStatusResponse manual = Invoice.UpdateSentInvoiceStatus(Send(NewInvoice(new ContactRequest { Name = "Kontantkund AB" }), InvoiceSendType.Manually).Id.Value).Data;
+        Assert.Equal(("BookKeept", "B:1"), (manual.Status, manual.VouchersConnected.Values.Single()));
     }
 
     [Fact]
     public void ASentInvoiceIsBookedThenPaidInPartsUntilPaid()
     {
         ServerFixture.NewCompany();
-        int id = Send(NewInvoice(new ContactRequest { Name = "Kund AB" }), InvoiceSendType.Manually).Id.Value;
+        int id = Send(NewInvoice(new ContactRequest { Name = "Kund AB" }), InvoiceSendType.SwedishPost).Id.Value;
         Assert.Equal(0m, Invoice.MarkInvoiceBookKeept(id).Data.Transactions.Sum(t => t.Amount));
         InvoiceBookKeepResponse booked = Invoice.MarkInvoiceBookKeept(new InvoiceBookKeepRequest { Id = id }, Email).Data;
         Assert.Equal(("B", "1"), (booked.VoucherSeries, booked.VoucherNumber));

@@ -38,7 +38,7 @@ public partial class Api
         return ourNews.AppNews.Where(n => Version.Parse(n.Version) <= caller).OrderByDescending(n => Version.Parse(n.Version)).ToList();
     }
 
-    /// <summary>The company news, newest first: at most maxquantity of them, none dated after maxdate.</summary>
+    /// <summary>The company news, newest first: at most maxquantity of them, none dated before maxdate.</summary>
     [Endpoint("GET", "getnews")]
     static object GetNews(Call c)
     {
@@ -49,7 +49,7 @@ public partial class Api
             // RenlaNia sends the date in the short date format of the client's culture, which is this machine's.
             if (!DateTime.TryParse(maxdate, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
                 throw new ApiError(400, ErrorResponseCode.InvalidRequestParameter, "maxdate is not a date", "maxdate");
-            news = news.Where(n => n.Date <= date);
+            news = news.Where(n => n.Date >= date);
         }
         int? maxquantity = c.QInt("maxquantity");
         if (maxquantity != null)

@@ -84,7 +84,8 @@ public partial class Api
     /// <summary>
     /// Saves an invoice (a new one, or one saved before and not yet sent), with totals and tax from its
     /// article rows; with send=True it is then sent by sendtype. An email needs an address, an internal
-    /// invoice a receiving company with the customer's org number. Nothing is saved when a check fails.
+    /// invoice a receiving company with the customer's org number; one sent Manually is also booked, so its
+    /// date must be in an accounting year. Nothing is saved when a check fails.
     /// </summary>
     [Endpoint("POST", "createinvoice")]
     static object SaveInvoice(Call c)
@@ -126,6 +127,8 @@ public partial class Api
             }
             else if (sendType == InvoiceSendType.Internal)
                 receiver = FindReceiver(c, request.ReceiverId, customer.OrgNumber);
+            else if (sendType == InvoiceSendType.Manually)
+                company.YearOf(invoiceDate);
         }
 
         if (invoice == null)
@@ -164,6 +167,8 @@ public partial class Api
             CompanyData.AddHistory(invoice.History, (int)invoice.Status, "Skickad", sendType + (receiverEmail != null ? " till " + receiverEmail : receiver != null ? " till " + receiver.Name : ""), email);
             if (receiver != null)
                 Deliver(company, invoice, receiver);
+            if (sendType == InvoiceSendType.Manually)
+                Book(company, invoice, null, null, email);
         }
         return invoice;
     }
@@ -287,22 +292,29 @@ public partial class Api
             throw new ApiError(400, ErrorResponseCode.InvoiceNotSent, "Invoice " + invoice.InvoiceNumber + " is not sent", "Id");
         if (invoice.Booked)
             throw new ApiError(400, ErrorResponseCode.MethodNotApplicable, "Invoice " + invoice.InvoiceNumber + " is already booked", "Id");
-        StoredVoucher voucher = c.Company.AddVoucher(new VoucherRequest
-        {
-            Date = invoice.InvoiceDate, VoucherSeries = string.IsNullOrEmpty(request.VoucherSeries) ? CompanyData.InvoiceSeries : request.VoucherSeries,
-            Description = "Kundfaktura " + invoice.InvoiceNumber + " " + invoice.Customer.Name,
-            Transactions = request.Transactions != null && request.Transactions.Count > 0 ? request.Transactions : BookingRows(c.Company, invoice)
-        }, c.Q("email"));
-        invoice.Vouchers[voucher.Id.Value] = voucher.Reference;
-        if (invoice.Status < SentInvoiceStatus.BookKeept)
-            invoice.Status = SentInvoiceStatus.BookKeept;
-        invoice.StatusAsString = invoice.Status.ToString();
-        CompanyData.AddHistory(invoice.History, (int)invoice.Status, "Bokförd", voucher.Reference, c.Q("email"));
+        StoredVoucher voucher = Book(c.Company, invoice, request.VoucherSeries, request.Transactions, c.Q("email"));
         return new InvoiceBookKeepResponse
         {
             Id = invoice.Id.Value, InvoiceNumber = invoice.InvoiceNumber, InvoiceAmount = invoice.TotalAmount ?? 0, InvoiceTax = invoice.Tax ?? 0,
             VoucherSeries = voucher.VoucherSeries, VoucherNumber = voucher.VoucherNumber, Transactions = voucher.Transactions
         };
+    }
+
+    /// <summary>Books a sent invoice as a voucher in the given series (else the invoice series) with the given rows (else the proposed ones).</summary>
+    private static StoredVoucher Book(CompanyData aCompany, SentInvoice anInvoice, string aSeries, List<TransactionRequest> someRows, string anEmail)
+    {
+        StoredVoucher voucher = aCompany.AddVoucher(new VoucherRequest
+        {
+            Date = anInvoice.InvoiceDate, VoucherSeries = string.IsNullOrEmpty(aSeries) ? CompanyData.InvoiceSeries : aSeries,
+            Description = "Kundfaktura " + anInvoice.InvoiceNumber + " " + anInvoice.Customer.Name,
+            Transactions = someRows != null && someRows.Count > 0 ? someRows : BookingRows(aCompany, anInvoice)
+        }, anEmail);
+        anInvoice.Vouchers[voucher.Id.Value] = voucher.Reference;
+        if (anInvoice.Status < SentInvoiceStatus.BookKeept)
+            anInvoice.Status = SentInvoiceStatus.BookKeept;
+        anInvoice.StatusAsString = anInvoice.Status.ToString();
+        CompanyData.AddHistory(anInvoice.History, (int)anInvoice.Status, "Bokförd", voucher.Reference, anEmail);
+        return voucher;
     }
 
     /// <summary>What is paid and left of a sent invoice.</summary>
