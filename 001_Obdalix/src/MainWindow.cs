@@ -386,7 +386,14 @@ namespace Obdalix
             NewInvoice_From_TextBox.Text = CurrentSession.myCurrentCompany.Name;
 
             // A null id sets up a blank invoice; a value loads that invoice for editing.
+            // Discard event: the fill sets the customer text from code, which must not clear the
+            // loaded external reference as the user's typing or picking does.
+            NewInvoice_To_TextBox.TextChanged -= new TextChangedEventHandler(NewInvoice_To_TextBox_TextChanged);
             await InvoiceOutTab.InitializeInvoiceOut(NewInvoice_Grid, NewInvoice_Title_Label, id, ArticleRowTemplate);
+            // Reinstate event
+            NewInvoice_To_TextBox.TextChanged += new TextChangedEventHandler(NewInvoice_To_TextBox_TextChanged);
+            // The red mark on Till, which the handler cleared during the fill, is still cleared.
+            ClearInvalidTextBox(NewInvoice_To_TextBox);
             this.InvoiceOut_CalculateInvoiceValues();
 
             // The template row is only used to build article rows, so it is hidden once setup is
