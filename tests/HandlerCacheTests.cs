@@ -13,11 +13,14 @@ public class HandlerCacheTests
     private const string Email = ServerFixture.Email;
 
     [Fact]
-    public async Task CustomersAreLoadedOnceUntilForceReloadOrClear()
+    public async Task CustomersAreLoadedOnceUntilForceReloadOrClearAndAgainAfterAFailedFetch()
     {
-        ServerFixture.NewCompany();
+        string key = ServerFixture.NewCompany().APIKey;
         RegisterHandler.Clear();
         Register.AddCustomer(new ContactRequest { Name = "Kund AB" }, Email);
+        Connection.API_KEY = "fel";
+        Assert.Empty(await RegisterHandler.GetCustomersList());
+        Connection.API_KEY = key;
         Assert.Single(await RegisterHandler.GetCustomersList());
 
         string later = Register.AddCustomer(new ContactRequest { Name = "Annan AB" }, Email).Data.Id;
@@ -52,7 +55,7 @@ public class HandlerCacheTests
     }
 
     [Fact]
-    public async Task ExternalReferencesStayThoseOfTheFirstCustomerUntilReloaded()
+    public async Task ExternalReferencesAreCachedPerCustomer()
     {
         ServerFixture.NewCompany();
         RegisterHandler.Clear();
@@ -61,8 +64,8 @@ public class HandlerCacheTests
         Register.CreateReferenceExternal(new ContactRequest { Name = "Bo", ParentId = first }, Email);
 
         Assert.Equal("Bo", (await RegisterHandler.GetExternalReferencesList(first)).Single().Name);
-        Assert.Equal("Bo", (await RegisterHandler.GetExternalReferencesList(second)).Single().Name);
-        Assert.Empty(await RegisterHandler.GetExternalReferences(second, true));
+        Assert.Empty(await RegisterHandler.GetExternalReferencesList(second));
+        Assert.Equal("Bo", (await RegisterHandler.GetExternalReferences(first)).Single().Value.Name);
     }
 
     [Fact]

@@ -34,6 +34,7 @@ public class RegisterTests
         var change = new ContactRequest(added) { Name = "Kund & Co AB", Email = "kund@example.com" };
         change.Settings = null;
         Assert.Equal(added.Id, Register.ChangeCustomer(change, Email).Data.Id);
+        Assert.Equal(added.Id, Register.GetCustomers("& Co", "", "", "", "", "true").Data.Single().Id);
         ContactResponse read = Register.GetCustomers(added.Id).Data;
         Assert.Equal(("Kund & Co AB", "kund@example.com", "Umeå", "1"), (read.Name, read.Email, read.Address.City, read.Status));
         Assert.Equal("v", read.Settings.Single().Value);

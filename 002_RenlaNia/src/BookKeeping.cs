@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using RenlaNia.RequestObjects;
 using RenlaNia.ResponseObjects;
+using System.Net;
 
 namespace RenlaNia
 {
@@ -23,9 +24,9 @@ namespace RenlaNia
         /// <returns>A list with all voucher series and its sequences</returns>
         public static APIResponse<List<VoucherSeriesResponse>> GetVoucherSeries(string searchstring, string orderby, string ordertype)
         {
-            // Values are inserted into the query without URL encoding, and a null argument becomes
-            // an empty string in string.Format.
-            return MakeRequestGet<List<VoucherSeriesResponse>>(string.Format(GetURL("getvoucherseries") + "?searchstring={0}&orderby={1}&ordertype={2}", searchstring, orderby, ordertype));
+            // The searchstring is URL-encoded, and a null argument becomes an empty string in
+            // string.Format.
+            return MakeRequestGet<List<VoucherSeriesResponse>>(string.Format(GetURL("getvoucherseries") + "?searchstring={0}&orderby={1}&ordertype={2}", WebUtility.UrlEncode(searchstring), orderby, ordertype));
         }
 
 
@@ -83,7 +84,7 @@ namespace RenlaNia
         public static APIResponse<List<VoucherResponse>> GetVouchers(string yearid, string searchstring, string orderby = null, string ordertype = null, bool all = true)
         {
             // The bool is formatted as "True" or "False" in the query.
-            return MakeRequestGet<List<VoucherResponse>>(string.Format(GetURL("getvouchers") + "?yearid={0}&searchstring={1}&orderby={2}&ordertype={3}&all={4}", yearid, searchstring, orderby, ordertype, all));
+            return MakeRequestGet<List<VoucherResponse>>(string.Format(GetURL("getvouchers") + "?yearid={0}&searchstring={1}&orderby={2}&ordertype={3}&all={4}", yearid, WebUtility.UrlEncode(searchstring), orderby, ordertype, all));
         }
 
         /// <summary>
@@ -131,9 +132,8 @@ namespace RenlaNia
         /// <returns>An object containing all information about the created voucher</returns>
         public static APIResponse<VoucherResponse> AddVoucher(VoucherRequest voucherRequest, string email)
         {
-            // The email is placed in the query without encoding, and the voucher goes in the JSON
-            // body.
-            return MakeRequestPost<VoucherResponse>(string.Format(GetURL("addvoucher") + "?email={0}", email), ToJson(voucherRequest));
+            // The email is URL-encoded into the query, and the voucher goes in the JSON body.
+            return MakeRequestPost<VoucherResponse>(string.Format(GetURL("addvoucher") + "?email={0}", WebUtility.UrlEncode(email)), ToJson(voucherRequest));
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace RenlaNia
         {
             // Update also uses POST, not PUT, so a send failure yields the synthetic 404 response
             // rather than an exception.
-            return MakeRequestPost<VoucherResponse>(string.Format(GetURL("updatevoucher") + "?email={0}", email), ToJson(voucherRequest));
+            return MakeRequestPost<VoucherResponse>(string.Format(GetURL("updatevoucher") + "?email={0}", WebUtility.UrlEncode(email)), ToJson(voucherRequest));
         }
         /// <summary>
         /// Downloads the pdf of the specified voucher
@@ -158,7 +158,7 @@ namespace RenlaNia
         {
             // An empty body gives ContentLength 0; the file content comes back as Base64 in
             // FileResponse.Data.
-            return MakeRequestPost<FileResponse>(string.Format(GetURL("DownloadVoucherPDF") + "?id={0}&email={1}", id, email), "");
+            return MakeRequestPost<FileResponse>(string.Format(GetURL("DownloadVoucherPDF") + "?id={0}&email={1}", id, WebUtility.UrlEncode(email)), "");
         }
 
 
@@ -188,7 +188,7 @@ namespace RenlaNia
         public static APIResponse<List<ObjectResponse>> GetObjects(string dimension, string searchstring, string orderby, string ordertype, bool all)
         {
             // The query string ends with a trailing "&".
-            return MakeRequestGet<List<ObjectResponse>>(string.Format(GetURL("getobjects") + "?dimension={0}&searchstring={1}&orderby={2}&ordertype={3}&all={4}&", dimension, searchstring, orderby, ordertype, all));
+            return MakeRequestGet<List<ObjectResponse>>(string.Format(GetURL("getobjects") + "?dimension={0}&searchstring={1}&orderby={2}&ordertype={3}&all={4}&", dimension, WebUtility.UrlEncode(searchstring), orderby, ordertype, all));
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace RenlaNia
         /// <returns>A list of external accounts</returns>
         public static APIResponse<List<ExternalAccountResponse>> GetExternalAccounts(string searchstring, string orderby, string ordertype)
         {
-            return MakeRequestGet<List<ExternalAccountResponse>>(string.Format(GetURL("getexternalaccounts") + "?searchstring={0}&orderby={1}&ordertype={2}", searchstring, orderby,ordertype));
+            return MakeRequestGet<List<ExternalAccountResponse>>(string.Format(GetURL("getexternalaccounts") + "?searchstring={0}&orderby={1}&ordertype={2}", WebUtility.UrlEncode(searchstring), orderby,ordertype));
         }
 
         
@@ -255,7 +255,7 @@ namespace RenlaNia
         /// <returns>A list of dimensions</returns>
         public static APIResponse<List<DimensionResponse>> GetDimensions(string searchstring, string orderby, string ordertype)
         {
-            return MakeRequestGet<List<DimensionResponse>>(string.Format(GetURL("getdimensions") + "?searchstring={0}&orderby={1}&ordertype={2}", searchstring,orderby,ordertype));
+            return MakeRequestGet<List<DimensionResponse>>(string.Format(GetURL("getdimensions") + "?searchstring={0}&orderby={1}&ordertype={2}", WebUtility.UrlEncode(searchstring),orderby,ordertype));
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace RenlaNia
         /// <returns>An object representing all accounts for the specified company</returns>
         public static APIResponse<List<ObjectResponse>> GetAccounts(string searchstring, string orderby, string ordertype)
         {
-            return MakeRequestGet<List<ObjectResponse>>(string.Format(GetURL("getaccounts") + "?searchstring={0}&orderby={1}&ordertype={2}&)", searchstring, orderby,ordertype));
+            return MakeRequestGet<List<ObjectResponse>>(string.Format(GetURL("getaccounts") + "?searchstring={0}&orderby={1}&ordertype={2}&)", WebUtility.UrlEncode(searchstring), orderby,ordertype));
         }
 
         /// <summary>

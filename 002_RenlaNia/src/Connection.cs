@@ -273,7 +273,13 @@ namespace RenlaNia
                 objResponse.Errors = new List<ErrorResponse>();
                 objResponse.Errors.Add(new ErrorResponse() { Message = jse.Message });
             }
-            return objResponse;
+            catch (JsonReaderException jre)
+            {
+                // A body that is not JSON, such as a proxy's error page, is an error result too.
+                objResponse = new APIResponse<T> { Status = 400, Errors = new List<ErrorResponse> { new ErrorResponse() { Message = jre.Message } } };
+            }
+            // An empty body reads as null.
+            return objResponse ?? new APIResponse<T> { Status = 400, Errors = new List<ErrorResponse> { new ErrorResponse() { Message = "Tomt svar" } } };
         }
 
         /// <summary>
@@ -292,6 +298,13 @@ namespace RenlaNia
             }
             catch (WebException we)
             {
+                // With no answer at all (a timeout, a failed name lookup, a refused connection)
+                // the same error as for a POST that cannot be sent is given.
+                if (we.Response == null)
+                {
+                    string url = objRequest.RequestUri.ToString();
+                    return ToJson(new APIResponse<T> { Status = 404, Errors = new List<ErrorResponse> { new ErrorResponse { Code = ErrorResponseCode.UNKNOWN, Field = url, Message = "Sidan " + url + " kunde ej hittas. Se över om url:n är korrekt eller om ni saknar internetåtkommst." } } });
+                }
                 return ReadResponse((HttpWebResponse)we.Response);
             }
         }
@@ -398,6 +411,7 @@ namespace RenlaNia
             }
             catch (WebException we)
             {
+                if (we.Response == null) throw;
                 return ReadResponse((HttpWebResponse)we.Response);
             }
         }

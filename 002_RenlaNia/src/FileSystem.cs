@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using RenlaNia.RequestObjects;
 using RenlaNia.ResponseObjects;
+using System.Net;
 
 namespace RenlaNia
 {
@@ -30,8 +31,8 @@ namespace RenlaNia
         /// <returns>A list of files (not including the file content), accompanied by a list of file id:s that could not be fully processed</returns>
         public static APIResponse<FileUploadResponse> UploadFiles(FileUploadRequests fileUploadRequest, string email)
         {
-            // The email is concatenated into the URL before string.Format, without encoding.
-            return MakeRequestPost<FileUploadResponse>(string.Format(GetURL("UploadFiles") + "?email=" + email), ToJson(fileUploadRequest));
+            // The email is URL-encoded and concatenated into the URL before string.Format.
+            return MakeRequestPost<FileUploadResponse>(string.Format(GetURL("UploadFiles") + "?email=" + WebUtility.UrlEncode(email)), ToJson(fileUploadRequest));
         }
 
         /// <summary>
@@ -44,7 +45,7 @@ namespace RenlaNia
         {
             // This is the only file call that uses PUT, so a send failure throws instead of
             // returning an error response.
-            return MakeRequestPut<FileUpdateResponse>(string.Format(GetURL("updatefile") + "?email=" + email), ToJson(fileUpdateRequest));
+            return MakeRequestPut<FileUpdateResponse>(string.Format(GetURL("updatefile") + "?email=" + WebUtility.UrlEncode(email)), ToJson(fileUpdateRequest));
         }
 
         /// <summary>

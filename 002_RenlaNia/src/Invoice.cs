@@ -2,13 +2,13 @@ using RenlaNia.RequestObjects;
 using RenlaNia.ResponseObjects;
 using System;
 using System.Collections.Generic;
+using System.Net;
 
 namespace RenlaNia
 {
     /// <summary>
-    /// Static wrappers over Connection's request helpers, one per invoice endpoint. Query values
-    /// are interpolated as given, with no URL encoding, so an email or id holding '&amp;', '#' or a
-    /// space changes the query string.
+    /// Static wrappers over Connection's request helpers, one per invoice endpoint. Emails are
+    /// URL-encoded into the query; other query values are interpolated as given.
     /// </summary>
     public class Invoice : Connection
     {
@@ -56,7 +56,7 @@ namespace RenlaNia
         {
             // Unlike the other overload, send is not lowered, so the query carries "True" or
             // "False".
-            string url = $"{GetURL("createinvoice")}?email={email}&sendtype={sendtype}&send={send}";
+            string url = $"{GetURL("createinvoice")}?email={WebUtility.UrlEncode(email)}&sendtype={sendtype}&send={send}";
             return MakeRequestPost<InvoiceResponse>(url, ToJson(invoicerequest));
         }
 
@@ -101,7 +101,7 @@ namespace RenlaNia
         public static APIResponse<FileResponse> DownloadSentInvoicePDF(int id, string email)
         {
             // Sent as a POST with an empty body, while the id and email travel in the query.
-            string url = $"{GetURL("DownloadSentInvoicePDF")}?id={id}&email={email}";
+            string url = $"{GetURL("DownloadSentInvoicePDF")}?id={id}&email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<FileResponse>(url, "");
         }
 
@@ -151,7 +151,7 @@ namespace RenlaNia
         /// </summary>
         public static APIResponse<InvoiceStatusResponse> UpdateSentInvoiceStatus(InvoiceStatusRequest invoicestatusrequest, string email)
         {
-            string url = $"{GetURL("UpdateSentInvoiceStatus")}?email={email}";
+            string url = $"{GetURL("UpdateSentInvoiceStatus")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPut<InvoiceStatusResponse>(url, ToJson(invoicestatusrequest));
         }
 
@@ -162,7 +162,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ReceivedInvoiceResponse> UploadInvoice(ReceivedInvoiceRequest receivedinvoicerequest, string email)
         {
-            string url = $"{GetURL("uploadinvoice")}?email={email}";
+            string url = $"{GetURL("uploadinvoice")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ReceivedInvoiceResponse>(url, ToJson(receivedinvoicerequest));
         }
 
@@ -257,7 +257,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<InvoiceBookKeepResponse> MarkInvoiceBookKeept(InvoiceBookKeepRequest invoicebookkeeprequest, string email)
         {
-            string url = $"{GetURL("markinvoicebookkeept")}?email={email}";
+            string url = $"{GetURL("markinvoicebookkeept")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<InvoiceBookKeepResponse>(url, ToJson(invoicebookkeeprequest));
         }
 
@@ -291,7 +291,7 @@ namespace RenlaNia
         public static APIResponse<InvoicePaymentResponse> MarkInvoicePayment(InvoicePaymentRequest invoicepaymentrequest, string email)
         {
             // Same endpoint as the id overload, but sent as a POST with a JSON body.
-            string url = $"{GetURL("markinvoicepayment")}?email={email}";
+            string url = $"{GetURL("markinvoicepayment")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<InvoicePaymentResponse>(url, ToJson(invoicepaymentrequest));
 
         }

@@ -1,6 +1,7 @@
 using RenlaNia.RequestObjects;
 using RenlaNia.ResponseObjects;
 using System.Collections.Generic;
+using System.Net;
 
 namespace RenlaNia
 {
@@ -21,9 +22,9 @@ namespace RenlaNia
                                                                       string settings,
                                                                       string all)
         {
-            // Every filter is interpolated unencoded. A null argument becomes an empty value, for
-            // example "page=", and is not left out.
-            return MakeRequestGet<List<ContactResponse>>($"{GetURL("getcustomers")}?searchstring={searchstring}&page={page}&orderby={orderby}&ordertype={ordertype}&settings={settings}&all={all}");
+            // The searchstring is URL-encoded. A null argument becomes an empty value, for example
+            // "page=", and is not left out.
+            return MakeRequestGet<List<ContactResponse>>($"{GetURL("getcustomers")}?searchstring={WebUtility.UrlEncode(searchstring)}&page={page}&orderby={orderby}&ordertype={ordertype}&settings={settings}&all={all}");
         }
 
         /// <summary>
@@ -66,7 +67,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ContactResponse> AddCustomer(ContactRequest contactrequest, string email)
         {
-            string url = $"{GetURL("addcustomer")}?email={email}";
+            string url = $"{GetURL("addcustomer")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ContactResponse>(url, ToJson(contactrequest));
         }
 
@@ -79,7 +80,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ContactResponse> ChangeCustomer(ContactRequest contactrequest, string email)
         {
-            string url = $"{GetURL("changecustomer")}?email={email}";
+            string url = $"{GetURL("changecustomer")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ContactResponse>(url, ToJson(contactrequest));
         }
 
@@ -129,7 +130,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ContactResponse> AddSupplier(ContactRequest contactrequest, string email)
         {
-            string url = $"{GetURL("addsupplier")}?email={email}";
+            string url = $"{GetURL("addsupplier")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ContactResponse>(url, ToJson(contactrequest));
         }
 
@@ -140,7 +141,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ContactResponse> ChangeSupplier(ContactRequest contactrequest, string email)
         {
-            string url = $"{GetURL("changesupplier")}?email={email}";
+            string url = $"{GetURL("changesupplier")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ContactResponse>(url, ToJson(contactrequest));
         }
 
@@ -190,7 +191,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ArticleResponse> AddArticle(ArticleRequest articlerequest, string email)
         {
-            string url = $"{GetURL("addarticle")}?email={email}";
+            string url = $"{GetURL("addarticle")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ArticleResponse>(url, ToJson(articlerequest));
         }
 
@@ -200,7 +201,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ArticleResponse> ChangeArticle(ArticleRequest articlerequest, string email)
         {
-            string url = $"{GetURL("changearticle")}?email={email}";
+            string url = $"{GetURL("changearticle")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ArticleResponse>(url, ToJson(articlerequest));
         }
 
@@ -318,7 +319,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ContactResponse> CreateReferenceInternal(ContactRequest contactrequest, string email)
         {
-            string url = $"{GetURL("createreferenceinternal")}?email={email}";
+            string url = $"{GetURL("createreferenceinternal")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ContactResponse>(url, ToJson(contactrequest));
         }
 
@@ -329,7 +330,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<ContactResponse> CreateReferenceExternal(ContactRequest contactrequest, string email)
         {
-            string url = $"{GetURL("createreferenceexternal")}?email={email}";
+            string url = $"{GetURL("createreferenceexternal")}?email={WebUtility.UrlEncode(email)}";
             return MakeRequestPost<ContactResponse>(url, ToJson(contactrequest));
         }
 

@@ -1,5 +1,6 @@
 using RenlaNia.RequestObjects;
 using RenlaNia.ResponseObjects;
+using System.Net;
 
 namespace RenlaNia
 {
@@ -23,7 +24,7 @@ namespace RenlaNia
         {
             // An empty object serializes to "{}", so the POST carries a body while the email
             // travels in the query.
-            return MakeRequestPost<ForgotPasswordResponse>($"{GetConnectURL("forgotpassword")}?email={email}", ToJson(new object()));
+            return MakeRequestPost<ForgotPasswordResponse>($"{GetConnectURL("forgotpassword")}?email={WebUtility.UrlEncode(email)}", ToJson(new object()));
         }
     }
 }

@@ -158,6 +158,7 @@ namespace Obdalix.Handlers
             _dimensions = new Dictionary<int, DimensionResponse>();
 
             var dimensionResponse = await Utilities.DoGetAsync(BookKeeping.GetDimensions, "", "", "");
+            _isDimensionsLoaded = dimensionResponse?.Data != null;
             if (dimensionResponse?.Data != null && dimensionResponse.Data.Count > 0)
             {
 
@@ -197,13 +198,14 @@ namespace Obdalix.Handlers
             }
 
             // Set before the await, so concurrent callers during the fetch see the empty list; a
-            // failed fetch stays cached as empty until Clear.
+            // failed fetch resets it after, so the next call fetches again.
             _isVoucherSeriesLoaded = true;
 
             // Clear all voucher series to reload voucher series information.
             _voucherSeries = new List<VoucherSeriesResponse>();
 
             var voucherSeriesResponse = await Utilities.DoGetAsync(BookKeeping.GetVoucherSeries, "", "", "");
+            _isVoucherSeriesLoaded = voucherSeriesResponse?.Data != null;
             if (voucherSeriesResponse?.Data != null && voucherSeriesResponse.Data.Count > 0)
             {
                 // The list from the response is stored and returned directly, so callers share and

@@ -26,14 +26,15 @@ namespace Obdalix.Handlers
                     return _filesystem;
                 }
 
-                // Marked loaded before the request, so a failed fetch leaves an empty
-                // FileSystemResponse cached until forceReload.
+                // Marked loaded before the request; a failed fetch leaves an empty
+                // FileSystemResponse, not marked as loaded.
                 _isFileSystemLoaded = true;
                 _filesystem = new FileSystemResponse();
 
                 // Uses the login request of the current session, which must exist before the file
                 // tree is loaded.
                 var response = RenlaNia.FileSystem.GetFileSystem(Utilities.CurrentSession.myLoginRequest);
+                _isFileSystemLoaded = response?.Data != null;
                 if ((response != null) && (response.Data != null))
                 {
                     _filesystem = response.Data;

@@ -103,8 +103,8 @@ namespace Obdalix.Handlers
             {
                 return _invoicesOut;
             }
-            // The flag is set before the request, so a failed or empty fetch still counts as
-            // loaded and later calls return the empty map until forceReload.
+            // The flag is set before the request; a failed fetch resets it after, so the next
+            // call fetches again.
             _isInvoicesOutLoaded = true;
             // Fresh collections are assigned before awaiting, so a concurrent caller sees them
             // empty rather than null while the request is in flight.
@@ -112,6 +112,7 @@ namespace Obdalix.Handlers
             _invoicesOutList = new List<InvoiceResponse>();
 
             var response = await RenlaNia.Methods.Utilities.DoGetAsync<List<InvoiceResponse>>(Invoice.SentInvoices);
+            _isInvoicesOutLoaded = response?.Data != null;
             if ((response != null) && (response.Data != null))
             {
                 _invoicesOutList = response.Data;
@@ -220,12 +221,14 @@ namespace Obdalix.Handlers
             {
                 return _invoicesIn;
             }
-            // As with sent invoices, a failed fetch leaves the empty collections marked as loaded.
+            // As with sent invoices, a failed fetch leaves the empty collections, not marked as
+            // loaded.
             _isInvoicesInLoaded = true;
             _invoicesIn = new Dictionary<int, ReceivedInvoiceResponse>();
             _invoicesInList = new List<ReceivedInvoiceResponse>();
 
             var response = await RenlaNia.Methods.Utilities.DoGetAsync<List<ReceivedInvoiceResponse>>(Invoice.ReceivedInvoices);
+            _isInvoicesInLoaded = response?.Data != null;
             if ((response != null) && (response.Data != null))
             {
                 _invoicesInList = response.Data;

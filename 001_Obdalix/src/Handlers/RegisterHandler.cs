@@ -119,8 +119,7 @@ namespace Obdalix.Handlers
 			// request.
 			_isCustomersLoaded = true;
 			// The caches are replaced before the fetch. If the response has no data, they stay
-			// empty and the flag stays true, so later calls return empty results until forceReload
-			// or Clear.
+			// empty and the flag is reset after it, so the next call fetches again.
 			_customers = new Dictionary<string, ContactResponse>();
 			_customersList = new List<ContactResponse>();
 			// A full reload also drops every complete customer record, so the next GetCustomer
@@ -128,6 +127,7 @@ namespace Obdalix.Handlers
 			_customersComplete = new Dictionary<string, ContactResponse>();
 
 			var response = await Utilities.DoGetAsync<List<ContactResponse>>(Register.GetCustomers, "", "", "", "", "", "true");
+			_isCustomersLoaded = response?.Data != null;
 			if ((response?.Data != null))
 			{
 				// The list keeps the server's order, while the dictionary is for lookup by Id.
@@ -243,8 +243,8 @@ namespace Obdalix.Handlers
 			{
 				return _suppliers;
 			}
-			// The flag is set before the await, and the caches are cleared before the fetch. An
-			// empty response leaves empty caches marked as loaded.
+			// The flag is set before the await, and the caches are cleared before the fetch. A
+			// response with no data leaves empty caches, not marked as loaded.
 			_isSuppliersLoaded = true;
 			_suppliers = new Dictionary<string, ContactResponse>();
 			_suppliersList = new List<ContactResponse>();
@@ -252,6 +252,7 @@ namespace Obdalix.Handlers
 			_suppliersComplete = new Dictionary<string, ContactResponse>();
 
 			var response = await Utilities.DoGetAsync<List<ContactResponse>>(Register.GetSuppliers);
+			_isSuppliersLoaded = response?.Data != null;
 			if ((response?.Data != null))
 			{
 				_suppliersList = response.Data;
@@ -369,6 +370,7 @@ namespace Obdalix.Handlers
 			_articlesComplete = new Dictionary<int, ArticleResponse>();
 
 			var response = await Utilities.DoGetAsync<List<ArticleResponse>>(Register.GetArticles);
+			_isArticlesLoaded = response?.Data != null;
 			if ((response?.Data != null))
 			{
 				_articlesList = response.Data;
@@ -448,6 +450,7 @@ namespace Obdalix.Handlers
 			_internalReferenceList = new List<ContactResponse>();
 
 			var response = await Utilities.DoGetAsync<List<ContactResponse>>(Register.ReferencesInternal);
+			_isInternalReferencesLoaded = response?.Data != null;
 			if ((response?.Data != null))
 			{
 				_internalReferenceList = response.Data;
@@ -472,9 +475,9 @@ namespace Obdalix.Handlers
 		// returns references as dictionary lazyloading
 		public static async Task<Dictionary<string, ContactResponse>> GetExternalReferences(string customerId, bool forceReload = false)
 		{
-			// Once loaded, the cached set is returned whatever customerId is passed. A different
-			// customer's references need forceReload or Clear.
-			if (_isExternalReferencesLoaded && !forceReload)
+			// Once loaded, the cached set is returned for the customer it was loaded for; another
+			// customer's references are fetched.
+			if (_isExternalReferencesLoaded && !forceReload && customerId == _externalReferencesCustomerId)
 			{
 				return _externalReferences;
 			}
@@ -484,7 +487,7 @@ namespace Obdalix.Handlers
 		// returns references as list lazyloading
 		public static async Task<List<ContactResponse>> GetExternalReferencesList(string customerId, bool forceReload = false)
 		{
-			if (_isExternalReferencesLoaded && !forceReload)
+			if (_isExternalReferencesLoaded && !forceReload && customerId == _externalReferencesCustomerId)
 			{
 				return _externalReferenceList;
 			}
@@ -494,17 +497,19 @@ namespace Obdalix.Handlers
 
 		// boolean for lazyloading
 		private static bool _isExternalReferencesLoaded;
+		private static string _externalReferencesCustomerId;
 
 		// loads references from server and caches them
 		private static async Task<Dictionary<string, ContactResponse>> LoadExternalReferences(string customerId, bool forceReload = false)
 		{
-			if (_isExternalReferencesLoaded && !forceReload)
+			if (_isExternalReferencesLoaded && !forceReload && customerId == _externalReferencesCustomerId)
 			{
 				return _externalReferences;
 			}
 
-			// The flag does not record which customerId was loaded.
+			// The customerId that was loaded is kept beside the flag.
 			_isExternalReferencesLoaded = true;
+			_externalReferencesCustomerId = customerId;
 			_externalReferences = new Dictionary<string, ContactResponse>();
 
 			_externalReferenceList = new List<ContactResponse>();
@@ -512,6 +517,7 @@ namespace Obdalix.Handlers
 			// Fetched per customerId, unlike the other lists, which are fetched without an
 			// argument.
 			var response = await Utilities.DoGetByIdAsync<List<ContactResponse>>(Register.ReferencesExternal, customerId);
+			_isExternalReferencesLoaded = response?.Data != null;
 			if ((response?.Data != null))
 			{
 				_externalReferenceList = response.Data;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using RenlaNia.ResponseObjects;
 
 namespace RenlaNia.RequestObjects {
 	/// <summary>
@@ -7,8 +9,9 @@ namespace RenlaNia.RequestObjects {
     [Serializable]
     public class ReportColumnsRequest {
         /// <summary>
-        /// The grid column setup is sent back as a request for the voucher page.
+        /// The grid column setup is sent back as a request for the voucher page, in the journal
+        /// row shape that ReportColumnsResponse gives it.
         /// </summary>
-        public ReportColumnsRequest Columns { get; set; }
+        public List<JournalResponse> Columns { get; set; }
     }
 }
