@@ -292,11 +292,11 @@ namespace Obdalix
         private void EditCustomer(string id)
         {
             // AddCustomerOrgnumberChange returns early while this flag is true, so populating the
-            // org-number field for an existing customer does not start a company lookup.
+            // org-number field for an existing customer does not start a company lookup. The
+            // set-up clears it once the fields are filled.
             MyCurrentCustomerSkipTextChanged = true;
             InitializeAddCustomerTab(id);
             CreateCustomer_Tab.Focus();
-            MyCurrentCustomerSkipTextChanged = false;
         }
         private ContactResponse MyCurrentCustomerSearchResponse { get; set; }
 
@@ -304,6 +304,7 @@ namespace Obdalix
         {
             ShowLoader(true, "Vänta...");
             await CustomersTab.InitializeAddCustomerTab(CreateCustomer_FieldHolder, CreateCustomer_Title_Label, customerId);
+            MyCurrentCustomerSkipTextChanged = false;
             ShowLoader(false, "");
         }
         private async void SaveUpdateCustomer_Click(object sender, RoutedEventArgs e)
@@ -550,11 +551,10 @@ namespace Obdalix
         private void EditSupplier(string id)
         {
             // The supplier org-number change handler is expected to respect this flag in the same
-            // way as the customer handler.
+            // way as the customer handler; the set-up clears it once the fields are filled.
             MyCurrentSupplierSkipTextChanged = true;
             InitializeAddSupplierTab(id);
             CreateSupplier_Tab.Focus();
-            MyCurrentSupplierSkipTextChanged = false;
         }
 
         private ContactResponse MyCurrentSupplierSearchResponse { get; set; }
@@ -563,6 +563,7 @@ namespace Obdalix
         {
             ShowLoader(true, "Vänta...");
             await SuppliersTab.InitializeAddSupplierTab(CreateSupplier_FieldHolder, CreateSupplier_Title_Label, SupplierId);
+            MyCurrentSupplierSkipTextChanged = false;
             ShowLoader(false, "");
         }
         private async void SaveUpdateSupplier_Click(object sender, RoutedEventArgs e)

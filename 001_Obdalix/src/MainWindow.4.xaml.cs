@@ -455,7 +455,7 @@ namespace Obdalix
 			// Entities without a parent are filed under the main folder id ("CompanyFolder" or
 			// "UserFolder"). All others are filed under their parent's id, whatever order they
 			// arrive in.
-			if(aFile.ParentId != null)
+			if(!String.IsNullOrEmpty(aFile.ParentId))
 			{
 				myIndex = aFile.ParentId;
 			}
@@ -612,6 +612,7 @@ namespace Obdalix
 
 			// Clear the search text
 			FileManager_Popup_Search_TextBox.Text = "";
+			myPreviousSearchString = "";
 
 			if (myFileManagerDic.ContainsKey(myIndex))
 			{

@@ -44,8 +44,8 @@ namespace Obdalix.Models
         }
 
         /// <summary>
-        /// Copy constructor. myPrice, myFile and myDimensions are not carried over, so the copy
-        /// starts with price 0 and null myDimensions.
+        /// Copy constructor. The copy gets its own dictionaries of request and response dimensions,
+        /// empty where the source has none.
         /// </summary>
         public TransactionRow(TransactionRow aTransaction)
         {
@@ -53,6 +53,9 @@ namespace Obdalix.Models
             myAccountNumber = aTransaction.myAccountNumber;
             myTransactionText = aTransaction.myTransactionText;
             myDocumentId = aTransaction.myDocumentId;
+            myPrice = aTransaction.myPrice;
+            myFile = aTransaction.myFile;
+            myDimensions = aTransaction.myDimensions != null ? new Dictionary<string, ObjectRequest>(aTransaction.myDimensions) : new Dictionary<string, ObjectRequest>();
             myDimensionsResponse = new Dictionary<string, ObjectResponse>();
             // The dictionary is new, but its ObjectResponse values are shared with the source. A
             // source with null myDimensionsResponse throws here.
@@ -118,11 +121,14 @@ namespace Obdalix.Models
 
             myPrice = aTransaction.Amount;
 
-            // A negative status marks the row as not counted. A non-negative status never sets the
-            // flag back to true.
+            // A negative status marks the row as not counted, and a non-negative one as counted.
             if (aTransaction.Status < 0)
             {
                 myShouldBeAccountedForFlag = false;
+            }
+            else
+            {
+                myShouldBeAccountedForFlag = true;
             }
         }
     }

@@ -5,6 +5,7 @@ using RenlaNia.ResponseObjects;
 using Obdalix.Models;
 using System;
 using System.Collections.Generic;
+using System.Formats.Nrbf;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -76,6 +77,7 @@ namespace Obdalix.Utilities
 
             foreach(DimensionResponse anItem in someItems)
             {
+                anItemName = aDescriptionItem = "";
                 if (anItem.Name != null)
                 {
                     anItemName = anItem.Name.ToLower();
@@ -105,6 +107,7 @@ namespace Obdalix.Utilities
 
             foreach (ObjectResponse anItem in someItems)
             {
+                anItemName = anItemId = aDescriptionItem = "";
                 if (anItem.Name != null)
                 {
                     anItemName = anItem.Name.ToLower();
@@ -135,20 +138,24 @@ namespace Obdalix.Utilities
                 return false;
             }
             BinaryFormatter bf = new BinaryFormatter();
-            Stream writer = new FileStream(aFilePath, FileMode.Create, FileAccess.Write, FileShare.None);
-            bf.Serialize(writer, anAccount);
-            writer.Close();
+            using (Stream writer = new FileStream(aFilePath, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                bf.Serialize(writer, anAccount);
+            }
             return true;
         }
 
         public static Account DeserializeAccountInfo(string aFilePath)
         {
-            BinaryFormatter bf = new BinaryFormatter();
-            Stream reader = new FileStream(aFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-            Account loadedAccount = (Account)bf.Deserialize(reader);
-            reader.Close();
-
-            return loadedAccount;
+            // The file is read as records, so no type that it names is created; only the
+            // account's own fields are taken from it.
+            using (Stream reader = new FileStream(aFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                ClassRecord record = NrbfDecoder.DecodeClassRecord(reader);
+                Account loadedAccount = new Account { myUsername = record.GetString("<myUsername>k__BackingField"), myPassword = record.GetString("<myPassword>k__BackingField") };
+                loadedAccount.mySettings.mySavePasswordFlag = record.GetClassRecord("<mySettings>k__BackingField").GetBoolean("<mySavePasswordFlag>k__BackingField");
+                return loadedAccount;
+            }
         }
 
         public static string CurrentSystemVersion { get; set; }

@@ -24,7 +24,7 @@ namespace Obdalix.Windows
     {
         private object _progressThread = null;
 
-        private List<Account> myFileData { get; set; }
+        private List<Account> myFileData { get; set; } = new List<Account>();
         public DockPanel myCurrentNotificationDockPanel { get; set; }
         public Grid myCurrentNotificationGrid { get; set; }
 
@@ -361,7 +361,7 @@ namespace Obdalix.Windows
                 APIResponse<List<CompanyResponse>> responsePBAS =
                     RenlaNia.Company.SelectCompany(loginRequest, false);
 
-                if (responsePBAS != null)
+                if (responsePBAS != null && response.Data != null)
                 {
                     if (responsePBAS.Errors.Count == 0)
                     {

@@ -58,8 +58,8 @@ namespace Obdalix.Models.Vouchers
             myTransactions = new List<TransactionRow>();
             if (aVoucher.myTransactions != null && aVoucher.myTransactions.Count > 0)
             {
-                // Each row goes through the TransactionRow copy constructor, so prices and request
-                // dimensions are lost.
+                // Each row goes through the TransactionRow copy constructor, which keeps prices and
+                // request dimensions.
                 foreach (TransactionRow aTransaction in aVoucher.myTransactions)
                 {
                     myTransactions.Add(new TransactionRow(aTransaction));

@@ -210,6 +210,8 @@ namespace Obdalix.Windows.Main.Tabs
                 }
 
                 myFilteredItemsCount = myLatestFoundIndexes.Count();
+                // A search with no hits has no further chunks to page in.
+                myIsShowingAllItems = myLatestFoundIndexes.Count == 0;
             }
             else
             {
@@ -345,7 +347,7 @@ namespace Obdalix.Windows.Main.Tabs
             //adding new
             if (anArticleId <= 0)
             {
-                article = await RegisterHandler.GetAddArticle();
+                article = await RegisterHandler.GetAddArticle() ?? new ArticleResponse();
                 // A new article starts with account 3001, 25% VAT and unit "st". The form shows
                 // these values only if they exist in the fetched accounts, taxes and units.
                 SetDefaultArticleValues(ref article);
@@ -475,7 +477,7 @@ namespace Obdalix.Windows.Main.Tabs
             string accountNumber = article.AccountNumber;
             // An account number that is not in the loaded accounts leaves the account fields and
             // the overlay hints as they were.
-            if (CurrentSession.myCurrentBookKeepingAccounts.ContainsKey(accountNumber))
+            if (!string.IsNullOrEmpty(accountNumber) && CurrentSession.myCurrentBookKeepingAccounts.ContainsKey(accountNumber))
             {
                 ObjectResponse BookKeepingAccount = CurrentSession.myCurrentBookKeepingAccounts[accountNumber];
                 TextBox addArticleAccount = CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleAccountNumber_TextBox");

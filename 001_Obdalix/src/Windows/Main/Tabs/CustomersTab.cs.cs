@@ -212,6 +212,8 @@ namespace Obdalix.Windows.Main.Tabs
                     myItemsSearchOC.Add(myItemsOC[xIndex]);
                 }
                 myFilteredItemsCount = myLatestFoundIndexes.Count();
+                // A search with no hits has no further chunks to page in.
+                myIsShowingAllItems = myLatestFoundIndexes.Count == 0;
             }
             else
             {

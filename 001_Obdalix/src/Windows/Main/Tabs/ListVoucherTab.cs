@@ -301,6 +301,8 @@ namespace Obdalix.Windows.Main.Tabs
 
                 // This is the number of all matches, not only the rows shown so far.
                 myFilteredVouchersCount = myLatestFoundIndexes.Count();
+                // A search with no hits has no further chunks to page in.
+                myIsShowingAllVouchers = myLatestFoundIndexes.Count == 0;
             }
             else
             {

@@ -245,6 +245,8 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                 }
                 // This counts every match, not just the rows shown so far.
                 myFilteredItemsCount = myLatestFoundIndexes.Count();
+                // A search with no hits has no further chunks to page in.
+                myIsShowingAllItems = myLatestFoundIndexes.Count == 0;
             }
             else
             {

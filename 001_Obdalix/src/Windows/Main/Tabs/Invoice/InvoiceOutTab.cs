@@ -224,6 +224,8 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                     myItemsSearchOC.Add(myItemsOC[erItem]);
                 }
                 myFilteredItemsCount = myLatestFoundIndexes.Count();
+                // A search with no hits has no further chunks to page in.
+                myIsShowingAllItems = myLatestFoundIndexes.Count == 0;
 
             }
             else
