@@ -389,8 +389,8 @@ namespace Obdalix
             {
                 APIResponse<List<CompanyResponse>> searchResult = await SearchContactInformation(orgnumber);
                 // Only the first match is used; further matches returned by the search are
-                // discarded.
-                if (searchResult != null && searchResult.Status == 200 && searchResult.Data != null && searchResult.Data.Count > 0)
+                // discarded, and so is a match for a number changed meanwhile.
+                if (searchResult != null && searchResult.Status == 200 && searchResult.Data != null && searchResult.Data.Count > 0 && orgnumber == AddCustomer_CustomerOrgNumber_TextBox.Text)
                 {
                     var response = new ContactResponse(searchResult.Data[0]);
                     // The match is kept so the autofill button can apply it later. A lookup that

@@ -301,9 +301,8 @@ namespace Obdalix
         private void NewVoucher_BookkeepDate_DatePicker_CalendarClosed(object sender, RoutedEventArgs e)
         {
             myNewVoucherDatePickerGotFocus = false;
-            // Each close adds one more GotFocus subscription on top of any earlier ones, so the
-            // handler can run several times per focus event; the flag check keeps the extra runs
-            // from reopening the popup.
+            // The GotFocus subscription is taken off before it is added, so it stays single.
+            NewVoucher_BookkeepDate_DatePicker.GotFocus -= new RoutedEventHandler(NewVoucher_BookkeepDate_DatePicker_GotFocus);
             NewVoucher_BookkeepDate_DatePicker.GotFocus += new RoutedEventHandler(NewVoucher_BookkeepDate_DatePicker_GotFocus);
         }
 
@@ -572,8 +571,9 @@ namespace Obdalix
                     NewVoucherTab.HideShowDimensionComboBox(
                         Visibility.Visible, Parent, comboboxId, false);
                 // myStopFromTabbing keeps the Return key still pending from this selection from
-                // running FindDimension in the primary KeyUp handler; that handler clears it.
-                myStopFromTabbing = true;
+                // running FindDimension in the next KeyUp handler, which clears it. A pick with the
+                // mouse leaves no key pending.
+                myStopFromTabbing = Keyboard.IsKeyDown(Key.Return);
                 SecondaryTextBox.Focus();
 
                 aComboBox.SelectionChanged +=

@@ -87,8 +87,9 @@ namespace Obdalix
 					
 					TextBox myNewTextBox = NewVoucherTab.HideShowDimensionComboBox(Visibility.Visible, myParentGrid, myComboboxId + 1, true);
 					// The next Return KeyUp, which comes from the key that made this selection, is
-					// ignored in the text box's KeyUp. The flag is cleared there on every KeyUp.
-					myStopFromTabbing = true;
+					// ignored in the text box's KeyUp. The flag is cleared there on every KeyUp. A
+					// pick with the mouse leaves no key pending.
+					myStopFromTabbing = Keyboard.IsKeyDown(Key.Return);
 					myNewTextBox.Focus();
 				}
 				else
@@ -917,7 +918,8 @@ namespace Obdalix
 					myCurrentlySelectedFiles.Clear();
 				}
 
-				// add file to the list
+				// add file to the list, once
+				myCurrentlySelectedFiles.RemoveAll(f => f.Id == myIndex);
 				myCurrentlySelectedFiles.Add(new FileManagerRow
 				{
 					Id = myIndex,

@@ -296,11 +296,11 @@ namespace Obdalix
                     aNotificationTextLabel.Content += "\n";
                 }
             }
-            // If a notification is already showing, the earlier stay handler is detached from the
-            // running animation before a new fade starts.
+            // If a notification is already showing, the earlier fade-out handler is detached from
+            // the running stay animation before a new fade starts.
             if (Is_Showing_Notification)
             {
-                Notification_Stay_Animation.Completed -= NotificationStay;
+                Notification_Stay_Animation.Completed -= NotificationFadeOut;
             }
             aNotificationArea.Background = new SolidColorBrush(aColor);
             My_Number_Of_Notification_Items = aNotificationList.Count();
@@ -758,8 +758,9 @@ namespace Obdalix
                             nameLabel.MouseLeave += SearchItem_Name_Label_MouseLeave;
                         }
                     }
-                    GenericSearchPopup_ItemControl.ItemsSource = GenericSearchHandler.myItemsOC;
                 }
+                // Set also when the new source is empty, so the previous target's items go.
+                GenericSearchPopup_ItemControl.ItemsSource = GenericSearchHandler.myItemsOC;
             }
         }
 

@@ -29,8 +29,9 @@ namespace Obdalix
             ) {
                 APIResponse<List<CompanyResponse>> searchResult = await this.SearchContactInformation(textboxValue);
                 // Only the first company in the result is offered; a null response, a non-200
-                // status or an empty list leaves the previous suggestion and button as they were.
-                if (searchResult != null && searchResult.Status == 200 && searchResult.Data != null && searchResult.Data.Count > 0)
+                // status, an empty list or a number changed meanwhile leaves the previous
+                // suggestion and button as they were.
+                if (searchResult != null && searchResult.Status == 200 && searchResult.Data != null && searchResult.Data.Count > 0 && textboxValue == this.AddSupplier_SupplierOrgNumber_TextBox.Text)
                 {
                     ContactResponse foundCompany = new ContactResponse(searchResult.Data[0]);
                     this.MyCurrentSupplierSearchResponse = foundCompany;

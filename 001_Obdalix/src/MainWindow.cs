@@ -287,6 +287,7 @@ namespace Obdalix
             // A due date in the past turns red only while the invoice is unpaid; paid invoices
             // keep the default colour. The issent flag chooses whether sent or received status is
             // checked.
+            ListInvoice_InvoiceDetails_InvoiceDueDate.ClearValue(ForegroundProperty);
             if ((issent && invoice.SentStatus != SentInvoiceStatus.Paid) || (!issent && invoice.ReceivedStatus != ReceivedInvoiceStatus.Paid))
             {
                 if (invoice.DueDate < DateTime.Now)

@@ -90,7 +90,7 @@ namespace Obdalix.Windows.Main.Tabs
                     xSetting.myGrid.Visibility = Visibility.Visible;
 
                     // Name
-                    xCategory.myGrid.Name += "_" + xCategory.mySettings.IndexOf(xSetting);
+                    xSetting.myGrid.Name += "_" + xCategory.mySettings.IndexOf(xSetting);
 
                     // Fyll i data
                     var xSetting_Title_Label = CurrentSession.FindChild<Label>(xSetting.myGrid, "Setting_Title_Label");

@@ -66,15 +66,15 @@ namespace Obdalix.Windows.Main.Tabs
                     }
                 }
             }
-            // DrawAppNews appends to myAppNewsOC without clearing it. Each reinitialize adds
-            // another set of grids after the existing ones, so positions in myAppNewsOC line up
-            // with myAppNews only after the first draw.
+            // DrawAppNews empties myAppNewsOC before drawing, so positions in myAppNewsOC line up
+            // with myAppNews after every reinitialize.
             DrawAppNews();
         }
 
         private static void DrawAppNews()
         {
             int tempIndex = 0;
+            myAppNewsOC.Clear();
             foreach (AppNews a in myAppNews)
             {
                 myAppNewsOC.Add(DrawAppNewsItem(a, tempIndex));
@@ -186,14 +186,14 @@ namespace Obdalix.Windows.Main.Tabs
                     }
                 }
             }
-            // Like DrawAppNews, this appends to myNewsOC without clearing it, so repeated
-            // reinitializing adds duplicate grids.
+            // Like DrawAppNews, this empties myNewsOC before drawing.
             DrawNews();
         }
 
         private static void DrawNews()
         {
             int tempIndex = 0;
+            myNewsOC.Clear();
             foreach (News n in myNews)
             {
                 myNewsOC.Add(DrawNewsItem(n, tempIndex));

@@ -485,12 +485,21 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                     erImage.Visibility = Visibility.Visible;
                     erToReference.IsEnabled = true;
                 }
+                else
+                {
+                    // A form used before for an invoice with a customer hides its info image again.
+                    CurrentSession.FindChild<Image>(aGrid, "NewInvoice_ToInfo_Image", false).Visibility = Visibility.Hidden;
+                }
                 //External Reference
                 if (anInvoice.ReferenceExternal != null)
                 {
                     erToReference.Text = myNewInvoice.ReferenceExternal.Name;
                     Image erImage = CurrentSession.FindChild<Image>(aGrid, "NewInvoice_ToReferenceInfo_Image", false);
                     erImage.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    CurrentSession.FindChild<Image>(aGrid, "NewInvoice_ToReferenceInfo_Image", false).Visibility = Visibility.Hidden;
                 }
                 //Invoice Date
                 if (anInvoice.InvoiceDate != DateTime.MinValue)
