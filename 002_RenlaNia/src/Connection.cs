@@ -156,10 +156,7 @@ namespace RenlaNia
                 if(objStream == null)
                 {
                     //not found. fix response object since ther is no answer from the api.
-                    APIResponse < T > apiresponse =new APIResponse<T>();
-                    apiresponse.Errors = new List<ErrorResponse> { new ErrorResponse { Code = ErrorResponseCode.UNKNOWN, Field = url, Message = "Sidan "+url+" kunde ej hittas. Se över om url:n är korrekt eller om ni saknar internetåtkommst."} };
-                    apiresponse.Status = 404;
-                    return apiresponse;
+                    return NoAnswer<T>(url);
                 }
             }
             finally
@@ -302,11 +299,21 @@ namespace RenlaNia
                 // the same error as for a POST that cannot be sent is given.
                 if (we.Response == null)
                 {
-                    string url = objRequest.RequestUri.ToString();
-                    return ToJson(new APIResponse<T> { Status = 404, Errors = new List<ErrorResponse> { new ErrorResponse { Code = ErrorResponseCode.UNKNOWN, Field = url, Message = "Sidan " + url + " kunde ej hittas. Se över om url:n är korrekt eller om ni saknar internetåtkommst." } } });
+                    return ToJson(NoAnswer<T>(objRequest.RequestUri.ToString()));
                 }
                 return ReadResponse((HttpWebResponse)we.Response);
             }
+        }
+
+        /// <summary>
+        /// The error result given when the API at the url cannot be reached
+        /// </summary>
+        private static APIResponse<T> NoAnswer<T>(string url)
+        {
+            APIResponse < T > apiresponse =new APIResponse<T>();
+            apiresponse.Errors = new List<ErrorResponse> { new ErrorResponse { Code = ErrorResponseCode.UNKNOWN, Field = url, Message = "Sidan "+url+" kunde ej hittas. Se över om url:n är korrekt eller om ni saknar internetåtkommst."} };
+            apiresponse.Status = 404;
+            return apiresponse;
         }
 
         /// <summary>
