@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests;
 
-// The client's handlers (001_Obdalix/src/Handlers, compiled in) cache what their lists show:
+// The client's handlers (Obdalix/src/Handlers, compiled in) cache what their lists show:
 // loaded once, again on forceReload or after Clear; complete records are cached apart.
 [Collection("server")]
 public class HandlerCacheTests
