@@ -51,7 +51,7 @@ namespace RenlaNia
         /// <summary>
         /// The timeout in milliseconds for every call to the API
         /// </summary>
-        public static int TIMEOUT_MINUTES = 240000; //4 minutes
+        public static int TIMEOUT_MILLISECONDS = 240000; //4 minutes
 
         /// <summary>
         /// Generates a correct URL for the API
@@ -139,8 +139,7 @@ namespace RenlaNia
 
             objRequest.ContentLength = PostBuffer.Length;
             objRequest.ContentType = "text/plain";
-            // The value is in milliseconds despite the field name: 240000 ms = 4 minutes.
-            objRequest.Timeout = TIMEOUT_MINUTES;
+            objRequest.Timeout = TIMEOUT_MILLISECONDS;
 
             try
             {
@@ -191,7 +190,7 @@ namespace RenlaNia
 
             objRequest.ContentLength = PostBuffer.Length;
             objRequest.ContentType = "text/plain";
-            objRequest.Timeout = TIMEOUT_MINUTES;
+            objRequest.Timeout = TIMEOUT_MILLISECONDS;
 
             try
             {
@@ -231,7 +230,7 @@ namespace RenlaNia
             objRequest.Headers["Api-Id"] = API_ID;
             objRequest.Method = "GET";
             objRequest.ContentType = "text/plain";
-            objRequest.Timeout = TIMEOUT_MINUTES;
+            objRequest.Timeout = TIMEOUT_MILLISECONDS;
             // GET sends no body, so ContentLength is left unset.
             return HandleDeserialize<T>(HandleResponse<T>(objRequest));
         }
@@ -249,7 +248,7 @@ namespace RenlaNia
             try
             {
                 // Status, Errors and Data all come from the server's JSON envelope.
-                objResponse = (APIResponse<T>)JsonConvert.DeserializeObject<APIResponse<T>>(response);
+                objResponse = JsonConvert.DeserializeObject<APIResponse<T>>(response);
             }
             catch (JsonSerializationException jse)
             {
@@ -310,7 +309,7 @@ namespace RenlaNia
         /// </summary>
         private static APIResponse<T> NoAnswer<T>(string url)
         {
-            APIResponse < T > apiresponse =new APIResponse<T>();
+            APIResponse<T> apiresponse = new APIResponse<T>();
             apiresponse.Errors = new List<ErrorResponse> { new ErrorResponse { Code = ErrorResponseCode.UNKNOWN, Field = url, Message = "Sidan "+url+" kunde ej hittas. Se över om url:n är korrekt eller om ni saknar internetåtkommst."} };
             apiresponse.Status = 404;
             return apiresponse;
@@ -391,7 +390,7 @@ namespace RenlaNia
             objRequest.Headers["Api-Id"] = API_ID;
             objRequest.Method = method;
             objRequest.ContentType = "text/plain";
-            objRequest.Timeout = TIMEOUT_MINUTES;
+            objRequest.Timeout = TIMEOUT_MILLISECONDS;
 
             // Only POST and PUT write a body; any other method is sent without one.
             if (method == "POST" || method == "PUT")
@@ -401,7 +400,7 @@ namespace RenlaNia
 
                 objRequest.ContentLength = PostBuffer.Length;
                 objRequest.ContentType = "text/plain";
-                objRequest.Timeout = TIMEOUT_MINUTES;
+                objRequest.Timeout = TIMEOUT_MILLISECONDS;
 
                 try
                 {
