@@ -229,9 +229,8 @@ namespace RenlaNia
         /// </summary>
         /// <param name="id">The id of the external account</param>
         /// <returns>The specified external account</returns>
-        public static APIResponse<ExternalAccountResponse> GetVouGetExternalAccountschers(int id)
+        public static APIResponse<ExternalAccountResponse> GetExternalAccounts(int id)
         {
-            // Forwards to the string overload GetExternalAccounts(string).
             return GetExternalAccounts(id + "");
         }
 
@@ -286,8 +285,7 @@ namespace RenlaNia
         /// <returns>An object representing all accounting years for the specified company</returns>
         public static APIResponse<List<AccountingResponse>> GetAccountings()
         {
-            // string.Format with no arguments returns the URL unchanged.
-            return MakeRequestGet<List<AccountingResponse>>(string.Format(GetURL("getaccountings")));
+            return MakeRequestGet<List<AccountingResponse>>(GetURL("getaccountings"));
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace RenlaNia
         public static APIResponse<CompanyResponse> CreateCompany(CompanyRequest companyrequest)
         {
             // Uses the connect URL, so no API key is needed to create a company.
-            return MakeRequestPost<CompanyResponse>(string.Format(GetConnectURL("createcompany")), ToJson(companyrequest));
+            return MakeRequestPost<CompanyResponse>(GetConnectURL("createcompany"), ToJson(companyrequest));
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace RenlaNia
         {
             // This overload sends no request object and returns CreateCompanyResponse instead of
             // CompanyResponse.
-            return MakeRequestGet<CreateCompanyResponse>(string.Format(GetConnectURL("createcompany")));
+            return MakeRequestGet<CreateCompanyResponse>(GetConnectURL("createcompany"));
         }
 
 
@@ -66,7 +66,7 @@ namespace RenlaNia
         public static APIResponse<CompanyResponse> GetCompany()
         {
             // The company is identified by the API key in the URL.
-            return MakeRequestGet<CompanyResponse>(string.Format(GetURL("company")));
+            return MakeRequestGet<CompanyResponse>(GetURL("company"));
         }
 
 
@@ -85,7 +85,7 @@ namespace RenlaNia
         /// <returns>All news for the company</returns>
         public static APIResponse<List<NewsResponse>> GetNews()
         {
-            return MakeRequestGet<List<NewsResponse>>(string.Format(GetURL("getnews")));
+            return MakeRequestGet<List<NewsResponse>>(GetURL("getnews"));
         }
 
 

@@ -19,7 +19,7 @@ namespace RenlaNia
         public static APIResponse<FileSystemResponse> GetFileSystem(LoginRequest loginRequest)
         {
             // This is a POST because the login request travels in the body.
-            return MakeRequestPost<FileSystemResponse>(string.Format(GetURL("GetFileSystem")), ToJson(loginRequest));
+            return MakeRequestPost<FileSystemResponse>(GetURL("GetFileSystem"), ToJson(loginRequest));
         }
 
 
@@ -31,8 +31,8 @@ namespace RenlaNia
         /// <returns>A list of files (not including the file content), accompanied by a list of file id:s that could not be fully processed</returns>
         public static APIResponse<FileUploadResponse> UploadFiles(FileUploadRequests fileUploadRequest, string email)
         {
-            // The email is URL-encoded and concatenated into the URL before string.Format.
-            return MakeRequestPost<FileUploadResponse>(string.Format(GetURL("UploadFiles") + "?email=" + WebUtility.UrlEncode(email)), ToJson(fileUploadRequest));
+            // The email is URL-encoded and concatenated into the URL.
+            return MakeRequestPost<FileUploadResponse>(GetURL("UploadFiles") + "?email=" + WebUtility.UrlEncode(email), ToJson(fileUploadRequest));
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace RenlaNia
         {
             // This is the only file call that uses PUT, so a send failure throws instead of
             // returning an error response.
-            return MakeRequestPut<FileUpdateResponse>(string.Format(GetURL("updatefile") + "?email=" + WebUtility.UrlEncode(email)), ToJson(fileUpdateRequest));
+            return MakeRequestPut<FileUpdateResponse>(GetURL("updatefile") + "?email=" + WebUtility.UrlEncode(email), ToJson(fileUpdateRequest));
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace RenlaNia
         /// <returns>A list of files, including a base64 string as the file content and some meta data about it </returns>
         public static APIResponse<List<FileResponse>> DownloadFiles(FileDownloadRequest fileDownloadRequest)
         {
-            return MakeRequestPost<List<FileResponse>>(string.Format(GetURL("DownloadFiles")), ToJson(fileDownloadRequest));
+            return MakeRequestPost<List<FileResponse>>(GetURL("DownloadFiles"), ToJson(fileDownloadRequest));
         }
 
 
@@ -72,12 +72,12 @@ namespace RenlaNia
         /// 	aFilePath = "c:\\subdir" and aFile.Name = "test.pdf" will give c:\subdir\test.pdf
         /// 	aFilePath = "c:\\subdir\\test.pdf" and aFile.Name = "test.pdf" will give c:\subdir\test.pdf , this however will override an existing file!</param>
         /// <param name="someMessages">A list of messages that can be shown after the save has been performed.If they are ndded after the save has been perfomerd it?s just a message</param>
-        /// <param name="ForeceNewFile">
+        /// <param name="ForceNewFile">
         /// Send true to add ?_current date time tick? to the end of the file name.
         /// This will also override so the file with the same name in the same folder will set
         /// </param>
         /// <returns> A boolean saying if the save succeeded or not</returns>
-        public static bool SaveFile(FileResponse aFile, ref string aFilePath, out List<string> someMessages, bool ForeceNewFile = false)
+        public static bool SaveFile(FileResponse aFile, ref string aFilePath, out List<string> someMessages, bool ForceNewFile = false)
         {
             someMessages = new List<string>();
 
@@ -94,7 +94,7 @@ namespace RenlaNia
 
             // The ticks go before the last extension: "a.pdf" becomes "a_<ticks>.pdf". A name with
             // no dot, or whose only dot is at position 0, gets no ticks.
-            if(ForeceNewFile && FileName.LastIndexOf(".") > 0)
+            if(ForceNewFile && FileName.LastIndexOf(".") > 0)
             {
                 FileName = FileName.Insert(FileName.LastIndexOf("."), "_" + System.DateTime.Now.Ticks);
             }

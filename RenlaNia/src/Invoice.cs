@@ -66,9 +66,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<InvoiceResponse>> SentInvoices()
         {
-            // string.Format is given no arguments, so it only returns the URL, and throws if that
-            // URL contains a brace.
-            return MakeRequestGet<List<InvoiceResponse>>(string.Format(GetURL("sentinvoices")));
+            return MakeRequestGet<List<InvoiceResponse>>(GetURL("sentinvoices"));
         }
 
         /// <summary>
@@ -172,8 +170,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<InvoiceCategoryResponse>> GetInvoiceCategories()
         {
-            // string.Format with no arguments returns the URL unchanged.
-            return MakeRequestGet<List<InvoiceCategoryResponse>>(string.Format(GetURL("getinvoicecategories")));
+            return MakeRequestGet<List<InvoiceCategoryResponse>>(GetURL("getinvoicecategories"));
         }
 
         /// <summary>
@@ -203,7 +200,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<ReceivedInvoiceResponse>> ReceivedInvoices()
         {
-            return MakeRequestGet<List<ReceivedInvoiceResponse>>(string.Format(GetURL("receivedinvoices")));
+            return MakeRequestGet<List<ReceivedInvoiceResponse>>(GetURL("receivedinvoices"));
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace RenlaNia
         {
             // A GET with no arguments returns a blank customer, which the caller fills in and
             // posts back.
-            return MakeRequestGet<ContactResponse>($"{GetURL("addcustomer")}");
+            return MakeRequestGet<ContactResponse>(GetURL("addcustomer"));
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<ContactResponse>> GetSuppliers()
         {
-            return MakeRequestGet<List<ContactResponse>>($"{GetURL("getsuppliers")}");
+            return MakeRequestGet<List<ContactResponse>>(GetURL("getsuppliers"));
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace RenlaNia
         public static APIResponse<ContactResponse> AddSupplier()
         {
             // Returns a blank supplier template, in the same way as AddCustomer().
-            return MakeRequestGet<ContactResponse>($"{GetURL("addsupplier")}");
+            return MakeRequestGet<ContactResponse>(GetURL("addsupplier"));
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<ArticleResponse>> GetArticles()
         {
-            return MakeRequestGet<List<ArticleResponse>>($"{GetURL("getarticles")}");
+            return MakeRequestGet<List<ArticleResponse>>(GetURL("getarticles"));
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace RenlaNia
         public static APIResponse<ArticleResponse> AddArticle()
         {
             // Returns a blank article template, in the same way as AddCustomer().
-            return MakeRequestGet<ArticleResponse>($"{GetURL("addarticle")}");
+            return MakeRequestGet<ArticleResponse>(GetURL("addarticle"));
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace RenlaNia
         {
             // The result type comes from the Objects.ResponseObjects namespace, not from
             // ResponseObjects.
-            return MakeRequestGet<List<Objects.ResponseObjects.TaxResponse>>($"{GetURL("gettaxes")}");
+            return MakeRequestGet<List<Objects.ResponseObjects.TaxResponse>>(GetURL("gettaxes"));
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<Objects.ResponseObjects.UnitResponse>> GetUnits()
         {
-            return MakeRequestGet<List<Objects.ResponseObjects.UnitResponse>>($"{GetURL("getunits")}");
+            return MakeRequestGet<List<Objects.ResponseObjects.UnitResponse>>(GetURL("getunits"));
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<PriceListResponse>> GetPriceLists()
         {
-            return MakeRequestGet<List<PriceListResponse>>($"{GetURL("getpricelists")}");
+            return MakeRequestGet<List<PriceListResponse>>(GetURL("getpricelists"));
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace RenlaNia
         /// <returns></returns>
         public static APIResponse<List<ContactResponse>> ReferencesInternal()
         {
-            return MakeRequestGet<List<ContactResponse>>($"{GetURL("referencesinternal")}");
+            return MakeRequestGet<List<ContactResponse>>(GetURL("referencesinternal"));
         }
 
         /// <summary>

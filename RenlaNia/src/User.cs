@@ -11,7 +11,7 @@ namespace RenlaNia
     {
         public static APIResponse<RegistrationUserResponse> CreateAccount(RegistrationUserRequest registrationuserrequest)
         {
-            return MakeRequestPost<RegistrationUserResponse>($"{GetConnectURL("createaccount")}", ToJson(registrationuserrequest));
+            return MakeRequestPost<RegistrationUserResponse>(GetConnectURL("createaccount"), ToJson(registrationuserrequest));
         }
 
         /// <summary>
