@@ -143,7 +143,7 @@ public partial class Api
                 throw new ApiError(400, ErrorResponseCode.InvalidRequestObject, "Unknown fileUpdateAction " + (int)request.fileUpdateAction, "fileUpdateAction");
         }
         file.Changed = DateTime.Now;
-        return new FileUpdateResponse { Id = id, MyProperty = (RenlaNia.Enums.FileUpdateAction)(int)request.fileUpdateAction };
+        return new FileUpdateResponse { Id = id, Action = (RenlaNia.Enums.FileUpdateAction)(int)request.fileUpdateAction };
     }
 
     [Endpoint("POST", "DownloadFiles")]

@@ -73,12 +73,7 @@ namespace RenlaNia.RequestObjects {
             // ShouldUpdate is text in the response; only "true" in any letter case gives true.
             // Null or empty leaves the default false.
             if (!string.IsNullOrEmpty(anArticle.ShouldUpdate)) {
-                string lowerCasedShouldUpdate = anArticle.ShouldUpdate.ToLower();
-                bool shouldUpdate = false;
-                if (lowerCasedShouldUpdate == "true") {
-                    shouldUpdate = true;
-                }
-                this.ShouldUpdate = shouldUpdate;
+                this.ShouldUpdate = anArticle.ShouldUpdate.ToLower() == "true";
             }
             this.Status = anArticle.Status;
             this.TaxPercentage = anArticle.TaxPercentage;
@@ -86,12 +81,7 @@ namespace RenlaNia.RequestObjects {
             this.Unit = anArticle.Unit;
             // Same rule as ShouldUpdate: only "true" in any case gives true.
             if (!string.IsNullOrEmpty(anArticle.UseExisting)) {
-                string lowerCasedUseExisting = anArticle.UseExisting.ToLower();
-                bool useExisting = false;
-                if (lowerCasedUseExisting == "true") {
-                    useExisting = true;
-                }
-                this.UseExisting = useExisting;
+                this.UseExisting = anArticle.UseExisting.ToLower() == "true";
             }
         }
     }

@@ -89,15 +89,15 @@ namespace RenlaNia.ResponseObjects
         /// </summary>
         public override string ToString()
         {
-            string z = "";
+            string text = "";
 
             if (!string.IsNullOrEmpty(Number))
             {
-                z = Number + " - ";
+                text = Number + " - ";
             }
-            z += Name;
+            text += Name;
 
-            return z;
+            return text;
         }
     }
 

@@ -51,12 +51,12 @@ namespace RenlaNia.ResponseObjects
                 return false;
             }
             // A non-DimensionResponse object gives null here and so compares unequal.
-            DimensionResponse z = obj as DimensionResponse;
-            if (z == null)
+            DimensionResponse other = obj as DimensionResponse;
+            if (other == null)
             {
                 return false;
             }
-            if (z.Id == Id)
+            if (other.Id == Id)
             {
                 return true;
             }

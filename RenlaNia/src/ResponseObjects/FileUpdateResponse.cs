@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using RenlaNia.Enums;
 
 namespace RenlaNia.ResponseObjects
@@ -10,9 +11,10 @@ namespace RenlaNia.ResponseObjects
         public int Id { get; set; }
 
         /// <summary>
-        /// Holds the FileUpdateAction despite its property name.
+        /// The action done to the file; the API names it MyProperty.
         /// </summary>
-        public FileUpdateAction MyProperty { get; set; }
+        [JsonProperty("MyProperty")]
+        public FileUpdateAction Action { get; set; }
 
     }
 }
