@@ -74,9 +74,9 @@ namespace RenlaNia
         /// Searches company information by organization number
         /// </summary>
         /// <returns>A list of companies matching the organization number</returns>
-        public static APIResponse<List<CompanyResponse>> SearchCompanyInformation(LoginRequest selectcompanyrequest,string orgnumber)
+        public static APIResponse<List<CompanyResponse>> SearchCompanyInformation(LoginRequest loginRequest,string orgnumber)
         {
-            return MakeRequestPost<List<CompanyResponse>>(string.Format(GetConnectURL("searchcompanyinformation") + "?orgnumber={0}", orgnumber), ToJson(selectcompanyrequest));
+            return MakeRequestPost<List<CompanyResponse>>(string.Format(GetConnectURL("searchcompanyinformation") + "?orgnumber={0}", orgnumber), ToJson(loginRequest));
         }
 
         /// <summary>
