@@ -47,7 +47,7 @@ namespace Obdalix
 			{
 				// Set the dic myTransactionRows[Id].myDimensions[dimensionId] = the chosen object
 				RenlaNia.RequestObjects.ObjectRequest myObjectRequest = new RenlaNia.RequestObjects.ObjectRequest(((IEnumerable<ObjectResponse>)myComboBox.ItemsSource).ToList()[myComboBox.SelectedIndex]);
-				Dictionary<string, RenlaNia.RequestObjects.ObjectRequest> myTransactionDimension = NewVoucherTab.myTransactionRows[Convert.ToInt32(myTransactionId)].myDimensions;
+				Dictionary<string, RenlaNia.RequestObjects.ObjectRequest> myTransactionDimension = NewVoucherTab.myTransactionRows[myTransactionId].myDimensions;
 				// Any earlier choice for this dimension id is replaced, so each row holds at most
 				// one object per dimension.
 				if(myTransactionDimension.ContainsKey(myComboboxId.ToString()))
@@ -56,17 +56,17 @@ namespace Obdalix
 				}
 
 				myTransactionDimension.Add(myComboboxId.ToString(), myObjectRequest);
-				NewVoucherTab.myTransactionRows[Convert.ToInt32(myTransactionId)].myDimensions = myTransactionDimension;
+				NewVoucherTab.myTransactionRows[myTransactionId].myDimensions = myTransactionDimension;
 
-				await NewVoucherTab.FindDimensionComboBox(myObjectRequest.Id, Convert.ToInt32(myComboboxId), myTransactionId, false);
+				await NewVoucherTab.FindDimensionComboBox(myObjectRequest.Id, myComboboxId, myTransactionId, false);
 
 				// Show it in the text box, otherwise this does not happen at all.
-				ObjectResponse myTextBoxText = myComboBox.SelectedItem as ObjectResponse;
+				ObjectResponse mySelectedObject = myComboBox.SelectedItem as ObjectResponse;
 				TextBox myTextBox = CurrentSession.FindChild<TextBox>(myParentGrid, "NewVoucher_DimensionSecondary_TextBox_" + myComboboxId, false);
 
 				// Remove eventlistener before updating the text
 				myTextBox.TextChanged -= NewVoucher_DimensionSecondary_TextBox_TextChanged;
-				myTextBox.Text = myTextBoxText.Name + " - " + myTextBoxText.Description;
+				myTextBox.Text = mySelectedObject.Name + " - " + mySelectedObject.Description;
 				myTextBox.TextChanged += NewVoucher_DimensionSecondary_TextBox_TextChanged;
 
 				myTextBox.BorderBrush = (Brush)FindResource("TextBoxBorderBrush");
@@ -77,20 +77,20 @@ namespace Obdalix
 				// If there are dimensions behind this one, we need to select the next one
 				if(myComboboxId < 3)
 				{
-					ComboBox myNewDimensionComboBox = CurrentSession.FindChild<ComboBox>(myParentGrid, "NewVoucher_DimensionPrimary_ComboBox_" + (myComboboxId + 1), false);
+					ComboBox myNextDimensionComboBox = CurrentSession.FindChild<ComboBox>(myParentGrid, "NewVoucher_DimensionPrimary_ComboBox_" + (myComboboxId + 1), false);
 					// The next dropdown is opened only when nothing is chosen there yet, so a
 					// value already picked stays undisturbed.
-					if (myNewDimensionComboBox.SelectedIndex == -1)
+					if (myNextDimensionComboBox.SelectedIndex == -1)
 					{
-						myNewDimensionComboBox.IsDropDownOpen = true;
+						myNextDimensionComboBox.IsDropDownOpen = true;
 					}
 					
-					TextBox myNewTextBox = NewVoucherTab.HideShowDimensionComboBox(Visibility.Visible, myParentGrid, myComboboxId + 1, true);
+					TextBox myNextTextBox = NewVoucherTab.HideShowDimensionComboBox(Visibility.Visible, myParentGrid, myComboboxId + 1, true);
 					// The next Return KeyUp, which comes from the key that made this selection, is
 					// ignored in the text box's KeyUp. The flag is cleared there on every KeyUp. A
 					// pick with the mouse leaves no key pending.
 					myStopFromTabbing = Keyboard.IsKeyDown(Key.Return);
-					myNewTextBox.Focus();
+					myNextTextBox.Focus();
 				}
 				else
 				{
@@ -113,17 +113,17 @@ namespace Obdalix
 			Label myLabel = sender as Label;
 			int myLabelId = CurrentSession.FindIdFromName(myLabel.Name);
 
-			ComboBox myNewDimensionComboBox = CurrentSession.FindChild<ComboBox>(myLabel.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myLabelId, false);
+			ComboBox mySecondaryDimensionComboBox = CurrentSession.FindChild<ComboBox>(myLabel.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myLabelId, false);
 			TextBox myDimensionTextBox = CurrentSession.FindChild<TextBox>(myLabel.Parent, "NewVoucher_DimensionSecondary_TextBox_" + myLabelId, false);
 
-			if (myNewDimensionComboBox != null)
+			if (mySecondaryDimensionComboBox != null)
 			{
 				// The selection is cleared first, so picking the same item again still raises
 				// SelectionChanged.
-				myNewDimensionComboBox.SelectedIndex = -1;
-				if (((List<ObjectResponse>)myNewDimensionComboBox.ItemsSource).Count > 0)
+				mySecondaryDimensionComboBox.SelectedIndex = -1;
+				if (((List<ObjectResponse>)mySecondaryDimensionComboBox.ItemsSource).Count > 0)
 				{
-					myNewDimensionComboBox.IsDropDownOpen = true;
+					mySecondaryDimensionComboBox.IsDropDownOpen = true;
 				}
 
 				myDimensionTextBox.Focus();
@@ -142,16 +142,16 @@ namespace Obdalix
 			TextBox myTextBox = sender as TextBox;
 			int myTextBoxId = CurrentSession.FindIdFromName(myTextBox.Name);
 
-			ComboBox myNewDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myTextBoxId, false);
+			ComboBox mySecondaryDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myTextBoxId, false);
 			Label myDimensionOverlayLabel = CurrentSession.FindChild<Label>(myTextBox.Parent, "NewVoucher_DimensionSecondary_Label_" + myTextBoxId, false);
 
-			if (myNewDimensionComboBox != null)
+			if (mySecondaryDimensionComboBox != null)
 			{
 				// The dropdown stays open while the mouse is captured inside it, so a click in the
 				// list still reaches SelectionChanged after the text box loses focus.
-				if (!myNewDimensionComboBox.IsMouseCaptureWithin)
+				if (!mySecondaryDimensionComboBox.IsMouseCaptureWithin)
 				{
-					myNewDimensionComboBox.IsDropDownOpen = false;
+					mySecondaryDimensionComboBox.IsDropDownOpen = false;
 				}
 				myDimensionOverlayLabel.Visibility = Visibility.Visible;
 			}
@@ -179,22 +179,22 @@ namespace Obdalix
 				myTextBoxParentGrid = myTextBoxParentGrid.Parent as Grid;
 				int myTransactionId = CurrentSession.FindIdFromName(myTextBoxParentGrid.Name);
 
-				ComboBox myDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionPrimary_ComboBox_" + myDimensionTextBoxId, false);
-				ComboBox myNewDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myDimensionTextBoxId, false);
+				ComboBox myPrimaryDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionPrimary_ComboBox_" + myDimensionTextBoxId, false);
+				ComboBox mySecondaryDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myDimensionTextBoxId, false);
 
 				// Gets dimensions
-				List<ObjectResponse> myObjectList = await BookKeepingHandler.GetObjects(((DimensionResponse)myDimensionComboBox.SelectedItem).Id);
-				myNewDimensionComboBox.ItemsSource = CurrentSession.SearchDimensions(myTextBox.Text, myObjectList);
+				List<ObjectResponse> myObjectList = await BookKeepingHandler.GetObjects(((DimensionResponse)myPrimaryDimensionComboBox.SelectedItem).Id);
+				mySecondaryDimensionComboBox.ItemsSource = CurrentSession.SearchDimensions(myTextBox.Text, myObjectList);
 
 				// If it's not the first search that has been done, reset the index
-				myNewDimensionComboBox.SelectedIndex = -1;
+				mySecondaryDimensionComboBox.SelectedIndex = -1;
 
 				// Remove potential
 				RemoveDimension(myTransactionId, myDimensionTextBoxId.ToString());
 
-				if (((List<ObjectResponse>)myNewDimensionComboBox.ItemsSource).Count > 0)
+				if (((List<ObjectResponse>)mySecondaryDimensionComboBox.ItemsSource).Count > 0)
 				{
-					myNewDimensionComboBox.IsDropDownOpen = true;
+					mySecondaryDimensionComboBox.IsDropDownOpen = true;
 				}
                 myTextBox.Focus();
 
@@ -223,17 +223,17 @@ namespace Obdalix
 				TextBox myTextBox = sender as TextBox;
 				int myDimensionTextBoxId = CurrentSession.FindIdFromName(myTextBox.Name);
 
-				ComboBox myNewDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myDimensionTextBoxId, false);
-				List<ObjectResponse> myPotentialSecondaryDimensions = myNewDimensionComboBox.ItemsSource as List<ObjectResponse>;
+				ComboBox mySecondaryDimensionComboBox = CurrentSession.FindChild<ComboBox>(myTextBox.Parent, "NewVoucher_DimensionSecondary_ComboBox_" + myDimensionTextBoxId, false);
+				List<ObjectResponse> myPotentialSecondaryDimensions = mySecondaryDimensionComboBox.ItemsSource as List<ObjectResponse>;
 
 				// If there are objects to select, select none and move the focus to the dropdown
 				if (myPotentialSecondaryDimensions != null && myPotentialSecondaryDimensions.Count > 0)
 				{
 					// Override event listener because it clears the data 
-					myNewDimensionComboBox.SelectionChanged -= NewVoucher_DimensionSecondary_ComboBox_SelectionChanged;
-					myNewDimensionComboBox.Focus();
-					myNewDimensionComboBox.SelectedIndex = -1;
-					myNewDimensionComboBox.SelectionChanged += NewVoucher_DimensionSecondary_ComboBox_SelectionChanged;
+					mySecondaryDimensionComboBox.SelectionChanged -= NewVoucher_DimensionSecondary_ComboBox_SelectionChanged;
+					mySecondaryDimensionComboBox.Focus();
+					mySecondaryDimensionComboBox.SelectedIndex = -1;
+					mySecondaryDimensionComboBox.SelectionChanged += NewVoucher_DimensionSecondary_ComboBox_SelectionChanged;
 				}
 			
 			}
@@ -452,23 +452,23 @@ namespace Obdalix
 			myExtensionLabel.Content = aFile.Extension;
 
 			// Find where to put the entiy into the dic, use the rootfolder to input any files that don't belong in a folder
-			string myIndex = rootFolderId;
+			string myParentFolderId = rootFolderId;
 			// Entities without a parent are filed under the main folder id ("CompanyFolder" or
 			// "UserFolder"). All others are filed under their parent's id, whatever order they
 			// arrive in.
 			if(!String.IsNullOrEmpty(aFile.ParentId))
 			{
-				myIndex = aFile.ParentId;
+				myParentFolderId = aFile.ParentId;
 			}
 
 			// Insert into dictionarys
-			if (myFileManagerDic.ContainsKey(myIndex))
+			if (myFileManagerDic.ContainsKey(myParentFolderId))
 			{
-				myFileManagerDic[myIndex].Add(myFile);
+				myFileManagerDic[myParentFolderId].Add(myFile);
 			}
 			else
 			{
-				myFileManagerDic.Add(myIndex, new List<FileManagerRow> { myFile });
+				myFileManagerDic.Add(myParentFolderId, new List<FileManagerRow> { myFile });
 			}
 
 		}
@@ -604,44 +604,44 @@ namespace Obdalix
 			// Folder rows are named "FileManagerPopupRow_" plus an id. Back rows are named
 			// "FileManagerPopupRow_BackButton_" plus the previous folder id, so both yield an id
 			// here.
-			string myIndex = CurrentSession.FindStringIdFromName(aGrid.Name);
+			string myFolderId = CurrentSession.FindStringIdFromName(aGrid.Name);
 
 			if (!isGoingBack)
 			{
-				myCurrentFilePath = myCurrentFilePath + myIndex + "/";
+				myCurrentFilePath = myCurrentFilePath + myFolderId + "/";
 			}
 
 			// Clear the search text
 			FileManager_Popup_Search_TextBox.Text = "";
 			myPreviousSearchString = "";
 
-			if (myFileManagerDic.ContainsKey(myIndex))
+			if (myFileManagerDic.ContainsKey(myFolderId))
 			{
 				string myPreviousFolder = "";
 
 				// When moving forward, the back target is the opened folder's parent. A null or
 				// empty parent falls back to the main folder id. When going back, the opened id is
 				// passed along instead.
-				if (myFileManager.CompanyDocuments.ContainsKey(myIndex))
+				if (myFileManager.CompanyDocuments.ContainsKey(myFolderId))
 				{
-					myPreviousFolder = myIndex;
+					myPreviousFolder = myFolderId;
 
 					if (!isGoingBack)
 					{
-						myPreviousFolder = myFileManager.CompanyDocuments[myIndex].ParentId;
+						myPreviousFolder = myFileManager.CompanyDocuments[myFolderId].ParentId;
 						if (String.IsNullOrEmpty(myPreviousFolder))
 						{
 							myPreviousFolder = "CompanyFolder";
 						}
 					}
 				}
-				else if (myFileManager.UserDocuments.ContainsKey(myIndex))
+				else if (myFileManager.UserDocuments.ContainsKey(myFolderId))
 				{
-					myPreviousFolder = myIndex;
+					myPreviousFolder = myFolderId;
 
 					if (!isGoingBack)
 					{
-						myPreviousFolder = myFileManager.UserDocuments[myIndex].ParentId;
+						myPreviousFolder = myFileManager.UserDocuments[myFolderId].ParentId;
 						if (String.IsNullOrEmpty(myPreviousFolder))
 						{
 							myPreviousFolder = "UserFolder";
@@ -649,9 +649,9 @@ namespace Obdalix
 					}
 				}
 
-				InitializeFolder(myPreviousFolder, myFileManagerDic[myIndex], isGoingBack);
+				InitializeFolder(myPreviousFolder, myFileManagerDic[myFolderId], isGoingBack);
 			}
-			else if (myIndex == "ROOT")
+			else if (myFolderId == "ROOT")
 			{
 				ShowRootFolder();
 			}
@@ -741,10 +741,10 @@ namespace Obdalix
 			myBackRow.myGrid.MouseLeftButtonDown += FileManagerPopupRow_BackButton_MouseDown;
 
 			// Show Arrow
-			Image myshowImage = CurrentSession.FindChild<Image>(myBackRow.myGrid, "FileManager_Popup_Row_Arrow_Image", false);
-			if(myshowImage != null)
+			Image myArrowImage = CurrentSession.FindChild<Image>(myBackRow.myGrid, "FileManager_Popup_Row_Arrow_Image", false);
+			if(myArrowImage != null)
 			{
-				myshowImage.Visibility = Visibility.Visible;
+				myArrowImage.Visibility = Visibility.Visible;
 			}
 			
 			Label myNameLabel = CurrentSession.FindChild<Label>(myBackRow.myGrid, "FileManager_Popup_Row_Name", false);
@@ -758,13 +758,13 @@ namespace Obdalix
 		/// <returns>The id of the previous folder.</returns>
 		private string GetPreviousFolder()
 		{
-			string[] mySlitString;
-			mySlitString = myCurrentFilePath.Split('/');
+			string[] mySplitString;
+			mySplitString = myCurrentFilePath.Split('/');
 
 			// For a path like "ROOT/a/b/", Split gives "ROOT", "a", "b" and a trailing empty
 			// entry, so Length - 3 picks "a", the folder above the current one. The path therefore
 			// needs at least two folder segments after "ROOT" for this index to exist.
-			return mySlitString[mySlitString.Length - 3];
+			return mySplitString[mySplitString.Length - 3];
 		}
 
 		/// <summary>
@@ -859,7 +859,7 @@ namespace Obdalix
 			}
 		}
 
-		private void FileManagerPopupRow_BackButton_MouseDown(object sender, MouseButtonEventArgs FileManager_Popup_Cancel_Button_Clicke)
+		private void FileManagerPopupRow_BackButton_MouseDown(object sender, MouseButtonEventArgs e)
 		{
 			// The back action needs both a press and a release on the back row. A release that
 			// starts elsewhere does nothing, because MouseUp only acts after this flag is set.
@@ -896,7 +896,7 @@ namespace Obdalix
 				RedrawCurrentVisibleFileRows();
 			}
 
-			string myIndex = CurrentSession.FindStringIdFromName(myGrid.Name);
+			string myRowId = CurrentSession.FindStringIdFromName(myGrid.Name);
 			Label myFileName = CurrentSession.FindChild<Label>(myGrid, "FileManager_Popup_Row_Name", false);
 
 			// Set the colour of the grid
@@ -919,10 +919,10 @@ namespace Obdalix
 				}
 
 				// add file to the list, once
-				myCurrentlySelectedFiles.RemoveAll(f => f.Id == myIndex);
+				myCurrentlySelectedFiles.RemoveAll(f => f.Id == myRowId);
 				myCurrentlySelectedFiles.Add(new FileManagerRow
 				{
-					Id = myIndex,
+					Id = myRowId,
 					Name = myFileName.Content.ToString(),
 					myGrid = myGrid
 				});
