@@ -24,12 +24,6 @@ namespace Obdalix
     /// </summary>
     public partial class MainWindow : Window
     {
-
-        #region Properties and private variables
-
-
-        #endregion
-
         #region TransactionRow functions
         private void NewVoucherTab_SetTransactionGridEvents(Grid aGrid)
         {
@@ -58,7 +52,7 @@ namespace Obdalix
                     NewVoucher_TransactionRow_AccountDescriptionOverlay_MouseLeftButtonUp);
 
             TextBox accountTitle_TextBox =
-                FindChild<TextBox>(aGrid, "AccountTitle_TextBox", false); ;
+                FindChild<TextBox>(aGrid, "AccountTitle_TextBox", false);
             accountTitle_TextBox.TextChanged +=
                 new TextChangedEventHandler(AccountTitle_TextBox_TextChanged);
             // The title box shares the account number KeyUp handler, so Return and other keys
@@ -389,11 +383,11 @@ namespace Obdalix
                     checkImage.Visibility = Visibility.Hidden;
                 }
 
-                ((Label)FindChild<Label>(
-                  newRow, "Standard_Accounts_Popup_Row_Name", false)).Content =
+                FindChild<Label>(
+                  newRow, "Standard_Accounts_Popup_Row_Name", false).Content =
                     item.Name;
-                ((Label)FindChild<Label>(
-                 newRow, "Standard_Accounts_Popup_Description", false)).Content =
+                FindChild<Label>(
+                 newRow, "Standard_Accounts_Popup_Description", false).Content =
                  item.Description;
 
                 myStandardAccounts.Add(newRow);
@@ -453,10 +447,10 @@ namespace Obdalix
                 grid.Name.Replace("_SelectedStandardAccountRow", "");
 
             // Restores the alternating colours: odd indices get WhiteSmoke, even ones #DDDDDD.
-            int count = FindIdFromName(grid.Name);
+            int rowIndex = FindIdFromName(grid.Name);
 
             SolidColorBrush color = Brushes.WhiteSmoke;
-            if (count % 2 == 0)
+            if (rowIndex % 2 == 0)
             {
                 color = new SolidColorBrush()
                 {
@@ -509,19 +503,19 @@ namespace Obdalix
                 // call itself again.
                 aComboBox.SelectionChanged -=
                     new SelectionChangedEventHandler(NewVoucher_DimensionPrimary_ComboBox_SelectionChanged);
-                Grid Parent = aComboBox.Parent as Grid;
+                Grid transactionRow = aComboBox.Parent as Grid;
                 // The combo box sits in the dimension grid, and that grid's parent is the
                 // transaction row whose name ends with the transaction id.
-                Parent = Parent.Parent as Grid;
+                transactionRow = transactionRow.Parent as Grid;
 
                 int comboboxId =
                     FindIdFromName(aComboBox.Name);
                 int transactionId =
-                    FindIdFromName(Parent.Name);
+                    FindIdFromName(transactionRow.Name);
 
                 TextBox textBox =
                     FindChild<TextBox>(
-                        Parent,
+                        transactionRow,
                         "NewVoucher_DimensionPrimary_TextBox_" + comboboxId, false);
 
                 DimensionResponse SelectedDimensionResponse =
@@ -538,7 +532,7 @@ namespace Obdalix
 
                 await NewVoucherTab.FindDimensionComboBox(
                     SelectedDimensionResponse.Id.ToString(),
-                    Convert.ToInt32(comboboxId),
+                    comboboxId,
                     transactionId, true);
 
                 textBox.BorderBrush =
@@ -550,7 +544,7 @@ namespace Obdalix
 
                 ComboBox SecondaryComboBox =
                     FindChild<ComboBox>(
-                        Parent, "NewVoucher_DimensionSecondary_ComboBox_" + comboboxId, false);
+                        transactionRow, "NewVoucher_DimensionSecondary_ComboBox_" + comboboxId, false);
 
                 // Assumes FindDimensionComboBox left a List<ObjectResponse> as the secondary
                 // ItemsSource; any other type or null throws here.
@@ -569,7 +563,7 @@ namespace Obdalix
 
                 TextBox SecondaryTextBox =
                     NewVoucherTab.HideShowDimensionComboBox(
-                        Visibility.Visible, Parent, comboboxId, false);
+                        Visibility.Visible, transactionRow, comboboxId, false);
                 // myStopFromTabbing keeps the Return key still pending from this selection from
                 // running FindDimension in the next KeyUp handler, which clears it. A pick with the
                 // mouse leaves no key pending.
@@ -743,7 +737,7 @@ namespace Obdalix
                     comboBox.SelectedIndex = -1;
 
                     comboBox.SelectionChanged +=
-                        new SelectionChangedEventHandler(NewVoucher_DimensionPrimary_ComboBox_SelectionChanged); ;
+                        new SelectionChangedEventHandler(NewVoucher_DimensionPrimary_ComboBox_SelectionChanged);
                 }
             }
             // Cleared on every key release, so the suppression set in SelectDimension lasts for a
