@@ -138,7 +138,7 @@ namespace Obdalix
             CurrentSession.myLoadingWindow.AddPercentile();
 
             CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar artiklar";
-            await InitializeListArticlessTab();
+            await InitializeListArticlesTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
             CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar fakturor ut";
@@ -559,22 +559,22 @@ namespace Obdalix
 
         private ContactResponse MyCurrentSupplierSearchResponse { get; set; }
 
-        private async void InitializeAddSupplierTab(string SupplierId = null)
+        private async void InitializeAddSupplierTab(string supplierId = null)
         {
             ShowLoader(true, "Vänta...");
-            await SuppliersTab.InitializeAddSupplierTab(CreateSupplier_FieldHolder, CreateSupplier_Title_Label, SupplierId);
+            await SuppliersTab.InitializeAddSupplierTab(CreateSupplier_FieldHolder, CreateSupplier_Title_Label, supplierId);
             MyCurrentSupplierSkipTextChanged = false;
             ShowLoader(false, "");
         }
         private async void SaveUpdateSupplier_Click(object sender, RoutedEventArgs e)
         {
-            ContactRequest Supplier = SuppliersTab.GetSupplier();
-            await SaveUpdateSupplier(Supplier);
+            ContactRequest supplier = SuppliersTab.GetSupplier();
+            await SaveUpdateSupplier(supplier);
         }
         private async void SaveUpdateSupplierNew_Click(object sender, RoutedEventArgs e)
         {
-            ContactRequest Supplier = SuppliersTab.GetSupplier();
-            await SaveUpdateSupplier(Supplier, true);
+            ContactRequest supplier = SuppliersTab.GetSupplier();
+            await SaveUpdateSupplier(supplier, true);
         }
         private static Task<APIResponse<ContactResponse>> DoSaveUpdateSupplier(ContactRequest request)
         {

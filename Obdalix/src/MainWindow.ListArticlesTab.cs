@@ -10,18 +10,18 @@ namespace Obdalix
 {
     public partial class MainWindow
     {
-        private async System.Threading.Tasks.Task InitializeListArticlessTab()
+        private async Task InitializeListArticlesTab()
         {
             // The template row is hidden; it is passed on as the item used to build the list rows.
             this.ArticleListItem.Visibility = Visibility.Hidden;
-            await Obdalix.Windows.Main.Tabs.ArticlesTab.InitializeListArticles(ArticleListItem);
+            await ArticlesTab.InitializeListArticles(ArticleListItem);
 
             // Clearing ItemsSource first makes the control rebuild even when the same collection
             // instance is assigned again.
             this.ListArticles_ItemControl.ItemsSource = null;
             // An empty search string lists articles without a filter.
-            this.ListArticles_ItemControl.ItemsSource = Obdalix.Windows.Main.Tabs.ArticlesTab.FindArticles("");
-            this.ArticlesFoundCount_Label.Content = Obdalix.Windows.Main.Tabs.ArticlesTab.myFilteredItemsCount;
+            this.ListArticles_ItemControl.ItemsSource = ArticlesTab.FindArticles("");
+            this.ArticlesFoundCount_Label.Content = ArticlesTab.myFilteredItemsCount;
 
             ListArticlesTab_SetListArticleActions();
         }
@@ -30,13 +30,13 @@ namespace Obdalix
         {
             // Handlers are attached to the rows in myItemsOC, so this must run again whenever
             // those rows are rebuilt, as after a reload.
-            foreach (Grid aRow in Obdalix.Windows.Main.Tabs.ArticlesTab.myItemsOC)
+            foreach (Grid aRow in ArticlesTab.myItemsOC)
             {
                 this.ListArticlesTab_SetListArticleAction(aRow);
             }
         }
 
-        private void ListArticlesTab_SetListArticleAction(System.Windows.Controls.Grid aGrid)
+        private void ListArticlesTab_SetListArticleAction(Grid aGrid)
         {
             Image articleListItemActionButton = Utilities.CurrentSession.FindChild<Image>(aGrid, "ArticleListItem_Action_Button");
             articleListItemActionButton.MouseLeftButtonUp += new MouseButtonEventHandler(ArticleListItem_Action_Button_Click);
@@ -60,7 +60,7 @@ namespace Obdalix
             this.ShowLoader(true, "Uppdaterar listan...");
             // The list rows are rebuilt here, which is why the action handlers are bound again
             // afterwards.
-            await Obdalix.Windows.Main.Tabs.ArticlesTab.Reinitialize(true);
+            await ArticlesTab.Reinitialize(true);
             ListArticlesSearchArticles();
 
             this.ShowLoader(false);
@@ -72,8 +72,8 @@ namespace Obdalix
             // Scrolling to the top first keeps the half-way check in the scroll handler from
             // loading a further chunk right after a new search.
             ListArticles_ScrollViewer.ScrollToTop();
-            this.ListArticles_ItemControl.ItemsSource = Obdalix.Windows.Main.Tabs.ArticlesTab.FindArticles(ListArticles_Search_TextBox.Text);
-            this.ArticlesFoundCount_Label.Content = Obdalix.Windows.Main.Tabs.ArticlesTab.myFilteredItemsCount;
+            this.ListArticles_ItemControl.ItemsSource = ArticlesTab.FindArticles(ListArticles_Search_TextBox.Text);
+            this.ArticlesFoundCount_Label.Content = ArticlesTab.myFilteredItemsCount;
         }
 
         private void ArticleListItem_Action_Button_Click(object sender, RoutedEventArgs e)
@@ -114,14 +114,14 @@ namespace Obdalix
         private void ListArticles_ScrollViewer_ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             // Once every item is shown there is nothing more to page in.
-            if (Obdalix.Windows.Main.Tabs.ArticlesTab.myIsShowingAllItems) return;
+            if (ArticlesTab.myIsShowingAllItems) return;
 
             // A new chunk is loaded once the view passes half the content height; for example,
             // with an extent of 2000 the load starts past an offset of 1000.
             if (this.ListArticles_ScrollViewer.VerticalOffset > (this.ListArticles_ScrollViewer.ExtentHeight / 2))
             {
                 this.ListArticles_ItemControl.ItemsSource = null;
-                this.ListArticles_ItemControl.ItemsSource = Obdalix.Windows.Main.Tabs.ArticlesTab.GetNextArticlesChunk();
+                this.ListArticles_ItemControl.ItemsSource = ArticlesTab.GetNextArticlesChunk();
             }
         }
     }
