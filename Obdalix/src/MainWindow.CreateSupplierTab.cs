@@ -61,19 +61,19 @@ namespace Obdalix
 
         private void AddSupplierOrgnumberMouseEnter(object sender, MouseEventArgs e)
         {
-            List<Label> allEstimateLabels = new List<Label>();
+            List<Label> foundLabels = new List<Label>();
             // Every label under the field holder whose name matches "Found_Label" is collected, so
             // a new found-label only needs that name suffix to take part in the hover preview.
-            Utilities.CurrentSession.FindChildren<Label>(ref allEstimateLabels, this.CreateSupplier_FieldHolder, "Found_Label", true);
-            this.ToggleLabels(allEstimateLabels, Visibility.Visible, false);
+            Utilities.CurrentSession.FindChildren<Label>(ref foundLabels, this.CreateSupplier_FieldHolder, "Found_Label", true);
+            this.ToggleLabels(foundLabels, Visibility.Visible, false);
 
         }
 
         private void AddSupplierOrgnumberMouseLeave(object sender, MouseEventArgs e)
         {
-            List<Label> allEstimateLabels = new List<Label>();
-            Utilities.CurrentSession.FindChildren<Label>(ref allEstimateLabels, this.CreateSupplier_FieldHolder, "Found_Label", true);
-            this.ToggleLabels(allEstimateLabels, Visibility.Hidden, false);
+            List<Label> foundLabels = new List<Label>();
+            Utilities.CurrentSession.FindChildren<Label>(ref foundLabels, this.CreateSupplier_FieldHolder, "Found_Label", true);
+            this.ToggleLabels(foundLabels, Visibility.Hidden, false);
 
         }
     }
