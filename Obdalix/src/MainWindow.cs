@@ -257,12 +257,12 @@ namespace Obdalix
         {
             ShowLoader(true, "Hämtar pdf...");
             // PDFs are saved to the user's Downloads folder.
-            List<string> somErrors = await InvoiceOutTab.DownloadSentInvoicePDF(KnownFolders.Downloads.Path);
+            List<string> someErrors = await InvoiceOutTab.DownloadSentInvoicePDF(KnownFolders.Downloads.Path);
             // All download errors are joined one per line into a single message box.
-            if (somErrors.Count > 0)
+            if (someErrors.Count > 0)
             {
                 string errors = "";
-                foreach (string error in somErrors)
+                foreach (string error in someErrors)
                 {
                     errors = errors + error + "\n";
                 }
@@ -347,13 +347,13 @@ namespace Obdalix
             // Reminders
             ListInvoice_InvoiceDetails_InvoiceReminders.Foreground = new SolidColorBrush { Color = Color.FromRgb(98, 98, 98) };
 
-            string boolOrUnsent = "Nej";
+            string remindersText = "Nej";
             // A null or zero reminder count leaves the default "Nej".
             if (invoice.Reminders.HasValue)
             {
                 if (invoice.Reminders.Value > 0)
                 {
-                    boolOrUnsent = string.Format("Ja, {0} påminnelser", invoice.Reminders.Value);
+                    remindersText = string.Format("Ja, {0} påminnelser", invoice.Reminders.Value);
                     ListInvoice_InvoiceDetails_InvoiceReminders.Foreground = Brushes.Red;
                 }
             }
@@ -363,12 +363,12 @@ namespace Obdalix
             {
                 if (invoice.Collection.Value > 0)
                 {
-                    boolOrUnsent = "Ja, inkasso";
+                    remindersText = "Ja, inkasso";
                     ListInvoice_InvoiceDetails_InvoiceReminders.Foreground = Brushes.Red;
                 }
             }
             
-            ListInvoice_InvoiceDetails_InvoiceReminders.Content = boolOrUnsent;
+            ListInvoice_InvoiceDetails_InvoiceReminders.Content = remindersText;
 
             // Contact
             title = "Kund";
@@ -568,18 +568,18 @@ namespace Obdalix
         /// </summary>
         private void NewInvoiceOut_Swap_Image(Button button, bool IsGray = false)
         {
-            Image img = CurrentSession.FindChild<Image>(button, "_Image1", true);
-            Image img2 = CurrentSession.FindChild<Image>(button, "_Image2", true);
+            Image normalImage = CurrentSession.FindChild<Image>(button, "_Image1", true);
+            Image grayImage = CurrentSession.FindChild<Image>(button, "_Image2", true);
 
             if (IsGray)
             {
-                img.Visibility = Visibility.Collapsed;
-                img2.Visibility = Visibility.Visible;
+                normalImage.Visibility = Visibility.Collapsed;
+                grayImage.Visibility = Visibility.Visible;
             }
             else
             {
-                img.Visibility = Visibility.Visible;
-                img2.Visibility = Visibility.Collapsed;
+                normalImage.Visibility = Visibility.Visible;
+                grayImage.Visibility = Visibility.Collapsed;
             }
         }
 
