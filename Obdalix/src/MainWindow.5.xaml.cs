@@ -26,7 +26,7 @@ namespace Obdalix
         /// <param name="onClickEvent">The CurrentSender event</param>
         /// <param name="send">bool to check if we intend to send with the popup or only want to save</param>
         /// <returns>Was a confirm popup opened?</returns>
-        private bool InvoiceOut_SendInvoice_OpenConfimPopups(RoutedEventHandler onClickEvent, bool send)
+        private bool InvoiceOut_SendInvoice_OpenConfirmPopups(RoutedEventHandler onClickEvent, bool send)
         {
             // The popup is chosen by the tab's current send type, not by the caller. Only e-mail
             // and post get a confirm popup. Any other send type falls through and returns false,
@@ -207,7 +207,7 @@ namespace Obdalix
         private void ArticleRow_Detail_Image_MouseUp( Object sender, MouseButtonEventArgs e )
         {
             var currentSender = (sender as Image);
-            mySelectedArticleRowIndex = Utilities.CurrentSession.FindIdFromName(((sender as Image).Parent as Grid).Name);
+            mySelectedArticleRowIndex = Utilities.CurrentSession.FindIdFromName((currentSender.Parent as Grid).Name);
             // With no selected index this falls back to row 0.
             var submittedArticle = Windows.Main.Tabs.Invoice.InvoiceOutTab.myNewInvoice.Articles[mySelectedArticleRowIndex.GetValueOrDefault()];
 
@@ -447,9 +447,7 @@ namespace Obdalix
             LargeContactPopup_City_TextBox.Text = City;
             LargeContactPopup_Country_TextBox.Text = Country;
 
-            bool manualClose = true;
-            bool ignoreAlreadyOpen = true;
-            ShowHidePopup( "LargeContactPopup", manualClose, ignoreAlreadyOpen );
+            ShowHidePopup( "LargeContactPopup", true, true );
             // Activate save basedstuff
             LargeContactPopup_Save_Button.Click += new RoutedEventHandler(NewInvoice_ToInfo_Save_Button_Click);
         }
@@ -535,9 +533,7 @@ namespace Obdalix
                 SmallContactPopup_Email_TextBox.Text = Windows.Main.Tabs.Invoice.InvoiceOutTab.myNewInvoice.ReferenceInternal.Email;
                 SmallContactPopup_Phone_TextBox.Text = Windows.Main.Tabs.Invoice.InvoiceOutTab.myNewInvoice.ReferenceInternal.Phone;
             }
-            bool manualClose = true;
-            bool ignoreAlreadyOpen = true;
-            ShowHidePopup( "SmallContactPopup", manualClose, ignoreAlreadyOpen );
+            ShowHidePopup( "SmallContactPopup", true, true );
             SmallContactPopup_Save_Button.Click += new RoutedEventHandler(NewInvoice_FromReferenceInfo_Save_Button_Click);
         }
         #endregion

@@ -314,7 +314,7 @@ namespace Obdalix
                     // The return value is true when a popup was shown and the action must wait for
                     // the user. The false argument in the save and view handlers marks the only
                     // difference from this call.
-                    cancel = InvoiceOut_SendInvoice_OpenConfimPopups(new RoutedEventHandler(NewInvoice_Send_Button_Click), true);
+                    cancel = InvoiceOut_SendInvoice_OpenConfirmPopups(new RoutedEventHandler(NewInvoice_Send_Button_Click), true);
                 }
                 if (!cancel)
                 {
@@ -341,7 +341,7 @@ namespace Obdalix
                 bool cancel = false;
                 if (!mySendTypeConfirmed_InvoiceOut)
                 {
-                    cancel = InvoiceOut_SendInvoice_OpenConfimPopups(new RoutedEventHandler(NewInvoice_Save_Button_Click), false);
+                    cancel = InvoiceOut_SendInvoice_OpenConfirmPopups(new RoutedEventHandler(NewInvoice_Save_Button_Click), false);
                 }
                 if (!cancel)
                 {
@@ -365,7 +365,7 @@ namespace Obdalix
                 bool cancel = false;
                 if (!mySendTypeConfirmed_InvoiceOut)
                 {
-                    cancel = InvoiceOut_SendInvoice_OpenConfimPopups(new RoutedEventHandler(NewInvoice_View_Button_Click), false);
+                    cancel = InvoiceOut_SendInvoice_OpenConfirmPopups(new RoutedEventHandler(NewInvoice_View_Button_Click), false);
                 }
                 if (!cancel)
                 {
@@ -565,15 +565,15 @@ namespace Obdalix
         /// </summary>
         private void NewInvoice_InvoiceDate_TextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            DateTime searchDate;
+            DateTime enteredDate;
             // TryParse uses the current culture. The text is rewritten in the culture's short date
             // form, so an entry such as "2024-3-5" is shown as that culture's short date.
-            if (DateTime.TryParse(NewInvoice_InvoiceDate_TextBox.Text, out searchDate))
+            if (DateTime.TryParse(NewInvoice_InvoiceDate_TextBox.Text, out enteredDate))
             {
                 // The model is updated before the check, because InvoiceOut_DateCheck compares the
                 // stored dates and not the text.
-                InvoiceOutTab.myNewInvoice.InvoiceDate = searchDate;
-                NewInvoice_InvoiceDate_TextBox.Text = searchDate.ToShortDateString();
+                InvoiceOutTab.myNewInvoice.InvoiceDate = enteredDate;
+                NewInvoice_InvoiceDate_TextBox.Text = enteredDate.ToShortDateString();
                 InvoiceOut_DateCheck(NewInvoice_InvoiceDate_TextBox);
             }
             else
@@ -590,13 +590,13 @@ namespace Obdalix
         /// </summary>
         private void NewInvoice_InvoiceExpirationDate_TextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            DateTime searchDate;
-            if (DateTime.TryParse(NewInvoice_InvoiceExpirationDate_TextBox.Text, out searchDate))
+            DateTime enteredDate;
+            if (DateTime.TryParse(NewInvoice_InvoiceExpirationDate_TextBox.Text, out enteredDate))
             {
                 // The due date follows the same rule: the stored value changes only on a
                 // successful parse.
-                InvoiceOutTab.myNewInvoice.DueDate = searchDate;
-                NewInvoice_InvoiceExpirationDate_TextBox.Text = searchDate.ToShortDateString();
+                InvoiceOutTab.myNewInvoice.DueDate = enteredDate;
+                NewInvoice_InvoiceExpirationDate_TextBox.Text = enteredDate.ToShortDateString();
                 InvoiceOut_DateCheck(NewInvoice_InvoiceExpirationDate_TextBox);
             }
             else
@@ -806,9 +806,9 @@ namespace Obdalix
             if (item != null)
             {
                 // The supplier edit is keyed by the invoice's ContactId.
-                string accountId = item.ContactId;
+                string supplierId = item.ContactId;
                 ShowHidePopup("InvoiceInAction", false);
-                EditSupplier(accountId);
+                EditSupplier(supplierId);
             }
         }
         #endregion
