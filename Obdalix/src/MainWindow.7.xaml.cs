@@ -354,7 +354,7 @@ namespace Obdalix
             {
                 foreach (string file in dialog.FileNames)
                 {
-                    newFiles.Add(file.ToString());
+                    newFiles.Add(file);
                 }
             }
             return newFiles;
