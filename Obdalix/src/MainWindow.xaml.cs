@@ -27,7 +27,7 @@ namespace Obdalix
 
 
 
-        #region Support Changes
+        #region Flags to skip events raised by code changes
 
         //Support to avoid hadledevent when changes trigger a text_changed in the customer page
         public Boolean MyCurrentCustomerSkipTextChanged;
@@ -64,7 +64,7 @@ namespace Obdalix
         #endregion
 
 
-        #region myGenericSearchTBTarget
+        #region Generic search state
 
         /// <summary>
         /// Text box that receives the result of the generic search.

@@ -73,9 +73,9 @@ namespace Obdalix
             HideGenericSearchBox();
         }
         #endregion
-        #region Large smalls, small customer & supplier popup event handlers
+        #region Large and small contact popup event handlers
 
-        #region Large Small
+        #region Large Contact
         private void LargeContactPopup_Save_Button_Click(object sender, RoutedEventArgs e)
         {
             ShowHidePopup("LargeContactPopup", false, true);
