@@ -24,7 +24,7 @@ namespace Obdalix
         internal Button Customers_Menu_Button = new Button();
         internal Image ListCustomers_AddCustomer_Image = new Image();
         internal Button Suppliers_Menu_Button = new Button();
-        internal Image ListSuppliesr_AddSupplier_Image = new Image();
+        internal Image ListSuppliers_AddSupplier_Image = new Image();
         internal Button Articles_Menu_Button = new Button();
         internal Image ListArticles_AddArticle_Image = new Image();
         internal Button InvoicesOut_Menu_Button = new Button();
@@ -39,12 +39,12 @@ namespace Obdalix
         /// This image is wired to DorleNor_Logo_Click through MouseUp. It has no Click event
         /// because an Image is not a button.
         /// </summary>
-        internal Image image = new Image();
+        internal Image DorleNor_Logo_Image = new Image();
         internal Button ChangeCompany_Button = new Button();
         internal Button Logout_Button = new Button();
-        internal Label label = new Label();
-        internal Label label2 = new Label();
-        internal Label label3 = new Label();
+        internal Label Accountings_Title_Label = new Label();
+        internal Label Menu_Gap_Label_1 = new Label();
+        internal Label Menu_Gap_Label_2 = new Label();
         internal DockPanel Notification_DockPanel = new DockPanel();
         internal Label Notification_Label = new Label();
         /// <summary>
@@ -169,8 +169,8 @@ namespace Obdalix
         /// Drops on this panel go to TransactionRow_Drop, the same handler as the transaction rows.
         /// That handler must accept a StackPanel as the sender, not only a row Grid.
         /// </summary>
-        internal StackPanel ImagePanel = new StackPanel();
-        internal Label NewVoucher_Titel_Label = new Label();
+        internal StackPanel NewVoucher_MainDocuments_Panel = new StackPanel();
+        internal Label NewVoucher_Title_Label = new Label();
         /// <summary>
         /// Besides Click, the bookkeep button handles GotKeyboardFocus, so tabbing onto it runs
         /// BookkeepButton_GotKeyboardFocus before any click.
@@ -181,7 +181,7 @@ namespace Obdalix
         internal Label AccountTitleColumn_Label = new Label();
         internal Label DebetColumn_Label = new Label();
         internal Label CreditColumn_Label = new Label();
-        internal Label AccountTitleColumn_Label_Copy = new Label();
+        internal Label DimensionsColumn_Label = new Label();
         internal ListBox NewVoucher_MainDocuments = new ListBox();
         internal Button NewVoucher_AddMainFile_Button = new Button();
         internal Button NewVoucher_RemoveMainFile_Button = new Button();
@@ -234,7 +234,7 @@ namespace Obdalix
         internal Image VoucherListItem_Action_Button = new Image();
         internal TextBox ListVoucher_Search_TextBox = new TextBox();
         internal Button ListVoucher_Search_Button = new Button();
-        internal Label label4 = new Label();
+        internal Label ListVouchersCountTitleLabel = new Label();
         internal Label VouchersFoundCount_Label = new Label();
 
         #endregion List Vouchers Tab
@@ -283,19 +283,19 @@ namespace Obdalix
         internal Button NewInvoice_PaymentDetails_Button = new Button();
         internal Label NewInvoice_SendAlternatives_Label = new Label();
         internal Button NewInvoice_Email_Button = new Button();
-        internal Grid NewInvoice_Email_StackPanel = new Grid();
+        internal Grid NewInvoice_Email_SendType_Grid = new Grid();
         internal Image NewInvoice_Email_SendType_Image1 = new Image();
         internal Image NewInvoice_Email_SendType_Image2 = new Image();
         internal Button NewInvoice_PB_Button = new Button();
-        internal Grid NewInvoice_PB_StackPanel = new Grid();
+        internal Grid NewInvoice_PB_SendType_Grid = new Grid();
         internal Image NewInvoice_DorleNor_SendType_Image1 = new Image();
         internal Image NewInvoice_DorleNor_SendType_Image2 = new Image();
         internal Button NewInvoice_Posten_Button = new Button();
-        internal Grid NewInvoice_Posten_StackPanel = new Grid();
+        internal Grid NewInvoice_Posten_SendType_Grid = new Grid();
         internal Image NewInvoice_Posten_SendType_Image1 = new Image();
         internal Image NewInvoice_Posten_SendType_Image2 = new Image();
         internal Button NewInvoice_Print_Button = new Button();
-        internal Grid NewInvoice_Print_StackPanel = new Grid();
+        internal Grid NewInvoice_Print_SendType_Grid = new Grid();
         internal Image NewInvoice_Print_SendType_Image1 = new Image();
         internal Image NewInvoice_Print_SendType_Image2 = new Image();
         internal Button NewInvoice_Send_Button = new Button();
@@ -372,7 +372,7 @@ namespace Obdalix
         #region Settings Tab
 
         internal TabItem Settings_Tab = new TabItem();
-        internal TabControl tabControl1 = new TabControl();
+        internal TabControl Settings_TabControl = new TabControl();
         internal Grid ProgramSettings_Grid = new Grid();
         internal ItemsControl Categories_ItemControl = new ItemsControl();
         internal Grid SettingsCategory = new Grid();
@@ -381,7 +381,7 @@ namespace Obdalix
         internal ItemsControl Settings_ItemControl = new ItemsControl();
         internal Grid SettingsRow = new Grid();
         internal Label Setting_Title_Label = new Label();
-        internal CheckBox checkBox = new CheckBox();
+        internal CheckBox Setting_CheckBox = new CheckBox();
 
         #endregion Settings Tab
 
@@ -599,10 +599,10 @@ namespace Obdalix
         internal Label AddArticle_ArticleUnit_Label = new Label();
         internal TextBox AddArticle_ArticleDescription_TextBox = new TextBox();
         internal Label AddArticle_ArticleDescription_Label = new Label();
-        internal Label AddArticle_ArticlePrice_PriceListNameColumnn_Label = new Label();
-        internal Label AddArticle_ArticlePrice_Price1Columnn_Label = new Label();
-        internal Label AddArticle_ArticlePrice_Price2Columnn_Label = new Label();
-        internal Label AddArticle_ArticlePrice_CurrencyColumnn_Label = new Label();
+        internal Label AddArticle_ArticlePrice_PriceListNameColumn_Label = new Label();
+        internal Label AddArticle_ArticlePrice_Price1Column_Label = new Label();
+        internal Label AddArticle_ArticlePrice_Price2Column_Label = new Label();
+        internal Label AddArticle_ArticlePrice_CurrencyColumn_Label = new Label();
         internal ItemsControl AddArticle_ArticlePricesControl = new ItemsControl();
         /// <summary>
         /// Price1 and Price2 share AddArticle_ArticlePrice_TextChanged, wired on this single
@@ -901,7 +901,7 @@ namespace Obdalix
             invoicesInAddMenuGrid = new Grid();
             invoicesInAddMenuGrid.MouseUp += InvoicesIn_Add_Menu_Button_Click;
             Accountings_Combobox.SelectionChanged += Accountings_Combobox_SelectionChanged;
-            image.MouseUp += DorleNor_Logo_Click;
+            DorleNor_Logo_Image.MouseUp += DorleNor_Logo_Click;
             ChangeCompany_Button.Click += ChangeCompany_Button_Click;
             Logout_Button.Click += Logout_Button_Click;
             tabControl.SelectionChanged += TabControl_SelectionChanged;
@@ -985,7 +985,7 @@ namespace Obdalix
             VoucherText_TextBox.TextChanged += VoucherText_TextBox_TextChanged;
             VoucherText_TextBox.AddHandler(Keyboard.KeyUpEvent, new KeyEventHandler(VoucherText_TextBox_KeyUp));
             VoucherText_Label.MouseLeftButtonUp += VoucherText_Label_MouseLeftButtonUp;
-            ImagePanel.Drop += TransactionRow_Drop;
+            NewVoucher_MainDocuments_Panel.Drop += TransactionRow_Drop;
             BookkeepButton.Click += BookkeepButton_Click;
             BookkeepButton.GotKeyboardFocus += BookkeepButton_GotKeyboardFocus;
             NewVoucher_Clear_Button.Click += NewVoucher_Clear_Button_Click;

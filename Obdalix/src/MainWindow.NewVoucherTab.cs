@@ -27,7 +27,7 @@ namespace Obdalix
         {
             this.ShowLoader(true, "Vänta...");
 
-            await Obdalix.Windows.Main.Tabs.NewVoucherTab.InitializeAddVoucherTab(this.NewVoucher_ContentGrid, this.NewVoucher_Titel_Label, id);
+            await Obdalix.Windows.Main.Tabs.NewVoucherTab.InitializeAddVoucherTab(this.NewVoucher_ContentGrid, this.NewVoucher_Title_Label, id);
             // Rebuilt on every initialisation so nothing carries over from an earlier voucher.
             this.myTransactionRowElementNames = new Dictionary<string, object>();
             this.myTransactionRowElementNames.Add("AccountNumber_TextBox", new TextBox());

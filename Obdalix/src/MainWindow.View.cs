@@ -58,14 +58,14 @@ namespace Obdalix
 
             // Menu
             StackPanel myMenu = Across(
-                image,
+                DorleNor_Logo_Image,
                 Text(ListVoucher_Menu_Button, "Verifikationer"), AddMenu(vouchersAddMenuGrid, ListVoucher_AddVoucher_Image),
                 Text(Customers_Menu_Button, "Kunder"), AddMenu(customersAddMenuGrid, ListCustomers_AddCustomer_Image),
-                Text(Suppliers_Menu_Button, "Leverantörer"), AddMenu(suppliersAddMenuGrid, ListSuppliesr_AddSupplier_Image),
+                Text(Suppliers_Menu_Button, "Leverantörer"), AddMenu(suppliersAddMenuGrid, ListSuppliers_AddSupplier_Image),
                 Text(Articles_Menu_Button, "Artiklar"), AddMenu(articlesAddMenuGrid, ListArticles_AddArticle_Image),
                 Text(InvoicesOut_Menu_Button, "Kundfakturor"), AddMenu(invoicesOutAddMenuGrid, new Label { Content = "+" }),
                 Text(InvoicesIn_Menu_Button, "Leverantörsfakturor"), AddMenu(invoicesInAddMenuGrid, new Label { Content = "+" }),
-                Text(label, "Räkenskapsår"), Accountings_Combobox, label2, label3,
+                Text(Accountings_Title_Label, "Räkenskapsår"), Accountings_Combobox, Menu_Gap_Label_1, Menu_Gap_Label_2,
                 Text(ChangeCompany_Button, "Byt företag"), Text(Logout_Button, "Logga ut"));
             Accountings_Combobox.MinWidth = 150;
 
@@ -174,7 +174,7 @@ namespace Obdalix
                 VoucherListItem_TextTitle_Label, VoucherListItem_StatusTitle_Label, VoucherListItem_Action_Button);
             return ListTab(ListVouchers_Tab, "Verifikationer",
                 Toolbar(ListVouchers_Title_Label, ListVoucher_Search_TextBox, ListVoucher_Search_Button, ListVoucher_Reload_Button,
-                    Text(ListVoucher_AddNew_Button, "Ny verifikation"), Text(label4, "Antal:"), VouchersFoundCount_Label),
+                    Text(ListVoucher_AddNew_Button, "Ny verifikation"), Text(ListVouchersCountTitleLabel, "Antal:"), VouchersFoundCount_Label),
                 ColumnTitles(Text(ListVouchers_SeriesColumn_Label, "Serie"), Text(ListVouchers_NumberColumn_Label, "Nummer"),
                     Text(ListVouchers_DateColumn_Label, "Datum"), Text(ListVouchers_TextColumn_Label, "Text"), Text(ListVouchers_StatusColumn_Label, "Status")),
                 ListVouchers_ScrollViewer, ListVouchers_Grid, ListVouchers_ItemControl, VoucherListItem);
@@ -225,7 +225,7 @@ namespace Obdalix
             // The Drop handlers of the rows and the documents run only where drops are allowed;
             // AllowDrop is inherited (the document list) and kept by XamlWriter (the row copies).
             TransactionRowTemplate.AllowDrop = true;
-            ImagePanel.AllowDrop = true;
+            NewVoucher_MainDocuments_Panel.AllowDrop = true;
 
             // Not a template: the one totals row, which CheckTransactionBalance fills
             Columns(ResultRowTemplate, ResultRowSum_Label, DebetColumn_TextBox, CreditColumn_TextBox);
@@ -233,7 +233,7 @@ namespace Obdalix
             Transactions_ScrollViewer.Content = Transactions_ItemControl;
             Grid myTransactions = Put(new Grid(), Transactions_ScrollViewer, TransactionRowTemplate);
             Rows(NewVoucher_ContentGrid, myTransactions,
-                Across(NewVoucher_Titel_Label, CurrentVoucher_Name_Label),
+                Across(NewVoucher_Title_Label, CurrentVoucher_Name_Label),
                 Columns(new Grid(),
                     Put(new Grid(), NewVoucher_VoucherSeries_ComboBox, VoucherSerie_TextBox, Text(VoucherSerie_Label, "Serie")),
                     Field(VoucherNumber_TextBox, VoucherNumber_Label, "Nummer"),
@@ -241,12 +241,12 @@ namespace Obdalix
                     Field(VoucherText_TextBox, VoucherText_Label, "Verifikationstext"),
                     Text(NewVoucher_Dimension_CheckBox, "Dimensioner")),
                 ColumnTitles(Text(AccountNumberColumn_Label, "Konto"), Text(AccountTitleColumn_Label, "Kontonamn"),
-                    Text(AccountTitleColumn_Label_Copy, "Dimensioner"), Text(DebetColumn_Label, "Debet"), Text(CreditColumn_Label, "Kredit")),
+                    Text(DimensionsColumn_Label, "Dimensioner"), Text(DebetColumn_Label, "Debet"), Text(CreditColumn_Label, "Kredit")),
                 myTransactions,
                 ResultRowTemplate,
                 Across(Text(NewVoucher_AddMainFile_Button, "Lägg till fil"), Text(NewVoucher_RemoveMainFile_Button, "Ta bort fil"),
                     Text(NewVoucher_ShowMainFile_Button, "Visa fil"), Text(NewVoucher_MainDocument_Checkbox, "Huvuddokument")),
-                Put(ImagePanel, NewVoucher_MainDocuments),
+                Put(NewVoucher_MainDocuments_Panel, NewVoucher_MainDocuments),
                 Across(Text(BookkeepButton, "Bokför"), Text(NewVoucher_Clear_Button, "Rensa")));
             NewVoucher_MainDocuments.MinHeight = 60;
             return Tab(NewVoucher_Tab, "Ny verifikation", NewVoucher_ContentGrid);
@@ -318,10 +318,10 @@ namespace Obdalix
                     Text(NewInvoice_RoundingTitle_Label, "Öresavrundning"), NewInvoice_RoundingValue_Label, Text(NewInvoice_SumTitle_Label, "Att betala"), NewInvoice_SumValue_Label,
                     Text(NewInvoice_PaymentDetails_Button, "Betalningsdetaljer")),
                 Across(Text(NewInvoice_SendAlternatives_Label, "Skicka som"),
-                    SendType(NewInvoice_Email_Button, NewInvoice_Email_StackPanel, NewInvoice_Email_SendType_Image1, NewInvoice_Email_SendType_Image2, "E-post"),
-                    SendType(NewInvoice_PB_Button, NewInvoice_PB_StackPanel, NewInvoice_DorleNor_SendType_Image1, NewInvoice_DorleNor_SendType_Image2, "DorleNor"),
-                    SendType(NewInvoice_Posten_Button, NewInvoice_Posten_StackPanel, NewInvoice_Posten_SendType_Image1, NewInvoice_Posten_SendType_Image2, "Posten"),
-                    SendType(NewInvoice_Print_Button, NewInvoice_Print_StackPanel, NewInvoice_Print_SendType_Image1, NewInvoice_Print_SendType_Image2, "Utskrift")),
+                    SendType(NewInvoice_Email_Button, NewInvoice_Email_SendType_Grid, NewInvoice_Email_SendType_Image1, NewInvoice_Email_SendType_Image2, "E-post"),
+                    SendType(NewInvoice_PB_Button, NewInvoice_PB_SendType_Grid, NewInvoice_DorleNor_SendType_Image1, NewInvoice_DorleNor_SendType_Image2, "DorleNor"),
+                    SendType(NewInvoice_Posten_Button, NewInvoice_Posten_SendType_Grid, NewInvoice_Posten_SendType_Image1, NewInvoice_Posten_SendType_Image2, "Posten"),
+                    SendType(NewInvoice_Print_Button, NewInvoice_Print_SendType_Grid, NewInvoice_Print_SendType_Image1, NewInvoice_Print_SendType_Image2, "Utskrift")),
                 Across(Text(NewInvoice_Send_Button, "Skicka"), Text(NewInvoice_Save_Button, "Spara"), Text(NewInvoice_View_Button, "Förhandsgranska")));
             return Tab(NewInvoice_Tab, "Ny faktura", NewInvoice_Grid);
         }
@@ -355,11 +355,11 @@ namespace Obdalix
         /// </summary>
         private TabItem BuildSettingsTab()
         {
-            Columns(SettingsRow, Setting_Title_Label, checkBox);
+            Columns(SettingsRow, Setting_Title_Label, Setting_CheckBox);
             SettingsRow.Visibility = Visibility.Hidden;
             SettingsCategory.Children.Add(Down(SettingCategory_Title_Label, Put(CategorySettingsContainer, Settings_ItemControl, SettingsRow)));
-            tabControl1.Items.Add(Tab(new TabItem(), "Program", Scroll(new ScrollViewer(), Put(ProgramSettings_Grid, Categories_ItemControl, SettingsCategory))));
-            return Tab(Settings_Tab, "Inställningar", tabControl1);
+            Settings_TabControl.Items.Add(Tab(new TabItem(), "Program", Scroll(new ScrollViewer(), Put(ProgramSettings_Grid, Categories_ItemControl, SettingsCategory))));
+            return Tab(Settings_Tab, "Inställningar", Settings_TabControl);
         }
 
         /// <summary>
@@ -493,8 +493,8 @@ namespace Obdalix
                 Field(AddArticle_ArticleVAT_ComboBox, AddArticle_ArticleVAT_Label, "Moms"),
                 Field(AddArticle_ArticleUnit_ComboBox, AddArticle_ArticleUnit_Label, "Enhet"),
                 Field(AddArticle_ArticleDescription_TextBox, AddArticle_ArticleDescription_Label, "Beskrivning"),
-                ColumnTitles(Text(AddArticle_ArticlePrice_PriceListNameColumnn_Label, "Prislista"), Text(AddArticle_ArticlePrice_Price1Columnn_Label, "Pris"),
-                    Text(AddArticle_ArticlePrice_Price2Columnn_Label, "Pris inkl. moms"), Text(AddArticle_ArticlePrice_CurrencyColumnn_Label, "Valuta")),
+                ColumnTitles(Text(AddArticle_ArticlePrice_PriceListNameColumn_Label, "Prislista"), Text(AddArticle_ArticlePrice_Price1Column_Label, "Pris"),
+                    Text(AddArticle_ArticlePrice_Price2Column_Label, "Pris inkl. moms"), Text(AddArticle_ArticlePrice_CurrencyColumn_Label, "Valuta")),
                 Put(new Grid(), AddArticle_ArticlePricesControl, AddArticle_ArticlePrice_Template)));
             return Tab(CreateArticle_Tab, "Ny artikel", FormGrid(CreateArticleGrid, CreateArticle_Title_Label, ArticleFields_ScrollViewer, CreateArticle_FieldHolder,
                 CreateArticle_SaveButtons, saveUpdateArticleButton, saveUpdateArticleNewButton));
