@@ -6,7 +6,7 @@ using System.Windows.Media;
 namespace Obdalix
 {
     /// <summary>
-    /// The main window's view: names the controls declared in MainWindow.8, puts each one in its
+    /// The main window's view: names the window's control fields, puts each one in its
     /// parent and sets the window's Content. Rows and popups are found by name (FindChild) and list
     /// rows are cloned from their templates with XamlWriter, so every name is set here before
     /// Initialize saves any template.
