@@ -97,7 +97,7 @@ namespace Obdalix
                 {
                     errors.Add("OBS! Något gick fel..");
                 }
-                this.Notification(Notification_DockPanel, System.Windows.Media.Color.FromArgb(255, 230, 46, 00), Notification_Label, errors, this.CreateArticleGrid);
+                this.Notification(Notification_DockPanel, System.Windows.Media.Color.FromArgb(255, 230, 46, 0), Notification_Label, errors, this.CreateArticleGrid);
             }
             this.ShowLoader(false);
         }
@@ -133,9 +133,9 @@ namespace Obdalix
         {
             if (this.MyCrrentAddArticleSkipEvents) return;
 
-            TextBox censderTb = sender as TextBox;
-            Label overlayLabel = CurrentSession.FindChild<Label>(censderTb.Parent, "AddArticle_ArticleAccount_AccountDescriptionOverlay");
-            if (string.IsNullOrEmpty(censderTb.Text))
+            TextBox senderTb = sender as TextBox;
+            Label overlayLabel = CurrentSession.FindChild<Label>(senderTb.Parent, "AddArticle_ArticleAccount_AccountDescriptionOverlay");
+            if (string.IsNullOrEmpty(senderTb.Text))
             {
                 overlayLabel.Visibility = Visibility.Visible;
             }
@@ -159,8 +159,8 @@ namespace Obdalix
             {
                 overlayLabel.Visibility = Visibility.Hidden;
             }
-            TextBox accountDesctiption = CurrentSession.FindChild<TextBox>(senderTb.Parent, "AddArticle_ArticleAccountTitle_TextBox");
-            AddArticle_FillAccountTextBox(senderTb, accountDesctiption);
+            TextBox accountDescriptionTB = CurrentSession.FindChild<TextBox>(senderTb.Parent, "AddArticle_ArticleAccountTitle_TextBox");
+            AddArticle_FillAccountTextBox(senderTb, accountDescriptionTB);
         }
         /// <summary>
         /// Looks up the standard account name for a 4-digit account number, and only when the name
@@ -268,7 +268,6 @@ namespace Obdalix
 
             Label senderLabel = sender as Label;
             TextBox senderTextBox = Utilities.CurrentSession.FindChild<TextBox>(senderLabel.Parent, "AddArticle_ArticleAccountNumber_TextBox");
-            ComboBox destinationCombobox = Utilities.CurrentSession.FindChild<ComboBox>(senderLabel.Parent, "AddArticle_ArticleAccount_ComboBox");
             senderTextBox.Focus();
             senderTextBox.SelectAll();
             senderLabel.Visibility = Visibility.Hidden;
@@ -280,7 +279,6 @@ namespace Obdalix
 
             Label senderLabel = sender as Label;
             TextBox senderTextBox = Utilities.CurrentSession.FindChild<TextBox>(senderLabel.Parent, "AddArticle_ArticleAccountTitle_TextBox");
-            ComboBox destinationCombobox = Utilities.CurrentSession.FindChild<ComboBox>(senderLabel.Parent, "AddArticle_ArticleAccount_ComboBox");
             senderTextBox.Focus();
             senderTextBox.SelectAll();
             senderLabel.Visibility = Visibility.Hidden;
@@ -291,10 +289,10 @@ namespace Obdalix
             if (this.MyCrrentAddArticleSkipEvents) return;
 
             TextBox inputText = sender as TextBox;
-            Grid transactionRow = inputText.Parent as Grid;
+            Grid accountRow = inputText.Parent as Grid;
             // The row's index is the first part of its name, split on underscores, that parses as
             // an int; for example, "Row_3_Grid" gives 3.
-            string[] elementNameParts = transactionRow.Name.Split(new char[] { '_' });
+            string[] elementNameParts = accountRow.Name.Split(new char[] { '_' });
             int indexNumber = -1;
             foreach (string part in elementNameParts)
             {
@@ -331,7 +329,7 @@ namespace Obdalix
                     (sender as TextBox).MoveFocus(tRequest);
                 else
                 {
-                    TextBox nextTextBox = Utilities.CurrentSession.FindChild<TextBox>(transactionRow, "AddArticle_ArticleAccountNumber_TextBox");
+                    TextBox nextTextBox = Utilities.CurrentSession.FindChild<TextBox>(accountRow, "AddArticle_ArticleAccountNumber_TextBox");
                     nextTextBox.MoveFocus(tRequest);
                 }
             }
