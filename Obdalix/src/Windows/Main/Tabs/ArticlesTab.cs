@@ -101,60 +101,60 @@ namespace Obdalix.Windows.Main.Tabs
             }
         }
 
-        private static Grid DrawArticle(Article anInvoice, int anIndex)
+        private static Grid DrawArticle(Article anArticle, int anIndex)
         {
             // Each row is a new copy built from the template saved as XAML in
             // InitializeListArticles. That method must run first, or the template is null.
-            anInvoice.myGrid = CurrentSession.Clone<Grid>(myItemTemplate);
+            anArticle.myGrid = CurrentSession.Clone<Grid>(myItemTemplate);
 
-            anInvoice.myGrid.Name += "_" + anIndex;
-            anInvoice.myGrid.Visibility = System.Windows.Visibility.Visible;
+            anArticle.myGrid.Name += "_" + anIndex;
+            anArticle.myGrid.Visibility = System.Windows.Visibility.Visible;
 
-            ((Label)CurrentSession.FindChild<Label>(anInvoice.myGrid, "ArticleListItem_RowId")).Content = anInvoice.myArticle.Id;
+            CurrentSession.FindChild<Label>(anArticle.myGrid, "ArticleListItem_RowId").Content = anArticle.myArticle.Id;
 
-            Label numberLabel = CurrentSession.FindChild<Label>(anInvoice.myGrid, "ArticleListItem_Number_Label");
+            Label numberLabel = CurrentSession.FindChild<Label>(anArticle.myGrid, "ArticleListItem_Number_Label");
             if (numberLabel != null)
             {
-                numberLabel.Content = anInvoice.myArticle.Number;
+                numberLabel.Content = anArticle.myArticle.Number;
             }
 
-            Label idLabel = CurrentSession.FindChild<Label>(anInvoice.myGrid, "ArticleListItem_Name_Label");
-            if (idLabel != null)
+            Label nameLabel = CurrentSession.FindChild<Label>(anArticle.myGrid, "ArticleListItem_Name_Label");
+            if (nameLabel != null)
             {
-                idLabel.Content = anInvoice.myArticle.Name;
+                nameLabel.Content = anArticle.myArticle.Name;
             }
 
-            Label descLabel = CurrentSession.FindChild<Label>(anInvoice.myGrid, "ArticleListItem_Unit_Label");
-            if (descLabel != null)
+            Label unitLabel = CurrentSession.FindChild<Label>(anArticle.myGrid, "ArticleListItem_Unit_Label");
+            if (unitLabel != null)
             {
-                descLabel.Content = anInvoice.myArticle.Unit;
+                unitLabel.Content = anArticle.myArticle.Unit;
             }
 
-            Label dueDateLabel = CurrentSession.FindChild<Label>(anInvoice.myGrid, "ArticleListItem_VAT_Label");
-            if (dueDateLabel != null)
+            Label vatLabel = CurrentSession.FindChild<Label>(anArticle.myGrid, "ArticleListItem_VAT_Label");
+            if (vatLabel != null)
             {
-                dueDateLabel.Content = anInvoice.myArticle.TaxPercentage.ToString("N0") + "%";
+                vatLabel.Content = anArticle.myArticle.TaxPercentage.ToString("N0") + "%";
             }
 
-            Label totalLabel = CurrentSession.FindChild<Label>(anInvoice.myGrid, "ArticleListItem_Status_Label");
-            if (totalLabel != null)
+            Label statusLabel = CurrentSession.FindChild<Label>(anArticle.myGrid, "ArticleListItem_Status_Label");
+            if (statusLabel != null)
             {
                 string tooltip = "";
                 // Only a status of "1" counts as active. Any other value, including null, shows as
                 // inactive.
-                if (anInvoice.myArticle.Status == "1")
+                if (anArticle.myArticle.Status == "1")
                 {
-                    totalLabel.Foreground = System.Windows.Media.Brushes.Green;
+                    statusLabel.Foreground = System.Windows.Media.Brushes.Green;
                     tooltip = "Aktiv";
                 }
                 else
                 {
-                    totalLabel.Foreground = System.Windows.Media.Brushes.Red;
+                    statusLabel.Foreground = System.Windows.Media.Brushes.Red;
                     tooltip = "Inaktiv";
                 }
 
-                totalLabel.Content = tooltip;
-                totalLabel.ToolTip = tooltip;
+                statusLabel.Content = tooltip;
+                statusLabel.ToolTip = tooltip;
             }
 
             //Set the backgroundcolors
@@ -168,9 +168,9 @@ namespace Obdalix.Windows.Main.Tabs
             {
                 mySolid.Color = Color.FromRgb(204, 204, 204);//gray
             }
-            anInvoice.myGrid.Background = mySolid;
+            anArticle.myGrid.Background = mySolid;
 
-            return anInvoice.myGrid;
+            return anArticle.myGrid;
         }
 
         public static ObservableCollection<Grid> FindArticles(string aSearchString)
@@ -234,7 +234,7 @@ namespace Obdalix.Windows.Main.Tabs
             return myItemsSearchOC;
         }
 
-        private static void RedrawArticleRow(int customerIndex, int newIndex)
+        private static void RedrawArticleRow(int articleIndex, int newIndex)
         {
             //Set the backgroundcolors
             SolidColorBrush mySolid = new SolidColorBrush();
@@ -249,7 +249,7 @@ namespace Obdalix.Windows.Main.Tabs
 
             // The new background is set on the article's existing grid, so a row keeps the shading
             // it was given most recently, wherever it appears.
-            myItems[customerIndex].myGrid.Background = mySolid;
+            myItems[articleIndex].myGrid.Background = mySolid;
         }
 
         public static ObservableCollection<Grid> GetNextArticlesChunk()
@@ -298,9 +298,9 @@ namespace Obdalix.Windows.Main.Tabs
                             break;
                         }
 
-                        int customerIndex = myLatestFoundIndexes[i];
-                        RedrawArticleRow(customerIndex, collectionItemCount);
-                        myItemsSearchOC.Add(myItemsOC[customerIndex]);
+                        int articleIndex = myLatestFoundIndexes[i];
+                        RedrawArticleRow(articleIndex, collectionItemCount);
+                        myItemsSearchOC.Add(myItemsOC[articleIndex]);
                     }
                     else
                     {
@@ -459,12 +459,12 @@ namespace Obdalix.Windows.Main.Tabs
                 return;
             }
             //Fill fields
-            ((TextBox)CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleId_TextBox")).Text = article.Id + "";
+            CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleId_TextBox").Text = article.Id + "";
 
-            TextBox numberBox = ((TextBox)CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleNumber_TextBox"));
+            TextBox numberBox = CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleNumber_TextBox");
             CurrentSession.FillTextBox(myAddArticleGrid, numberBox, article.Number);
 
-            TextBox nameBox = ((TextBox)CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleName_TextBox"));
+            TextBox nameBox = CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleName_TextBox");
             CurrentSession.FillTextBox(myAddArticleGrid, nameBox, article.Name);
 
             ComboBox taxBox = CurrentSession.FindChild<ComboBox>(myAddArticleGrid, "AddArticle_ArticleVAT_ComboBox");
@@ -488,9 +488,9 @@ namespace Obdalix.Windows.Main.Tabs
                 CurrentSession.FillTextBox(myAddArticleGrid, addArticleAccountDescription, BookKeepingAccount.Description);
                 CurrentSession.FillComboBox(myAddArticleGrid, addArticleAccountCB, BookKeepingAccount);
 
-                Label overlayTextBox = CurrentSession.FindChild<Label>(myAddArticleGrid, "AddArticle_ArticleAccount_AccountOverlay");
+                Label accountOverlay = CurrentSession.FindChild<Label>(myAddArticleGrid, "AddArticle_ArticleAccount_AccountOverlay");
                 Label overlayDesc = CurrentSession.FindChild<Label>(myAddArticleGrid, "AddArticle_ArticleAccount_AccountDescriptionOverlay");
-                overlayTextBox.Visibility = System.Windows.Visibility.Hidden;
+                accountOverlay.Visibility = System.Windows.Visibility.Hidden;
                 overlayDesc.Visibility = System.Windows.Visibility.Hidden;
             }
 
@@ -694,8 +694,8 @@ namespace Obdalix.Windows.Main.Tabs
                 aRequest.Id = intVal;
             }
 
-            TextBox numbetBox = CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleNumber_TextBox");
-            aRequest.Number = numbetBox.Text;
+            TextBox numberBox = CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleNumber_TextBox");
+            aRequest.Number = numberBox.Text;
 
 
             TextBox nameBox = CurrentSession.FindChild<TextBox>(myAddArticleGrid, "AddArticle_ArticleName_TextBox");
@@ -796,30 +796,30 @@ namespace Obdalix.Windows.Main.Tabs
         public static APIResponse<ArticleResponse> SaveUpdateArticle(ArticleRequest request)
         {
             List<string> someErrors = new List<string>();
-            APIResponse<ArticleResponse> acticleResponse = new APIResponse<ArticleResponse>();
+            APIResponse<ArticleResponse> articleResponse = new APIResponse<ArticleResponse>();
             if (ValidateArticle(ref request, ref someErrors))
             {
                 if (CreateArticle_IsEdit)
                 {
-                    acticleResponse = Register.ChangeArticle(request, CurrentSession.myCurrentUserEmail);
+                    articleResponse = Register.ChangeArticle(request, CurrentSession.myCurrentUserEmail);
                 }
                 else
                 {
-                    acticleResponse = Register.AddArticle(request, CurrentSession.myCurrentUserEmail);
+                    articleResponse = Register.AddArticle(request, CurrentSession.myCurrentUserEmail);
                 }
             }
-            else if (someErrors.Count > 0 && acticleResponse.Errors == null)
+            else if (someErrors.Count > 0 && articleResponse.Errors == null)
             {
-                acticleResponse.Errors = new List<ErrorResponse>();
+                articleResponse.Errors = new List<ErrorResponse>();
                 foreach (string someError in someErrors)
                 {
-                    ErrorResponse erorr = new ErrorResponse();
-                    erorr.Message = someError;
-                    acticleResponse.Errors.Add(erorr);
+                    ErrorResponse error = new ErrorResponse();
+                    error.Message = someError;
+                    articleResponse.Errors.Add(error);
                 }
             }
 
-            return acticleResponse;
+            return articleResponse;
         }
         #endregion
     }
