@@ -84,8 +84,8 @@ namespace Obdalix.Windows.Main.Tabs
             if (myItems.Count == 0 || forceFetch)
             {
                 myItems = new List<Contact>();
-                List<ContactResponse> xRecievedCustomers = await RegisterHandler.GetCustomersList(forceFetch);
-                foreach (var xItem in xRecievedCustomers)
+                List<ContactResponse> xReceivedCustomers = await RegisterHandler.GetCustomersList(forceFetch);
+                foreach (var xItem in xReceivedCustomers)
                 {
                     myItems.Add(new Contact(xItem));
                 }
@@ -173,7 +173,7 @@ namespace Obdalix.Windows.Main.Tabs
         }
         #endregion
 
-        #region MyRegion
+        #region Search and paging
         /// <summary>
         /// Rebuilds the visible list from scratch: all hits are recorded, but only the first page
         /// of them is shown. A null or empty search shows the first page of the whole list. The
@@ -199,16 +199,16 @@ namespace Obdalix.Windows.Main.Tabs
                     }
                 }
 
-                int x = -1;
+                int xNewIndex = -1;
                 foreach (var xIndex in myLatestFoundIndexes)
                 {
-                    x++;
+                    xNewIndex++;
                     // Vi ritar inte upp fler rader
-                    if (x >= myMaxNumberOfNextItems) break;
+                    if (xNewIndex >= myMaxNumberOfNextItems) break;
 
                     // Rows are recoloured by their position in the filtered view, so the stripes
                     // stay alternating after filtering.
-                    RedrawCustomerRow(xIndex, x);
+                    RedrawCustomerRow(xIndex, xNewIndex);
                     myItemsSearchOC.Add(myItemsOC[xIndex]);
                 }
                 myFilteredItemsCount = myLatestFoundIndexes.Count();
@@ -257,22 +257,22 @@ namespace Obdalix.Windows.Main.Tabs
         /// </summary>
         public static ObservableCollection<Grid> GetNextCustomersChunk()
         {
-            int x = -1;
+            int xNewIndex = -1;
             if (myLatestFoundIndexes.Count == 0)
             {
                 for (int i = myItemsSearchOC.Count; i < myItemsSearchOC.Count + myMaxNumberOfNextItems; i++)
                 {
-                    x++;
+                    xNewIndex++;
                     // Reaching the end of the source before the page fills sets
                     // myIsShowingAllItems so that no further chunks are requested.
                     if (i < myItemsOC.Count)
                     {
-                        if (x >= myMaxNumberOfNextItems) break;
+                        if (xNewIndex >= myMaxNumberOfNextItems) break;
 
-                        // x restarts at 0 for each chunk, so the stripe pattern restarts with
+                        // xNewIndex restarts at 0 for each chunk, so the stripe pattern restarts with
                         // every page of 50. Because 50 is even, the alternation still carries on
                         // without a break.
-                        RedrawCustomerRow(i, x);
+                        RedrawCustomerRow(i, xNewIndex);
                         myItemsSearchOC.Add(myItemsOC[i]);
                     }
                     else
@@ -286,12 +286,12 @@ namespace Obdalix.Windows.Main.Tabs
             {
                 for (int i = myItemsSearchOC.Count; i < (myItemsSearchOC.Count + myMaxNumberOfNextItems); i++)
                 {
-                    x++;
+                    xNewIndex++;
                     if (i < myLatestFoundIndexes.Count)
                     {
-                        if (x >= myMaxNumberOfNextItems) break;
+                        if (xNewIndex >= myMaxNumberOfNextItems) break;
 
-                        RedrawCustomerRow(myLatestFoundIndexes[i], x);
+                        RedrawCustomerRow(myLatestFoundIndexes[i], xNewIndex);
                         myItemsSearchOC.Add(myItemsOC[myLatestFoundIndexes[i]]);
                     }
                     else
