@@ -41,7 +41,7 @@ namespace Obdalix.Windows.Main.Tabs
         public static int myFilteredVouchersCount { get; set; }
         public static int mySelectedRowId { get; set; }
 
-        #region Interacton methods
+        #region Interaction methods
 
         /// <summary>
         /// Called on program start to initialize the voucher list
@@ -120,9 +120,9 @@ namespace Obdalix.Windows.Main.Tabs
 
             // The count before adding is the index the new voucher will take, which keeps its row
             // index aligned with myVoucherOC and gives it the matching stripe.
-            int vourcherListCountBeforeAdd = myVouchers[accountingId].Count;
+            int voucherListCountBeforeAdd = myVouchers[accountingId].Count;
             Voucher voucher = new Voucher(aVoucher);
-            Grid newRow = DrawVoucher(voucher, vourcherListCountBeforeAdd);
+            Grid newRow = DrawVoucher(voucher, voucherListCountBeforeAdd);
 
             voucher.myGrid = newRow;
 
@@ -154,48 +154,47 @@ namespace Obdalix.Windows.Main.Tabs
         private static Grid DrawVoucher(Voucher aVoucher, int anIndex)
         {
             aVoucher.myGrid = CurrentSession.Clone<Grid>(myVoucherTemplate);
-            Grid voucher = aVoucher.myGrid;
 
             // Assigns each voucher for a find_child, otherwise everything would be child grid 1 in the observable collection hehe.
-            voucher.Name = voucher.Name + "_" + anIndex;
+            aVoucher.myGrid.Name = aVoucher.myGrid.Name + "_" + anIndex;
             aVoucher.myGrid.Visibility = System.Windows.Visibility.Visible;
 
             // InnerItems
             CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_RowId").Content = aVoucher.myId;
 
-            Label label = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_SeriesTitle_Label");
-            if (label != null)
+            Label seriesLabel = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_SeriesTitle_Label");
+            if (seriesLabel != null)
             {
-                label.Content = aVoucher.myVoucherSeries;
+                seriesLabel.Content = aVoucher.myVoucherSeries;
             }
 
-            Label label1 = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_NumberTitle_Label");
-            if (label1 != null)
+            Label numberLabel = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_NumberTitle_Label");
+            if (numberLabel != null)
             {
-                label1.Content = aVoucher.myVoucherNumber;
+                numberLabel.Content = aVoucher.myVoucherNumber;
             }
 
-            Label label2 = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_DateTitle_Label");
-            if (label2 != null)
+            Label dateLabel = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_DateTitle_Label");
+            if (dateLabel != null)
             {
-                label2.Content = aVoucher.myDate.ToShortDateString();
+                dateLabel.Content = aVoucher.myDate.ToShortDateString();
             }
 
-            Label label3 = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_TextTitle_Label");
-            if (label3 != null)
+            Label descriptionLabel = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_TextTitle_Label");
+            if (descriptionLabel != null)
             {
-                label3.Content = aVoucher.myDescription;
+                descriptionLabel.Content = aVoucher.myDescription;
             }
 
-            Label label4 = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_StatusTitle_Label");
-            if (label4 != null)
+            Label statusLabel = CurrentSession.FindChild<Label>(aVoucher.myGrid, "VoucherListItem_StatusTitle_Label");
+            if (statusLabel != null)
             {
                 string statusString = EnumLogic.GetStringValue((VoucherTypes)aVoucher.myStatus);
-                label4.Content = statusString;
-                label4.ToolTip = statusString;
+                statusLabel.Content = statusString;
+                statusLabel.ToolTip = statusString;
 
                 // Setting red/green text since normal and status will never be both.
-                label4.Foreground = System.Windows.Media.Brushes.Red;
+                statusLabel.Foreground = System.Windows.Media.Brushes.Red;
                 switch (aVoucher.myStatus)
                 {
                     case (int)VoucherStatusTypes.UnbalancedEntry:
@@ -206,23 +205,23 @@ namespace Obdalix.Windows.Main.Tabs
                     case (int)VoucherStatusTypes.Draft:
                     case (int)VoucherStatusTypes.Final:
                     case (int)VoucherStatusTypes.Tentative:
-                        label4.Foreground = System.Windows.Media.Brushes.Green;
+                        statusLabel.Foreground = System.Windows.Media.Brushes.Green;
                         break;
                 }
             }
 
-            SolidColorBrush c1 = new SolidColorBrush();
+            SolidColorBrush rowColor = new SolidColorBrush();
 
             if (anIndex % 2 != 0)
             {
-                c1.Color = Color.FromRgb(219, 219, 219);
+                rowColor.Color = Color.FromRgb(219, 219, 219);
             }
             else
             {
-                c1.Color = Color.FromRgb(204, 204, 204);
+                rowColor.Color = Color.FromRgb(204, 204, 204);
             }
 
-            aVoucher.myGrid.Background = c1;
+            aVoucher.myGrid.Background = rowColor;
 
             return aVoucher.myGrid;
         }
@@ -244,10 +243,10 @@ namespace Obdalix.Windows.Main.Tabs
                 aSearchString = aSearchString.ToUpper();
 
                 // Find indexes
-                int index1 = -1;
+                int voucherIndex = -1;
                 foreach (Voucher v in myVouchers[CurrentSession.myCurrentAccounting.Id])
                 {
-                    index1++;
+                    voucherIndex++;
 
                     string fraction = v.myVoucherSeries.ToUpper() + ":" + v.myVoucherNumber.ToUpper();
                     string fractionNoSep = v.myVoucherSeries.ToUpper() + v.myVoucherNumber.ToUpper();
@@ -257,33 +256,33 @@ namespace Obdalix.Windows.Main.Tabs
                     // at most once, even when several fields match.
                     if (aSearchString == fraction || fraction.Contains(aSearchString) || aSearchString == fractionNoSep)
                     {
-                        myLatestFoundIndexes.Add(index1);
+                        myLatestFoundIndexes.Add(voucherIndex);
                     }
                     else
                     if (v.myVoucherSeries.ToUpper() == aSearchString || v.myVoucherSeries.ToUpper().Contains(aSearchString) || aSearchString == v.myVoucherSeries.ToUpper() + ":")
                     {
-                        myLatestFoundIndexes.Add(index1);
+                        myLatestFoundIndexes.Add(voucherIndex);
                     }
                     else
                     if (v.myVoucherNumber.ToUpper() == aSearchString || v.myVoucherNumber.ToUpper().Contains(aSearchString))
                     {
-                        myLatestFoundIndexes.Add(index1);
+                        myLatestFoundIndexes.Add(voucherIndex);
                     }
                     else
                     if (v.myDescription.ToUpper() == aSearchString || v.myDescription.ToUpper().Contains(aSearchString))
                     {
-                        myLatestFoundIndexes.Add(index1);
+                        myLatestFoundIndexes.Add(voucherIndex);
                     }
                     else
                     if (v.myDate.ToShortDateString().ToUpper() == aSearchString || v.myDate.ToShortDateString().ToUpper().Contains(aSearchString))
                     {
-                        myLatestFoundIndexes.Add(index1);
+                        myLatestFoundIndexes.Add(voucherIndex);
                     }
                 }
 
                 // Add the matched vouchers to OC
                 var newIndex = -1;
-                foreach (int index2 in myLatestFoundIndexes)
+                foreach (int foundIndex in myLatestFoundIndexes)
                 {
                     newIndex++;
 
@@ -295,8 +294,8 @@ namespace Obdalix.Windows.Main.Tabs
                         break;
                     }
 
-                    RedrawVoucherRow(index2, newIndex);
-                    myVoucherSearchOC.Add(myVoucherOC[index2]);
+                    RedrawVoucherRow(foundIndex, newIndex);
+                    myVoucherSearchOC.Add(myVoucherOC[foundIndex]);
                 }
 
                 // This is the number of all matches, not only the rows shown so far.
@@ -333,18 +332,18 @@ namespace Obdalix.Windows.Main.Tabs
         /// </summary>
         private static void RedrawVoucherRow(int voucherIndex, int newIndex)
         {
-            SolidColorBrush c1 = new SolidColorBrush();
+            SolidColorBrush rowColor = new SolidColorBrush();
             if (newIndex % 2 != 0)
             {
-                c1.Color = Color.FromRgb(219, 219, 219);
+                rowColor.Color = Color.FromRgb(219, 219, 219);
             }
             else
             {
-                c1.Color = Color.FromRgb(204, 204, 204);
+                rowColor.Color = Color.FromRgb(204, 204, 204);
             }
 
             // This changes the color instance within myVoucherOC aswell, since it references the object.
-            myVouchers[CurrentSession.myCurrentAccounting.Id][voucherIndex].myGrid.Background = c1;
+            myVouchers[CurrentSession.myCurrentAccounting.Id][voucherIndex].myGrid.Background = rowColor;
         }
 
         /// <summary>
@@ -472,6 +471,6 @@ namespace Obdalix.Windows.Main.Tabs
             });
         }
 
-        #endregion Interacton methods
+        #endregion Interaction methods
     }
 }
