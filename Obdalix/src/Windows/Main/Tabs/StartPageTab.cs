@@ -73,12 +73,12 @@ namespace Obdalix.Windows.Main.Tabs
 
         private static void DrawAppNews()
         {
-            int tempIndex = 0;
+            int index = 0;
             myAppNewsOC.Clear();
             foreach (AppNews a in myAppNews)
             {
-                myAppNewsOC.Add(DrawAppNewsItem(a, tempIndex));
-                tempIndex++;
+                myAppNewsOC.Add(DrawAppNewsItem(a, index));
+                index++;
             }
         }
 
@@ -86,10 +86,9 @@ namespace Obdalix.Windows.Main.Tabs
         {
             anItem.myGrid = Utilities.CurrentSession.Clone<System.Windows.Controls.Grid>(myAppNewsTemplate);
 
-            Grid temp = anItem.myGrid;
             // The index suffix gives each clone a distinct name, because every clone copies the
             // template's name.
-            temp.Name += "_" + anIndex;
+            anItem.myGrid.Name += "_" + anIndex;
 
             anItem.myGrid.Visibility = Visibility.Visible;
 
@@ -107,11 +106,10 @@ namespace Obdalix.Windows.Main.Tabs
                 versionLabel.Content = anItem.myItem.Version;
             }
 
-            HtmlPanel titleLabel = CurrentSession.FindChild<HtmlPanel>(anItem.myGrid, "AppNewListItem_Text_Content");
-            if (titleLabel != null)
+            HtmlPanel textContent = CurrentSession.FindChild<HtmlPanel>(anItem.myGrid, "AppNewListItem_Text_Content");
+            if (textContent != null)
             {
-                var omg = anItem.myItem.Text;
-                titleLabel.Text = omg;
+                textContent.Text = anItem.myItem.Text;
             }
 
             return anItem.myGrid;
@@ -192,12 +190,12 @@ namespace Obdalix.Windows.Main.Tabs
 
         private static void DrawNews()
         {
-            int tempIndex = 0;
+            int index = 0;
             myNewsOC.Clear();
             foreach (News n in myNews)
             {
-                myNewsOC.Add(DrawNewsItem(n, tempIndex));
-                tempIndex++;
+                myNewsOC.Add(DrawNewsItem(n, index));
+                index++;
             }
         }
 
@@ -205,8 +203,7 @@ namespace Obdalix.Windows.Main.Tabs
         {
             anItem.myGrid = Utilities.CurrentSession.Clone<System.Windows.Controls.Grid>(myNewsTemplate);
 
-            Grid temp = anItem.myGrid;
-            temp.Name += "_" + anIndex;
+            anItem.myGrid.Name += "_" + anIndex;
 
             anItem.myGrid.Visibility = Visibility.Visible;
 
