@@ -101,15 +101,15 @@ namespace Obdalix.Windows.Main.Tabs
             var Name = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_Name_Label");
             if (Name != null)
                 Name.Content = anItem.myContact.Name;
-            var Email = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_OrgNumber_Label");
+            var OrgNumber = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_OrgNumber_Label");
+            if (OrgNumber != null)
+                OrgNumber.Content = anItem.myContact.OrgNumber;
+            var Email = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_Email_Label");
             if (Email != null)
-                Email.Content = anItem.myContact.OrgNumber;
-            var ImportMethod = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_Email_Label");
-            if (ImportMethod != null)
-                ImportMethod.Content = anItem.myContact.Email;
-            var Type = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_Phone_Label");
-            if (Type != null)
-                Type.Content = anItem.myContact.Phone;
+                Email.Content = anItem.myContact.Email;
+            var Phone = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_Phone_Label");
+            if (Phone != null)
+                Phone.Content = anItem.myContact.Phone;
             var Status = CurrentSession.FindChild<Label>(anItem.myGrid, "SupplierListItem_Status_Label");
             if (Status != null)
             {
@@ -161,16 +161,16 @@ namespace Obdalix.Windows.Main.Tabs
 
                 // Only the first myMaxNumberOfNextItems hits are shown; the rest are fetched later
                 // by GetNextSuppliersChunk. myFilteredItemsCount still reports every hit.
-                var i2 = -1; // Validate number of results.
+                var newIndex = -1; // Validate number of results.
                 foreach (var index in myLatestFoundIndexes)
                 {
-                    i2++;
-                    if (i2 >= myMaxNumberOfNextItems) break;
+                    newIndex++;
+                    if (newIndex >= myMaxNumberOfNextItems) break;
 
                     // Rows keep the shade they got when first drawn, so the background is
-                    // recomputed from the position in the filtered view (i2) to keep alternating
+                    // recomputed from the position in the filtered view (newIndex) to keep alternating
                     // colours unbroken.
-                    RedrawSupplierRow(index, i2);
+                    RedrawSupplierRow(index, newIndex);
                     // myItemsOC is filled in the same order as myItems, so an index into myItems
                     // is also valid for myItemsOC.
                     myItemsSearchOC.Add(myItemsOC[index]);
@@ -198,11 +198,11 @@ namespace Obdalix.Windows.Main.Tabs
             return myItemsSearchOC;
         }
         /// <summary>
-        /// customerIndex picks the row in myItems; newIndex is its position on screen and decides
+        /// supplierIndex picks the row in myItems; newIndex is its position on screen and decides
         /// the shade, e.g. screen position 3 is odd and gets 219,219,219, position 4 gets
         /// 204,204,204.
         /// </summary>
-        private static void RedrawSupplierRow(int customerIndex, int newIndex)
+        private static void RedrawSupplierRow(int supplierIndex, int newIndex)
         {
             var color = new SolidColorBrush();
             if (newIndex % 2 != 0)
@@ -210,7 +210,7 @@ namespace Obdalix.Windows.Main.Tabs
             else
                 color.Color = Color.FromRgb(204, 204, 204);
 
-            myItems[customerIndex].myGrid.Background = color;
+            myItems[supplierIndex].myGrid.Background = color;
         }
         public static List<int> myLatestFoundIndexes = null;
         public static List<Contact> myItems { get; set; }
@@ -289,8 +289,8 @@ namespace Obdalix.Windows.Main.Tabs
         public async static Task InitializeAddSupplierTab(Grid grid, Label label, string aSupplierId)
         {
             myAddSupplierGrid = grid;
-            var removeBtn = CurrentSession.FindChild<Button>(myAddSupplierGrid, "AddSupplier_SupplierFound_Button");
-            removeBtn.Visibility = System.Windows.Visibility.Hidden;
+            var foundButton = CurrentSession.FindChild<Button>(myAddSupplierGrid, "AddSupplier_SupplierFound_Button");
+            foundButton.Visibility = System.Windows.Visibility.Hidden;
             ContactResponse supplier = new ContactResponse();
 
             if (string.IsNullOrEmpty(aSupplierId))
