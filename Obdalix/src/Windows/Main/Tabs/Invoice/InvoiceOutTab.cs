@@ -72,11 +72,11 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             if (myItems.Count == 0 | forceFetch)
             {
                 myItems = new List<Models.Invoice.InvoiceItem>();
-                var erStuff = await InvoiceHandler.GetInvoicesOutList(forceFetch);
+                var erInvoices = await InvoiceHandler.GetInvoicesOutList(forceFetch);
                 // The fetched list is reversed before the rows are built, so the display order is
                 // the reverse of the handler's order.
-                erStuff.Reverse();
-                foreach (InvoiceResponse response in erStuff)
+                erInvoices.Reverse();
+                foreach (InvoiceResponse response in erInvoices)
                 {
                     myItems.Add(new Models.Invoice.InvoiceItem(response));
                 }
@@ -87,14 +87,14 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
 
         private static void DrawItemsList()
         {
-            int erRows = 0;
+            int erIndex = 0;
             foreach (Models.Invoice.InvoiceItem item in myItems)
             {
                 // Each row is added at the same position as its item, so myItemsOC[i] belongs to
                 // myItems[i]. FindItems, RedrawItemRow and GetNextItemsChunk index both lists with
                 // one index and rely on this.
-                myItemsOC.Add(DrawItem(item, erRows));
-                erRows++;
+                myItemsOC.Add(DrawItem(item, erIndex));
+                erIndex++;
             }
         }
 
@@ -106,7 +106,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             anItem.myGrid.Visibility = System.Windows.Visibility.Visible;
 
             SolidColorBrush erRed = Brushes.Red;
-            bool erFlag = false;
+            bool erIsOverdue = false;
             Label erLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceOutListItem_StatusTitle_Label", false);
             if(erLabel != null)
             {
@@ -136,7 +136,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                 // red. The flag is only worked out when the status label is present.
                 if(anItem.SentStatus < SentInvoiceStatus.Paid && anItem.DueDate < DateTime.Now)
                 {
-                    erFlag = true;
+                    erIsOverdue = true;
                 }
             }
             CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceOutListItem_RowId", false).Content = anItem.Id;
@@ -144,7 +144,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             if (erItem != null)
             {
                 erItem.Content = anItem.InvoiceNumber;
-                if(erFlag)
+                if(erIsOverdue)
                 {
                     erItem.Foreground = erRed;
                 }
@@ -153,7 +153,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             if (erItem != null)
             {
                 erItem.Content = anItem.Number;
-                if (erFlag)
+                if (erIsOverdue)
                 {
                     erItem.Foreground = erRed;
                 }
@@ -162,7 +162,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             if (erItem != null)
             {
                 erItem.Content = anItem.Name;
-                if (erFlag)
+                if (erIsOverdue)
                 {
                     erItem.Foreground = erRed;
                 }
@@ -171,7 +171,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             if (erItem != null)
             {
                 erItem.Content = anItem.Amount.ToString("C");
-                if (erFlag)
+                if (erIsOverdue)
                 {
                     erItem.Foreground = erRed;
                 }
@@ -210,7 +210,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                     }
                 }
                 int erNewFoundIndex = -1;
-                foreach(var erItem in myLatestFoundIndexes)
+                foreach(var erItemIndex in myLatestFoundIndexes)
                 {
                     erNewFoundIndex++;
                     if(erNewFoundIndex >= myMaxNumberOfNextItems)
@@ -219,9 +219,9 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                     }
                     // The row is recoloured by its place in the filtered list so the stripes still
                     // alternate when rows are skipped.
-                    RedrawItemRow(erItem, erNewFoundIndex);
+                    RedrawItemRow(erItemIndex, erNewFoundIndex);
                     // The same Grid instance is placed in the search collection, not a copy.
-                    myItemsSearchOC.Add(myItemsOC[erItem]);
+                    myItemsSearchOC.Add(myItemsOC[erItemIndex]);
                 }
                 myFilteredItemsCount = myLatestFoundIndexes.Count();
                 // A search with no hits has no further chunks to page in.
@@ -336,7 +336,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             return null;
         }
 
-        #region [ D ] Invoice information
+        #region Invoice information
         public static List<JournalItem> myCurrentItemInfo { get; set; }
         public static string myCurrentItemInfoTitle { get; set; }
 
@@ -598,24 +598,24 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             TextBox erSum = CurrentSession.FindChild<TextBox>(erRow, "ArticleRow_ArticleSum_TextBox", false);
             // The sum is quantity times price less the percentage discount. For example, 2 × 150 =
             // 300, and a 10% discount gives 300 − 30 = 270.00.
-            decimal erS = erQuan * anArticle.Price;
+            decimal erAmount = erQuan * anArticle.Price;
             Label erLabel = CurrentSession.FindChild<Label>(erRow, "ArticleRow_ArticleSum_Label", false);
             erLabel.ToolTip = "Summa";
             erLabel.ClearValue(Label.ForegroundProperty);
             //Handle discount
             if (anArticle.Discount != 0)
             {
-                decimal erDis = erS * (anArticle.Discount / 100);
-                erS = erS - erDis;
+                decimal erDiscount = erAmount * (anArticle.Discount / 100);
+                erAmount = erAmount - erDiscount;
                 erLabel.Foreground = Brushes.Red;
                 erLabel.ToolTip += " (" + anArticle.Discount +"% rabatt)";
             }
 
-            erSum.Text = erS.ToString("0.00");
-            erLabel.Content = erS.ToString("0.00");
+            erSum.Text = erAmount.ToString("0.00");
+            erLabel.Content = erAmount.ToString("0.00");
 
-            Image erD = CurrentSession.FindChild<Image>(erRow, "ArticleRow_Detail_Image", false);
-            erD.Visibility = Visibility.Visible;
+            Image erDetailImage = CurrentSession.FindChild<Image>(erRow, "ArticleRow_Detail_Image", false);
+            erDetailImage.Visibility = Visibility.Visible;
 
             return erRow;
         }
@@ -658,8 +658,7 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
         {
             // The send flag and the selected send type are passed through to the handler
             // unchanged.
-            var erResult = await InvoiceHandler.SendInvoice(myNewInvoice, CurrentSession.myCurrentUserEmail, mySendType, send);
-            return erResult;
+            return await InvoiceHandler.SendInvoice(myNewInvoice, CurrentSession.myCurrentUserEmail, mySendType, send);
         }
         #endregion
     }
