@@ -153,33 +153,33 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
             Label rowIdLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceInListItem_RowId");
             rowIdLabel.Content = anItem.Id;
 
-            Label invoicenumberLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceInListItem_InvoiceNumberTitle_Label");
-            if (invoicenumberLabel != null)
+            Label invoiceNumberLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceInListItem_InvoiceNumberTitle_Label");
+            if (invoiceNumberLabel != null)
             {
-                invoicenumberLabel.Content = anItem.InvoiceNumber;
+                invoiceNumberLabel.Content = anItem.InvoiceNumber;
                 if (showDueDateWarning)
                 {
-                    invoicenumberLabel.Foreground = brushRed;
+                    invoiceNumberLabel.Foreground = brushRed;
                 }
             }
 
-            Label rightNameLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceInListItem_NumberTitle_Label");
-            if (rightNameLabel != null)
+            Label numberLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceInListItem_NumberTitle_Label");
+            if (numberLabel != null)
             {
-                rightNameLabel.Content = anItem.Number;
+                numberLabel.Content = anItem.Number;
                 if (showDueDateWarning)
                 {
-                    rightNameLabel.Foreground = brushRed;
+                    numberLabel.Foreground = brushRed;
                 }
             }
 
-            Label leftNameLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceInListItem_NameTitle_Label");
-            if (leftNameLabel != null)
+            Label nameLabel = CurrentSession.FindChild<Label>(anItem.myGrid, "InvoiceInListItem_NameTitle_Label");
+            if (nameLabel != null)
             {
-                leftNameLabel.Content = anItem.Name;
+                nameLabel.Content = anItem.Name;
                 if (showDueDateWarning)
                 {
-                    leftNameLabel.Foreground = brushRed;
+                    nameLabel.Foreground = brushRed;
                 }
             }
 
@@ -369,13 +369,13 @@ namespace Obdalix.Windows.Main.Tabs.Invoice
                 myCurrentItemInfoTitle = invoiceInfoResponse.Data.InvoiceNumber;
                 foreach (JournalResponse journalRow in invoiceInfoResponse.Data.Rows)
                 {
-                    JournalItem myJournalItem = new JournalItem()
+                    JournalItem journalItem = new JournalItem()
                     {
                         Action = journalRow.ActionString,
                         User = journalRow.UserEmail,
                         Date = journalRow.Date
                     };
-                    myCurrentItemInfo.Add(myJournalItem);
+                    myCurrentItemInfo.Add(journalItem);
                 }
 
             }
