@@ -28,7 +28,7 @@ namespace Obdalix.Windows
         public DockPanel myCurrentNotificationDockPanel { get; set; }
         public Grid myCurrentNotificationGrid { get; set; }
 
-        public bool IsLogginIn { get; set; }
+        public bool IsLoggingIn { get; set; }
         public bool IsLoginDisabled { get; set; }
         public bool IsUpdateAvailable { get; set; }
 
@@ -286,7 +286,7 @@ namespace Obdalix.Windows
         /// </summary>
         public async void Login()
         {
-            if (!IsLogginIn && !IsLoginDisabled)
+            if (!IsLoggingIn && !IsLoginDisabled)
             {
 
                 Login_Controls.Visibility = Visibility.Hidden;
@@ -294,7 +294,7 @@ namespace Obdalix.Windows
 
                 NotificationFadeOut(null, null);
 
-                IsLogginIn = true;
+                IsLoggingIn = true;
                 CurrentSession.myCurrentUserEmail = Username_TextBox.Text;
 
                 CurrentSession.myLoginRequest = new RenlaNia.RequestObjects.LoginRequest
@@ -318,7 +318,7 @@ namespace Obdalix.Windows
 
             Loader_Image.Visibility = Visibility.Hidden;
             Blocker_Rectangle.Visibility = Visibility.Hidden;
-            IsLogginIn = false;
+            IsLoggingIn = false;
 
             if (loginResponse.Status >= 400 && loginResponse.Errors.Count > 0)
             {
@@ -358,14 +358,14 @@ namespace Obdalix.Windows
 
                 APIResponse<List<CompanyResponse>> response = RenlaNia.Company.SelectCompany(loginRequest, true);
 
-                APIResponse<List<CompanyResponse>> responsePBAS =
+                APIResponse<List<CompanyResponse>> notActivatedResponse =
                     RenlaNia.Company.SelectCompany(loginRequest, false);
 
-                if (responsePBAS != null && response.Data != null)
+                if (notActivatedResponse != null && response.Data != null)
                 {
-                    if (responsePBAS.Errors.Count == 0)
+                    if (notActivatedResponse.Errors.Count == 0)
                     {
-                        foreach (CompanyResponse company in responsePBAS.Data)
+                        foreach (CompanyResponse company in notActivatedResponse.Data)
                         {
                             response.Data.Add(company);
                         }
@@ -390,18 +390,18 @@ namespace Obdalix.Windows
                 // om kontofilen inte finns
                 if (!File.Exists(path))
                 {
-                    Account a = new Account();
-                    a.myUsername = aUsername;
-                    a.mySettings.mySavePasswordFlag = SavePassword_CheckBox.IsChecked.Value;
-                    if (a.mySettings.mySavePasswordFlag == true)
+                    Account newAccount = new Account();
+                    newAccount.myUsername = aUsername;
+                    newAccount.mySettings.mySavePasswordFlag = SavePassword_CheckBox.IsChecked.Value;
+                    if (newAccount.mySettings.mySavePasswordFlag == true)
                     {
-                        a.myPassword = aPassword;
+                        newAccount.myPassword = aPassword;
                     }
                     else
                     {
-                        a.myPassword = "";
+                        newAccount.myPassword = "";
                     }
-                    if (!CurrentSession.SerializeAccountInfo(path, a))
+                    if (!CurrentSession.SerializeAccountInfo(path, newAccount))
                     {
                         MessageBox.Show("Serialization Error!");
                     }
