@@ -17,7 +17,7 @@ namespace Obdalix.Windows
         private MainWindow myMainWindow;
         public System.ComponentModel.BackgroundWorker myWorker { get; set; }
 
-        private int myPercentile { get; set; }
+        private int myPercentPerStep { get; set; }
         private int myCurrentPercentage { get; set; }
 
         private System.Windows.Window myWindowToOpen;
@@ -38,8 +38,7 @@ namespace Obdalix.Windows
             // up so that exactly aNumberOfCalculations calls to AddPercentile reach 100. For
             // example, 10 gives 10 per call, and 3 gives 33.33, rounded to 34, so the third call
             // reaches 102.
-            double result = 100 / aNumberOfCalculations;
-            myPercentile = (int)Math.Ceiling(result);
+            myPercentPerStep = (int)Math.Ceiling(100 / aNumberOfCalculations);
             myWindowToOpen = aWindowToOpen;
             myWindowToClose = aWindowToClose;
             this.Show();
@@ -83,7 +82,7 @@ namespace Obdalix.Windows
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background,
             new System.Action(() =>
             {
-                progressBar.Value += this.myPercentile;
+                progressBar.Value += this.myPercentPerStep;
                 // Reaching 100 or more is the signal that loading is finished. The bar is reset
                 // and the windows are switched here, so any AddPercentile call after that starts a
                 // new count from zero.
@@ -111,24 +110,24 @@ namespace Obdalix.Windows
                 for (int i = 0; i < 100; i++)
                 {
                     ((IProgress<int>)progress).Report(i);
-                    Random rdm = new Random();
+                    Random random = new Random();
                     int sleepTime = 0;
                     if (i < 10)
                     {
-                        sleepTime = rdm.Next(100, 150);
+                        sleepTime = random.Next(100, 150);
                     }
                     else
                     {
                         if (i >= 10 && i < 80)
                         {
-                            sleepTime = rdm.Next(20, 30);
+                            sleepTime = random.Next(20, 30);
                         }
                         else if (i == 80)
                         {
                             sleepTime = 800;
                         }
                         else
-                            sleepTime = rdm.Next(10, 15);
+                            sleepTime = random.Next(10, 15);
                     }
                     System.Threading.Thread.Sleep(sleepTime);
                 }
