@@ -54,8 +54,7 @@ namespace Obdalix.Windows.SelectCompany
                 {
                     // When this window was opened after sign-in (the parameterless constructor),
                     // closing it without picking a company goes back to the login window.
-                    var r = new LoginWindow(true);
-                    r.Show();
+                    new LoginWindow(true).Show();
                     return;
                 }
             }
@@ -70,9 +69,9 @@ namespace Obdalix.Windows.SelectCompany
 
             // CurrentSession.myCompanies must be non-null before this window is built, or the loop
             // throws.
-            foreach (CompanyResponse tempItem in CurrentSession.myCompanies)
+            foreach (CompanyResponse company in CurrentSession.myCompanies)
             {
-                Companies_ListBox.Items.Add(tempItem);
+                Companies_ListBox.Items.Add(company);
             }
 
             Companies_ListBox.Focus();
