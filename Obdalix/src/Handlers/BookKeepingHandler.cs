@@ -29,7 +29,7 @@ namespace Obdalix.Handlers
 
         #endregion Public Methods
 
-        #region Properties
+        #region Dimensions and voucher series
 
         // Dimensions.
         private static Dictionary<int, DimensionResponse> _dimensions { get; set; }
@@ -216,6 +216,6 @@ namespace Obdalix.Handlers
             return _voucherSeries;
         }
 
-        #endregion Properties
+        #endregion Dimensions and voucher series
     }
 }

@@ -156,9 +156,8 @@ namespace Obdalix.Handlers
         {
             // Uses the same template call as GetAddInvoice, with the request, address, numeric
             // send type and send flag as extra arguments.
-            var response = await RenlaNia.Methods.Utilities.DoGetAsync<InvoiceResponse>(Invoice.CreateInvoice, anInvoice, anEmail, ((int)aSendType).ToString(), aShouldSendFlag);
             // The reply is handed on as it is, so the caller can show its errors.
-            return response;
+            return await RenlaNia.Methods.Utilities.DoGetAsync<InvoiceResponse>(Invoice.CreateInvoice, anInvoice, anEmail, ((int)aSendType).ToString(), aShouldSendFlag);
         }
         #endregion
 

@@ -33,7 +33,7 @@ namespace Obdalix.Handlers
 		// boolean for lazyloading
 		private static bool _isCustomersLoaded;
 
-		// caches customers to load only if it is the first first or forceReaload is true
+		// caches customers to load only if it is the first call or forceReload is true
 		private static Dictionary<string, ContactResponse> _customers { get; set; }
 		private static Dictionary<string, ContactResponse> _customersComplete { get; set; }
 		private static List<ContactResponse> _customersList { get; set; }
@@ -174,7 +174,7 @@ namespace Obdalix.Handlers
 		// boolean for lazyloading
 		private static bool _isSuppliersLoaded;
 
-		// caches suppliers to load only if it is the first first or forceReaload is true
+		// caches suppliers to load only if it is the first call or forceReload is true
 		private static Dictionary<string, ContactResponse> _suppliers { get; set; }
 		private static Dictionary<string, ContactResponse> _suppliersComplete { get; set; }
 		private static List<ContactResponse> _suppliersList { get; set; }
@@ -293,7 +293,7 @@ namespace Obdalix.Handlers
 		// boolean for lazyloading
 		private static bool _isArticlesLoaded;
 
-		// caches articles to load only if it is the first first or forceReaload is true
+		// caches articles to load only if it is the first call or forceReload is true
 		private static Dictionary<int, ArticleResponse> _articles { get; set; }
 		private static Dictionary<int, ArticleResponse> _articlesComplete { get; set; }
 		private static List<ArticleResponse> _articlesList { get; set; }
@@ -408,7 +408,7 @@ namespace Obdalix.Handlers
 
 		#region InternalReferences
 
-		// caches internal references to load only if it is the first first or forceReaload is true
+		// caches internal references to load only if it is the first call or forceReload is true
 		private static Dictionary<string, ContactResponse> _internalReferences { get; set; }
 		private static List<ContactResponse> _internalReferenceList { get; set; }
 
@@ -468,7 +468,7 @@ namespace Obdalix.Handlers
 
 		#region ExternalReferences
 
-		// caches external references to load only if it is the first first or forceReaload is true
+		// caches external references to load only if it is the first call or forceReload is true
 		private static Dictionary<string, ContactResponse> _externalReferences { get; set; }
 		private static List<ContactResponse> _externalReferenceList { get; set; }
 
