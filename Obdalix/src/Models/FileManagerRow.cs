@@ -9,7 +9,7 @@ namespace Obdalix.Models
     /// Row for one file or folder in the file manager. It copies a DocumentResponse so the view
     /// does not hold the service object.
     /// </summary>
-    public class FileManagerRow : Object
+    public class FileManagerRow
     {
 
         public string Id { get; set; }

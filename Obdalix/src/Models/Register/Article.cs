@@ -22,8 +22,7 @@ namespace Obdalix.Models.Register
         {
             // Deep copy through ObjectCopier, so edits to the copy do not reach the source
             // article.
-            ArticleResponse newArticle = ObjectCopier.Clone(anArticle.myArticle);
-            myArticle = newArticle;
+            myArticle = ObjectCopier.Clone(anArticle.myArticle);
         }
 
         public Article(ArticleResponse anArticle)
