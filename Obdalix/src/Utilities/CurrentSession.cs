@@ -178,28 +178,28 @@ namespace Obdalix.Utilities
                 aSelectedCompany = activateCompanyResponse.Data;
             }
             
-            #region  Post/Get Stuff
+            #region  Set current company
             myCurrentCompany = aSelectedCompany;
 
-            #region PostStuff
+            #region Connection credentials
             RenlaNia.Connection.API_KEY = aSelectedCompany.APIKey;
             RenlaNia.Connection.PASSWORD = aSelectedCompany.Password;
             RenlaNia.Connection.USERNAME = aSelectedCompany.Login;
             #endregion
             #region GetAccountings
-            var getAccountingsRespons = RenlaNia.BookKeeping.GetAccountings();
+            var getAccountingsResponse = RenlaNia.BookKeeping.GetAccountings();
             var newList = new Dictionary<int, AccountingResponse>();
-            if (getAccountingsRespons == null || getAccountingsRespons.Errors.Count > 0)
+            if (getAccountingsResponse == null || getAccountingsResponse.Errors.Count > 0)
             {
                 string aErrorMessage = "ERROR: ";
-                if(getAccountingsRespons == null)
+                if(getAccountingsResponse == null)
                 {
                     aErrorMessage += "GetAccountings - result (NULL)";
                 }
                 else
                 {
                     aErrorMessage += "\n";
-                    foreach (ErrorResponse error in getAccountingsRespons.Errors)
+                    foreach (ErrorResponse error in getAccountingsResponse.Errors)
                     {
                         aErrorMessage += "\n";
                         aErrorMessage += $"{error.Code} - {error.Message}";
@@ -208,7 +208,7 @@ namespace Obdalix.Utilities
                 MessageBox.Show(aErrorMessage);
                 return false;
             }
-            foreach (var accounting in getAccountingsRespons.Data)
+            foreach (var accounting in getAccountingsResponse.Data)
             {
                 newList.Add(accounting.Id, accounting);
             }
@@ -225,22 +225,22 @@ namespace Obdalix.Utilities
 
         public static int FindIdFromName(string aName)
         {
-            int myRowId = -1;
+            int aRowId = -1;
             string[] nameArray = aName.Split('_');
             foreach (string stringPart in nameArray)
             {
                 int parsedId;
                 if(int.TryParse(stringPart, out parsedId))
                 {
-                    myRowId = parsedId;
+                    aRowId = parsedId;
                     break;
                 }
             }
-            if(myRowId == -1)
+            if(aRowId == -1)
             {
                 MessageBox.Show($"{aName} is not a valid element name. Missing an index.");
             }
-            return myRowId;
+            return aRowId;
         }
 
         public static string FindStringIdFromName(string aName)
@@ -448,10 +448,10 @@ namespace Obdalix.Utilities
                 return;
             }
             SolidColorBrush color = new SolidColorBrush();
-            var obj = combobox.SelectedItem;
+            var selectedItem = combobox.SelectedItem;
             var cbText = combobox.Text;
 
-            if (obj == null && string.IsNullOrEmpty(cbText))
+            if (selectedItem == null && string.IsNullOrEmpty(cbText))
             {
                 color.Color = (Color)ColorConverter.ConvertFromString("#FFE7E7E7");
             }
