@@ -109,43 +109,43 @@ namespace Obdalix
                 return;
             }
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar räkenskapsår";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar räkenskapsår";
             CurrentSession.myLoadingWindow.AddPercentile();
 
             // Setting SelectedIndex raises SelectionChanged for the first listed accounting before
             // any of the tabs below are loaded.
             Accountings_Combobox.SelectedIndex = 0;
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar nyheter";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar nyheter";
             await InitializeNewsTab();
             await InitializeAppNewsTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar inställningar";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar inställningar";
             InitializeSettingsTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar verifikationer";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar verifikationer";
             await InitializeListVoucherTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar kunder";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar kunder";
             await InitializeListCustomersTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar leverantörer";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar leverantörer";
             await InitializeListSuppliersTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar artiklar";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar artiklar";
             await InitializeListArticlesTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar fakturor ut";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar fakturor ut";
             await InitializeListInvoicesOutTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 
-            CurrentSession.myLoadingWindow.label1.Content = "Synkroniserar fakturor in";
+            CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar fakturor in";
             await InitializeListInvoicesInTab();
             CurrentSession.myLoadingWindow.AddPercentile();
 

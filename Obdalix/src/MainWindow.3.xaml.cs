@@ -336,7 +336,7 @@ namespace Obdalix
 
             // Putting the search string in the popup box first keeps the box and the listed
             // results in step.
-            Standard_Accounts_Popup_Title_LabelSearch_TextBox.Text = aSearchString;
+            Standard_Accounts_Popup_Search_TextBox.Text = aSearchString;
             List<ObjectResponse> list = NewVoucherTab.GetStandardAccounts(aSearchString);
             FillStandardAccountsGrid(list);
             ShowHidePopup("Standard_Accounts_Grid", true, true);
@@ -345,7 +345,7 @@ namespace Obdalix
         private void StandardAccounts_Popup_Search_TextBox_KeyUp(object sender, KeyEventArgs e)
         {
             List<ObjectResponse> list = NewVoucherTab.GetStandardAccounts(
-                Standard_Accounts_Popup_Title_LabelSearch_TextBox.Text);
+                Standard_Accounts_Popup_Search_TextBox.Text);
             FillStandardAccountsGrid(list);
         }
 
@@ -419,7 +419,7 @@ namespace Obdalix
             {
                 myCurrentSelectedStandardAccount =
                     CurrentSession.myCurrentStandardAccounts[name];
-                Standard_Accounts_Popup_ChooseFile_Button.IsEnabled = true;
+                Standard_Accounts_Popup_ChooseAccount_Button.IsEnabled = true;
 
                 // A double click selects straight away, without pressing the button.
                 if (e.ClickCount == 2)
@@ -430,7 +430,7 @@ namespace Obdalix
             }
             else
             {
-                Standard_Accounts_Popup_ChooseFile_Button.IsEnabled = false;
+                Standard_Accounts_Popup_ChooseAccount_Button.IsEnabled = false;
             }
         }
 

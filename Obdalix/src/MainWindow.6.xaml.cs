@@ -451,15 +451,15 @@ namespace Obdalix
                     }
                 }
                 // Interest is stored as the raw text, with no numeric parse.
-                if (!string.IsNullOrEmpty(NewInvoice_InvoiceDetails_Intrest_TextBox.Text))
+                if (!string.IsNullOrEmpty(NewInvoice_InvoiceDetails_Interest_TextBox.Text))
                 {
                     if (settings.ContainsKey("InterestInvoiceInterest"))
                     {
-                        settings["InterestInvoiceInterest"] = NewInvoice_InvoiceDetails_Intrest_TextBox.Text;
+                        settings["InterestInvoiceInterest"] = NewInvoice_InvoiceDetails_Interest_TextBox.Text;
                     }
                     else
                     {
-                        settings.Add("InterestInvoiceInterest", NewInvoice_InvoiceDetails_Intrest_TextBox.Text);
+                        settings.Add("InterestInvoiceInterest", NewInvoice_InvoiceDetails_Interest_TextBox.Text);
                     }
                 }
                 // The map is assigned back so a newly created dictionary is kept on the invoice.

@@ -742,7 +742,7 @@ namespace Obdalix
                 // The no-items label starts visible and is hidden only if the handler produced
                 // items. An empty or null source keeps it visible.
                 GenericSearch_NoItemsFound_Label.Visibility = Visibility.Visible;
-                GenericSearchHandler.IntializeNewSearch(aNewItemSource, SearchItemTemplate);
+                GenericSearchHandler.InitializeNewSearch(aNewItemSource, SearchItemTemplate);
                 if (GenericSearchHandler.myItemsOC != null && GenericSearchHandler.myItemsOC.Count > 0)
                 {
                     GenericSearch_NoItemsFound_Label.Visibility = Visibility.Hidden;

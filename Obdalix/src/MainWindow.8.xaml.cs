@@ -692,8 +692,8 @@ namespace Obdalix
         internal TextBox NewInvoice_InvoiceDetails_OrderNumber_TextBox = new TextBox();
         internal Label NewInvoice_InvoiceDetails_CustomerOrderNumber_Label = new Label();
         internal TextBox NewInvoice_InvoiceDetails_CustomerOrderNumber_TextBox = new TextBox();
-        internal Label NewInvoice_InvoiceDetails_Intrest_Label = new Label();
-        internal TextBox NewInvoice_InvoiceDetails_Intrest_TextBox = new TextBox();
+        internal Label NewInvoice_InvoiceDetails_Interest_Label = new Label();
+        internal TextBox NewInvoice_InvoiceDetails_Interest_TextBox = new TextBox();
         internal Label NewInvoice_InvoiceDetails_Address_Label = new Label();
         internal TextBox NewInvoice_InvoiceDetails_Address_TextBox = new TextBox();
         internal TextBox NewInvoice_InvoiceDetails_Address2_TextBox = new TextBox();
@@ -841,14 +841,14 @@ namespace Obdalix
         internal TextBox FileManager_Popup_Search_TextBox = new TextBox();
         internal Grid Standard_Accounts_Popup_Grid = new Grid();
         internal Label Standard_Accounts_Popup_Title_Label = new Label();
-        internal TextBox Standard_Accounts_Popup_Title_LabelSearch_TextBox = new TextBox();
+        internal TextBox Standard_Accounts_Popup_Search_TextBox = new TextBox();
         internal ScrollViewer Standard_Accounts_Popup_ScrollViewer = new ScrollViewer();
         internal ItemsControl Standard_Accounts_Popup_ItemControl = new ItemsControl();
         internal Grid Standard_Accounts_Popup_RowTemplate = new Grid();
         internal Image Standard_Accounts_Popup_Row_Check_Image = new Image();
         internal Label Standard_Accounts_Popup_Row_Name = new Label();
         internal Label Standard_Accounts_Popup_Description = new Label();
-        internal Button Standard_Accounts_Popup_ChooseFile_Button = new Button();
+        internal Button Standard_Accounts_Popup_ChooseAccount_Button = new Button();
         /// <summary>
         /// Cancel here is wired to FileManager_Popup_Cancel_Button_Click, the file manager's cancel
         /// handler. That handler must close this popup as well.
@@ -1291,8 +1291,8 @@ namespace Obdalix
             FileManager_Popup_Cancel_Button.Click += FileManager_Popup_Cancel_Button_Click;
             FileManager_Popup_Search_TextBox.KeyUp += FileManager_Popup_Search_TextBox_KeyUp;
 
-            Standard_Accounts_Popup_Title_LabelSearch_TextBox.KeyUp += StandardAccounts_Popup_Search_TextBox_KeyUp;
-            Standard_Accounts_Popup_ChooseFile_Button.Click += StandardAccounts_Popup_ChooseAccount_Button_Click;
+            Standard_Accounts_Popup_Search_TextBox.KeyUp += StandardAccounts_Popup_Search_TextBox_KeyUp;
+            Standard_Accounts_Popup_ChooseAccount_Button.Click += StandardAccounts_Popup_ChooseAccount_Button_Click;
             Standard_Accounts_Popup_Cancel_Button.Click += FileManager_Popup_Cancel_Button_Click;
 
             standardInfoCloseButton = new Button();

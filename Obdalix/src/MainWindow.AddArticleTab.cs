@@ -20,12 +20,12 @@ namespace Obdalix
             this.ShowLoader(true, "Vänta...");
             // Set during setup so that fields filled from code do not fire the account search,
             // price recalculation or focus handlers.
-            this.MyCrrentAddArticleSkipEvents = true;
+            this.MyCurrentAddArticleSkipEvents = true;
             await Obdalix.Windows.Main.Tabs.ArticlesTab.InitializeAddArticleTab(this.CreateArticle_FieldHolder, this.CreateArticle_Title_Label, articleId);
             // Price rows are created by the initialisation above, so their handlers can only be
             // bound after it has finished.
             this.AddArticle_BindArticlePriceRowEvents();
-            this.MyCrrentAddArticleSkipEvents = false;
+            this.MyCurrentAddArticleSkipEvents = false;
             this.ShowLoader(false);
         }
 
@@ -104,19 +104,19 @@ namespace Obdalix
 
         private void AddArticle_AccountNumber_TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
             AddArticleAccountSearch(sender);
         }
 
         private void AddArticle_AccountTitle_TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
             AddArticleAccountSearch(sender, true);
         }
 
         private void AddArticle_AccountNumber_TextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
             this.GotFocusSelectAllTB(sender);
 
             TextBox senderTB = sender as TextBox;
@@ -131,7 +131,7 @@ namespace Obdalix
 
         private void AddArticle_AccountTitle_TextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             TextBox senderTb = sender as TextBox;
             Label overlayLabel = CurrentSession.FindChild<Label>(senderTb.Parent, "AddArticle_ArticleAccount_AccountDescriptionOverlay");
@@ -147,7 +147,7 @@ namespace Obdalix
 
         private void AddArticle_AccountNumber_TextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             TextBox senderTb = sender as TextBox;
             Label overlayLabel = CurrentSession.FindChild<Label>(senderTb.Parent, "AddArticle_ArticleAccount_AccountOverlay");
@@ -168,7 +168,7 @@ namespace Obdalix
         /// </summary>
         private async void AddArticle_FillAccountTextBox(TextBox accountTB, TextBox accountDS)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             if (accountTB.Text.Length == 4 && string.IsNullOrEmpty(accountDS.Text))
             {
@@ -188,7 +188,7 @@ namespace Obdalix
         }
         private void AddArticle_AccountNumber_TextBox_KeyUp(object sender, KeyEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             if (e.Key == Key.Return)
             {
@@ -217,7 +217,7 @@ namespace Obdalix
 
         private void AddArticleAccount_ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             ComboBox accountCB = sender as ComboBox;
             ObjectResponse selectedItem = accountCB.SelectedItem as ObjectResponse;
@@ -259,12 +259,12 @@ namespace Obdalix
 
         private void AddArticle_Account_ComboBox_KeyUp(object sender, KeyEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
         }
 
         private void AddArticle_AccountOverlay_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             Label senderLabel = sender as Label;
             TextBox senderTextBox = Utilities.CurrentSession.FindChild<TextBox>(senderLabel.Parent, "AddArticle_ArticleAccountNumber_TextBox");
@@ -275,7 +275,7 @@ namespace Obdalix
 
         private void AddArticle_AccountDescriptionOverlay_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             Label senderLabel = sender as Label;
             TextBox senderTextBox = Utilities.CurrentSession.FindChild<TextBox>(senderLabel.Parent, "AddArticle_ArticleAccountTitle_TextBox");
@@ -286,7 +286,7 @@ namespace Obdalix
 
         private void AddArticleAccountSearch(object sender, bool isDescriptionSearch = false)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             TextBox inputText = sender as TextBox;
             Grid accountRow = inputText.Parent as Grid;
@@ -339,7 +339,7 @@ namespace Obdalix
 
         private void AddArticleSelectAccount(ObjectResponse selectedItem)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             // Writes go to the form's own account boxes, not to the row that raised the selection.
             TextBox destinationAccountTB = this.AddArticle_ArticleAccountNumber_TextBox;
@@ -357,7 +357,7 @@ namespace Obdalix
         
         private void AddArticle_ArticlePrice_TextChanged(object sender, RoutedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             TextBox senderTB = sender as TextBox;
             if (senderTB == null) return;
@@ -367,22 +367,22 @@ namespace Obdalix
 
             // The flag is set during recalculation so that updating the paired price box does not
             // start another recalculation.
-            this.MyCrrentAddArticleSkipEvents = true;
+            this.MyCurrentAddArticleSkipEvents = true;
             Obdalix.Windows.Main.Tabs.ArticlesTab.ChangeArticlePrice(senderTB, selectedTax, true);
-            this.MyCrrentAddArticleSkipEvents = false;
+            this.MyCurrentAddArticleSkipEvents = false;
         }
 
         private void AddArticle_ArticleVat_SelectionChange(object sender, RoutedEventArgs e)
         {
-            if (this.MyCrrentAddArticleSkipEvents) return;
+            if (this.MyCurrentAddArticleSkipEvents) return;
 
             TaxResponse selectedTax = this.AddArticle_ArticleVAT_ComboBox.SelectedItem as TaxResponse;
             if (selectedTax == null) return;
 
-            this.MyCrrentAddArticleSkipEvents = true;
+            this.MyCurrentAddArticleSkipEvents = true;
             // Changing VAT recalculates every price row with the new rate.
             Obdalix.Windows.Main.Tabs.ArticlesTab.RecalcArticlePrices(selectedTax);
-            this.MyCrrentAddArticleSkipEvents = false;
+            this.MyCurrentAddArticleSkipEvents = false;
             // The shared combo box handler runs after the recalculation, once the flag has been
             // cleared.
             this.ComboBox_SelectionChange(sender, e);

@@ -41,7 +41,7 @@ namespace Obdalix
 
             // The voucher fields are editable only when a new voucher is being created, not when
             // one is being updated.
-            this.NewVoucher_EnableVoucherFields(!NewVoucherTab.myIsUpdataingVoucher);
+            this.NewVoucher_EnableVoucherFields(!NewVoucherTab.myIsUpdatingVoucher);
             // The balance is checked once on load, so a loaded voucher shows its debit/credit
             // state straight away.
             this.CheckTransactionBalance(Obdalix.Windows.Main.Tabs.NewVoucherTab.CalculateTotalDebetCredit());
@@ -188,7 +188,7 @@ namespace Obdalix
         /// </summary>
         private void NewVoucher_Tab_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (e.OriginalSource == NewVoucher_Tab && !NewVoucherTab.myIsUpdataingVoucher && NewVoucher_VoucherSeries_ComboBox.SelectedItem == null)
+            if (e.OriginalSource == NewVoucher_Tab && !NewVoucherTab.myIsUpdatingVoucher && NewVoucher_VoucherSeries_ComboBox.SelectedItem == null)
             {
                 NewVoucher_VoucherSeries_ComboBox.Focus();
             }
@@ -272,7 +272,7 @@ namespace Obdalix
                 return;
             }
             this.ShowLoader(true, "Bokför verifikationen...");
-            bool isUpdate = NewVoucherTab.myIsUpdataingVoucher;
+            bool isUpdate = NewVoucherTab.myIsUpdatingVoucher;
             VoucherRequest request = NewVoucherTab.GetVoucher();
 
             // The request runs on a worker thread so the window keeps responding.

@@ -552,7 +552,7 @@ namespace Obdalix
                 Across(Text(NewInvoice_InvoiceDetails_InvoiceNumberTitle_Label, "Fakturanummer"), NewInvoice_InvoiceDetails_InvoiceNumber_Label),
                 Text(NewInvoice_InvoiceDetails_OrderNumber_Label, "Ordernummer"), NewInvoice_InvoiceDetails_OrderNumber_TextBox,
                 Text(NewInvoice_InvoiceDetails_CustomerOrderNumber_Label, "Kundens ordernummer"), NewInvoice_InvoiceDetails_CustomerOrderNumber_TextBox,
-                Text(NewInvoice_InvoiceDetails_Intrest_Label, "Dröjsmålsränta"), NewInvoice_InvoiceDetails_Intrest_TextBox,
+                Text(NewInvoice_InvoiceDetails_Interest_Label, "Dröjsmålsränta"), NewInvoice_InvoiceDetails_Interest_TextBox,
                 Text(NewInvoice_InvoiceDetails_Address_Label, "Leveransadress"), NewInvoice_InvoiceDetails_Address_TextBox,
                 NewInvoice_InvoiceDetails_Address2_TextBox, NewInvoice_InvoiceDetails_Address3_TextBox,
                 Text(NewInvoice_InvoiceDetails_Zipcode_Label, "Postnummer"), NewInvoice_InvoiceDetails_Zipcode_TextBox,
@@ -662,9 +662,9 @@ namespace Obdalix
         {
             Columns(Standard_Accounts_Popup_RowTemplate, Standard_Accounts_Popup_Row_Check_Image, Standard_Accounts_Popup_Row_Name, Standard_Accounts_Popup_Description);
             Standard_Accounts_Popup_RowTemplate.Visibility = Visibility.Hidden;
-            return PopupGrid(Standard_Accounts_Popup_Grid, Text(Standard_Accounts_Popup_Title_Label, "BAS-kontoplan"), Standard_Accounts_Popup_Title_LabelSearch_TextBox,
+            return PopupGrid(Standard_Accounts_Popup_Grid, Text(Standard_Accounts_Popup_Title_Label, "BAS-kontoplan"), Standard_Accounts_Popup_Search_TextBox,
                 Put(new Grid(), Scroll(Standard_Accounts_Popup_ScrollViewer, Standard_Accounts_Popup_ItemControl, 300), Standard_Accounts_Popup_RowTemplate),
-                Across(Text(Standard_Accounts_Popup_ChooseFile_Button, "Välj"), Text(Standard_Accounts_Popup_Cancel_Button, "Avbryt")));
+                Across(Text(Standard_Accounts_Popup_ChooseAccount_Button, "Välj"), Text(Standard_Accounts_Popup_Cancel_Button, "Avbryt")));
         }
 
         private Grid BuildStandardInfoPopup()

@@ -501,7 +501,7 @@ namespace Obdalix
                     // InterestInvoiceInterest
                     if (invoice.Settings.ContainsKey("InterestInvoiceInterest"))
                     {
-                        NewInvoice_InvoiceDetails_Intrest_TextBox.Text = invoice.Settings["InterestInvoiceInterest"];
+                        NewInvoice_InvoiceDetails_Interest_TextBox.Text = invoice.Settings["InterestInvoiceInterest"];
                     }
 
                     // Our order number
@@ -541,7 +541,7 @@ namespace Obdalix
             NewInvoice_InvoiceDetails_InvoiceNumber_Label.Content = "";
             NewInvoice_InvoiceDetails_OrderNumber_TextBox.Text = "";
             NewInvoice_InvoiceDetails_CustomerOrderNumber_TextBox.Text = "";
-            NewInvoice_InvoiceDetails_Intrest_TextBox.Text = "";
+            NewInvoice_InvoiceDetails_Interest_TextBox.Text = "";
 
             NewInvoice_InvoiceDetails_Address_TextBox.Text = "";
             NewInvoice_InvoiceDetails_Address2_TextBox.Text = "";

@@ -36,7 +36,7 @@ namespace Obdalix
         public Boolean MyCurrentSupplierSkipTextChanged;
 
         //Flag to ignore events while loading a article:
-        public Boolean MyCrrentAddArticleSkipEvents;
+        public Boolean MyCurrentAddArticleSkipEvents;
 
         #endregion
 

@@ -15,7 +15,7 @@ namespace Obdalix.Utilities
         private static string myItemTemplate;
         public static string myCurrentlyMarkedRow;
 
-        public static void IntializeNewSearch<T>(List<T> aNewItemSource, Grid anItemTemplate)
+        public static void InitializeNewSearch<T>(List<T> aNewItemSource, Grid anItemTemplate)
         {
             myItemTemplate = XamlWriter.Save(anItemTemplate);
             myItemsOC = new ObservableCollection<Grid>();

@@ -31,7 +31,7 @@ namespace Obdalix.Windows.Main.Tabs
 
         public static bool myIsInitializedFlag = false;
         // A voucher is updated while one is loaded.
-        public static bool myIsUpdataingVoucher { get { return myLoadedVoucher != null; } }
+        public static bool myIsUpdatingVoucher { get { return myLoadedVoucher != null; } }
         public static ObservableCollection<Grid> myTransactionRowsGrids { get; set; }
         public static List<TransactionRow> myTransactionRows { get; set; }
         public static List<DimensionResponse> myDimensions { get; set; } = new List<DimensionResponse>();
@@ -634,7 +634,7 @@ namespace Obdalix.Windows.Main.Tabs
             myLocalMainFile = null;
 
             // An update keeps the series and number of the loaded voucher.
-            if (myIsUpdataingVoucher)
+            if (myIsUpdatingVoucher)
             {
                 aRequest.Id = myLoadedVoucher.Id.Value;
                 aRequest.VoucherSeries = myLoadedVoucher.VoucherSeries;
@@ -830,7 +830,7 @@ namespace Obdalix.Windows.Main.Tabs
             APIResponse<VoucherResponse> voucherResponse = new APIResponse<VoucherResponse>();
             if (ValidateVoucher(ref request, ref someErrors) && UploadLocalFiles(request, ref someErrors))
             {
-                if (myIsUpdataingVoucher)
+                if (myIsUpdatingVoucher)
                 {
                     voucherResponse = BookKeeping.UpdateVoucher(request, CurrentSession.myCurrentUserEmail);
                 }
