@@ -110,7 +110,7 @@ namespace Obdalix
             }
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar räkenskapsår";
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             // Setting SelectedIndex raises SelectionChanged for the first listed accounting before
             // any of the tabs below are loaded.
@@ -119,35 +119,35 @@ namespace Obdalix
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar nyheter";
             await InitializeNewsTab();
             await InitializeAppNewsTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar inställningar";
             InitializeSettingsTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar verifikationer";
             await InitializeListVoucherTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar kunder";
             await InitializeListCustomersTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar leverantörer";
             await InitializeListSuppliersTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar artiklar";
             await InitializeListArticlesTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar fakturor ut";
             await InitializeListInvoicesOutTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             CurrentSession.myLoadingWindow.Status_Label.Content = "Synkroniserar fakturor in";
             await InitializeListInvoicesInTab();
-            CurrentSession.myLoadingWindow.AddPercentile();
+            CurrentSession.myLoadingWindow.AddProgressStep();
 
             // The closing and resize handlers are attached only after every tab has loaded, so
             // closing or resizing the window during start-up does not reach them.

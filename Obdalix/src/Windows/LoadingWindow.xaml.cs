@@ -35,7 +35,7 @@ namespace Obdalix.Windows
             progressBar.Value = 0;
             myCurrentPercentage = 0;
             // Integer 100 divided by the double count gives a fractional share, which is rounded
-            // up so that exactly aNumberOfCalculations calls to AddPercentile reach 100. For
+            // up so that exactly aNumberOfCalculations calls to AddProgressStep reach 100. For
             // example, 10 gives 10 per call, and 3 gives 33.33, rounded to 34, so the third call
             // reaches 102.
             myPercentPerStep = (int)Math.Ceiling(100 / aNumberOfCalculations);
@@ -74,7 +74,7 @@ namespace Obdalix.Windows
             myMainWindow = myWindowToOpen as MainWindow ?? new MainWindow();
             myMainWindow.Initialize();
         }
-        public void AddPercentile()
+        public void AddProgressStep()
         {
             // Progress is queued to the dispatcher at Background priority, so it can be called
             // from any thread. It runs after pending rendering work, which lets the bar repaint
@@ -84,7 +84,7 @@ namespace Obdalix.Windows
             {
                 progressBar.Value += this.myPercentPerStep;
                 // Reaching 100 or more is the signal that loading is finished. The bar is reset
-                // and the windows are switched here, so any AddPercentile call after that starts a
+                // and the windows are switched here, so any AddProgressStep call after that starts a
                 // new count from zero.
                 if (progressBar.Value >= 100)
                 {

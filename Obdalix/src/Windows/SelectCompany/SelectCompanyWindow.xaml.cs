@@ -116,7 +116,7 @@ namespace Obdalix.Windows.SelectCompany
                 CurrentSession.StartLoader(NUMBER_OF_LOADING_ITEMS, this.myMainWindow, this);
                 // The first step is added immediately after the loader starts, so
                 // NUMBER_OF_LOADING_ITEMS steps are counted, including this one.
-                CurrentSession.myLoadingWindow.AddPercentile();
+                CurrentSession.myLoadingWindow.AddProgressStep();
                 return;
             }
 
